@@ -1,0 +1,10 @@
+namespace Velnedor.Sam
+{
+    /// <summary>
+    /// Gives the help topic to show for an object.
+    /// </summary>
+    interface IHelpTopic
+    {
+        string HelpTopic { get; }
+    }
+}

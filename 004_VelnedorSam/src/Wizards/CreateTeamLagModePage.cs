@@ -1,0 +1,69 @@
+using System;
+using System.Windows.Forms;
+using Velnedor.Controls;
+using Velnedor.WMI.EFX.EFX_PortGroup;
+
+namespace Velnedor.Sam.Wizards
+{
+  public partial class CreateTeamLagModePage : WizardPage
+  {
+    private RequestedAggregationModeEnum _agMode;
+
+    public CreateTeamLagModePage()
+    {
+      this.InitializeComponent();
+
+      // Checking a radio button raises its CheckedChanged handler, so this also sets _agMode to
+      // Automatic; the page never starts with an unset mode.
+      this.automaticMode.Checked = true;
+    }
+
+    private void automatic_CheckedChanged(object sender, EventArgs e)
+    {
+      if (this.automaticMode.Checked)
+      {
+        this._agMode = RequestedAggregationModeEnum.Automatic;
+      }
+    }
+
+    private void bandwidthMode_CheckedChanged(object sender, EventArgs e)
+    {
+      if (this.bandwidthMode.Checked)
+      {
+        this._agMode = RequestedAggregationModeEnum.ByBandwidth;
+      }
+    }
+
+    private void keyAdapterMode_CheckedChanged(object sender, EventArgs e)
+    {
+      if (this.keyAdapterMode.Checked)
+      {
+        this._agMode = RequestedAggregationModeEnum.ByKeyAdapter;
+      }
+    }
+
+    /// <summary>
+    /// Setting the mode only checks a radio button; the matching CheckedChanged handler then
+    /// updates _agMode. A value outside the three cases changes nothing.
+    /// </summary>
+    internal RequestedAggregationModeEnum AggregationMode
+    {
+      get { return this._agMode; }
+      set
+      {
+        switch (value)
+        {
+          case RequestedAggregationModeEnum.Automatic:
+            this.automaticMode.Checked = true;
+            break;
+          case RequestedAggregationModeEnum.ByBandwidth:
+            this.bandwidthMode.Checked = true;
+            break;
+          case RequestedAggregationModeEnum.ByKeyAdapter:
+            this.keyAdapterMode.Checked = true;
+            break;
+        }
+      }
+    }
+  }
+}
