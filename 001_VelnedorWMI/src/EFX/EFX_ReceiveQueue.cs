@@ -7,7 +7,6 @@ using System.Text;
 using System.Collections.Generic;
 // Contains a collection of EFX_ReceiveQueue objects.
 //
-public class ReceiveQueueList : System.Collections.Generic.List<EFX_ReceiveQueue> { }
 
 
 /// <summary>
