@@ -4,7 +4,6 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using System.Windows;
 using System.Windows.Forms.VisualStyles;
 using Velnedor.Controls.Properties;
 
@@ -990,7 +989,9 @@ namespace Velnedor.Controls {
 			return TextFormatFlags.VerticalCenter | TextFormatFlags.GlyphOverhangPadding | 
 				TextFormatFlags.NoPrefix | TextFormatFlags.NoPadding |
 				TextFormatFlags.PreserveGraphicsClipping | TextFormatFlags.PreserveGraphicsTranslateTransform |
-				(TextFormatFlags)_owner.Columns[idx].Alignment |
+				// HorizontalAlignment and TextFormatFlags number Right and Center the other way round.
+				(_owner.Columns[idx].Alignment == HorizontalAlignment.Right ? TextFormatFlags.Right :
+				 _owner.Columns[idx].Alignment == HorizontalAlignment.Center ? TextFormatFlags.HorizontalCenter : TextFormatFlags.Left) |
 				(_owner.Columns[idx].Alignment == HorizontalAlignment.Left ? TextFormatFlags.EndEllipsis : 0);
 		}
 

@@ -459,13 +459,13 @@ namespace Velnedor.Sam
 
             // Hides the tooltip when the pointer leaves the control or moves out of this node's
             // rectangle.
-            if (ev == MouseEvent.mouseLeave || (wasInRect && (wasInRect != _inRect)))
+            if (ev == MouseEvent.Leave || (wasInRect && (wasInRect != _inRect)))
             {
                 _load.MouseLeave();
                 Owner.HideTooltip();
             }
 
-            if (!_visible || ev != MouseEvent.mouseMove)
+            if (!_visible || ev != MouseEvent.Move)
                 return false;
 
             // The graph works in offset coordinates, so the point is shifted before hit-testing.

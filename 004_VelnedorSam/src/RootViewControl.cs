@@ -1698,7 +1698,7 @@ namespace Velnedor.Sam
             // third parameter -> isn't based on an existing group, and wire is in a suitable state...
             CreateTeamWizard wiz = new CreateTeamWizard(this, EFX_PortGroup.GroupTypeEnum.vlan, null);
 
-            wiz.CompletionEvent += new Velnedor.Sam.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
+            wiz.CompletionEvent += new Velnedor.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
 
             // When the wizard does not show, menus stay blocked until a completion event arrives.
             if (!wiz.ShowWizard(this))
@@ -1719,7 +1719,7 @@ namespace Velnedor.Sam
             // third parameter -> isn't based on an existing group, and wire is in a suitable state...
             CreateTeamWizard wiz = new CreateTeamWizard(this, EFX_PortGroup.GroupTypeEnum.fault_tolerant, null);
 
-            wiz.CompletionEvent += new Velnedor.Sam.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
+            wiz.CompletionEvent += new Velnedor.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
 
             if (!wiz.ShowWizard(this))
             {
@@ -1729,7 +1729,7 @@ namespace Velnedor.Sam
             _target.Busy = true;
         }
 
-        private void wiz_CompletionEvent(Velnedor.Sam.Controls.Wizard sender, Velnedor.Sam.Controls.Wizard.ClosureReason code)
+        private void wiz_CompletionEvent(Velnedor.Controls.Wizard sender, Velnedor.Controls.Wizard.ClosureReason code)
         {
             _target.Busy = false;
             BlockMenus(false);
@@ -1860,7 +1860,7 @@ namespace Velnedor.Sam
             // based on an existing group, so no need to check the wire...
             CreateTeamWizard wiz = new CreateTeamWizard(this, pg.GroupType, pg);
 
-            wiz.CompletionEvent += new Velnedor.Sam.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
+            wiz.CompletionEvent += new Velnedor.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
             if (!wiz.ShowWizard(this))
             {
                 BlockMenus(false);
@@ -1884,7 +1884,7 @@ namespace Velnedor.Sam
             }
 
             CreateTeamWizard wiz = new CreateTeamWizard(this, EFX_PortGroup.GroupTypeEnum.vlan, pp);
-            wiz.CompletionEvent += new Velnedor.Sam.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
+            wiz.CompletionEvent += new Velnedor.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
 
             if (!wiz.ShowWizard(this))
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace Velnedor.Sam.Controls {
+namespace Velnedor.Controls {
 	public class WizardPage : UserControl {
 		public delegate void CaptionChangedEventHandler(
 			WizardPage	sender			,
@@ -156,6 +156,19 @@ namespace Velnedor.Sam.Controls {
 		}
 
 		public event EnableButtonEventHandler EnableFinishChanged;
+		#endregion
+
+
+		#region Skip
+		private bool _skip;
+
+		/// <summary>
+		/// A page marked Skip is stepped over by Next and Previous, in both directions.
+		/// </summary>
+		public bool Skip {
+			get { return _skip; }
+			set { _skip = value; }
+		}
 		#endregion
 
 

@@ -1,4 +1,4 @@
-namespace Velnedor.Sam.Controls
+namespace Velnedor.Controls
 {
     partial class Wizard
     {

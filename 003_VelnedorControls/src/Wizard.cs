@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-namespace Velnedor.Sam.Controls
+namespace Velnedor.Controls
 {
     public partial class Wizard : Form
     {
@@ -306,8 +306,8 @@ namespace Velnedor.Sam.Controls
             // Position sets the upper bound: previous is off on the first step and next is off on
             // the last. The page's own flags can only turn them further off. Finish depends on the
             // page alone.
-            previous.Enabled = !(_currentPage == 0);
-            next.Enabled = _currentPage < _items.Count - 1;
+            previous.Enabled = Step(_currentPage, -1) != InvalidPage;
+            next.Enabled = Step(_currentPage, 1) != InvalidPage;
             WizardPage currentItem = _items[_currentPage];
 
             if (previous.Enabled)
@@ -324,9 +324,15 @@ namespace Velnedor.Sam.Controls
         private void previous_Click(object sender, EventArgs e)
         {
             WizardPage currentPage = _items[_currentPage];
+            int index = Step(_currentPage, -1);
+            if (index == InvalidPage)
+            {
+                return;
+            }
             // The index moves before OnPrevious runs, so the page callback already sees the new
             // position.
-            WizardPage prev = _items[--_currentPage];
+            _currentPage = index;
+            WizardPage prev = _items[_currentPage];
 
             currentPage.OnPrevious(this);
 
@@ -347,7 +353,18 @@ namespace Velnedor.Sam.Controls
         private void NextPage()
         {
             WizardPage currentPage = _items[_currentPage];
-            WizardPage next = _items[++_currentPage];
+            // The hook runs first, so it can refuse the move or mark later pages to be skipped.
+            if (!NextPreHook(currentPage))
+            {
+                return;
+            }
+            int index = Step(_currentPage, 1);
+            if (index == InvalidPage)
+            {
+                return;
+            }
+            _currentPage = index;
+            WizardPage next = _items[_currentPage];
 
             _maxPage = Math.Max(_currentPage, _maxPage);
             // KeepTrack of the maximum page reached so far
@@ -359,6 +376,30 @@ namespace Velnedor.Sam.Controls
 
             HandleActionList();
             HandleButtons();
+        }
+
+        /// <summary>
+        /// Called before the wizard moves on from currentPage; returning false stays on it.
+        /// </summary>
+        protected virtual bool NextPreHook(WizardPage currentPage)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// The index of the next page in direction step (+1 or -1) that is not marked Skip, or
+        /// InvalidPage when there is none.
+        /// </summary>
+        private int Step(int from, int step)
+        {
+            for (int i = from + step; i >= 0 && i < _items.Count; i += step)
+            {
+                if (!_items[i].Skip)
+                {
+                    return i;
+                }
+            }
+            return InvalidPage;
         }
 
         private void finished_Click(object sender, EventArgs e)
