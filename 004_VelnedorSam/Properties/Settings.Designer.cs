@@ -778,5 +778,18 @@ namespace Velnedor.Sam.Properties {
                 this["splitterY"] = value;
             }
         }
+        
+        /// <summary>
+        /// The firmware updater (Utilities.ToolsPath(ToolType.Sfupdgui)); a relative path is taken
+        /// from the folder of this assembly.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("sfupdgui.exe")]
+        public string SfupdguiPath {
+            get {
+                return ((string)(this["SfupdguiPath"]));
+            }
+        }
     }
 }

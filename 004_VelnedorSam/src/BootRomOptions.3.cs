@@ -5,9 +5,8 @@ using System.ComponentModel;
 using System.Net;
 using System.Net.Sockets;
 using Velnedor.Sam.Properties;
-using Velnedor.Utils;
 using Velnedor.WMI.EFX;
-using Velnedor.WMI.EFX.EFX_Bootrom;
+using static Velnedor.WMI.EFX.EFX_Bootrom;
 
 namespace Velnedor.Sam
 {
@@ -67,7 +66,7 @@ namespace Velnedor.Sam
             SetButtons();
         }
 
-        private void ValidateInitiatorIpAddress(Controls.Ip4Address addr)
+        private void ValidateInitiatorIpAddress(Velnedor.Controls.Ip4Address addr)
         {
             // The control's Tag must hold its ShownErrors value. A missing or different tag makes
             // this cast throw.
@@ -91,14 +90,14 @@ namespace Velnedor.Sam
 
         private void ipAddress_Validating(object sender, CancelEventArgs e)
         {
-            Controls.Ip4Address ctrl = sender as Controls.Ip4Address;
+            Velnedor.Controls.Ip4Address ctrl = sender as Velnedor.Controls.Ip4Address;
             ValidateInitiatorIpAddress(ctrl);
             SetButtons();
         }
 
         private void ipAddress_TextChanged(object sender, EventArgs e)
         {
-            Controls.Ip4Address ctrl = sender as Controls.Ip4Address;
+            Velnedor.Controls.Ip4Address ctrl = sender as Velnedor.Controls.Ip4Address;
             ValidateInitiatorIpAddress(ctrl);
             SetButtons();
         }

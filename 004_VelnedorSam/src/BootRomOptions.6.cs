@@ -9,7 +9,6 @@ namespace Velnedor.Sam
 {
     public partial class BootRomOptions : Form
     {
-        public delegate void WindowClosingHandler(Object sender);
         /// <summary>
         /// Pairs a value with its display label so list and combo boxes show the name through
         /// ToString.
@@ -134,10 +133,5 @@ namespace Velnedor.Sam
         // called to update the rank of a table row
         private delegate void UpdateRankHandler(int lviIdx);
         private delegate int GetDirtyMpioRowsHandler();
-        private delegate Boolean GetPortAndRankHandler(ListViewItem lvi, out Port port, out int newRank);
-        private delegate void ProgressIncHandler(string text);
-
-        // applyWorker thread specific event handlers
-        private delegate void applyWorkerRunWorkerCompletedHandler(object sender, RunWorkerCompletedEventArgs e);
     }
 }

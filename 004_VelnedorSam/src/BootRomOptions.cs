@@ -73,26 +73,6 @@ namespace Velnedor.Sam
         private uint _subType;
         private uint _portNumber;
 
-        // Record which pages have shown errors
-        [Flags]
-        private enum ShownErrors
-        {
-            NoErrors = 0,
-            BiosPage = 1 << 0,
-            FuncMsixPage = 1 << 1,
-            InitiatorPage = 1 << 2,
-            TargetPage = 1 << 3,
-            AuthenticationPage = 1 << 4,
-            InitiatorDns = 1 << 5,
-            InitiatorGateway = 1 << 6,
-            InitiatorSubnet = 1 << 7,
-            InitiatorAddress = 1 << 8,
-            InitiatorSecret = 1 << 9,
-            InitiatorUserName = 1 << 10,
-            TargetSecret = 1 << 11,
-            TargetUserName = 1 << 12,
-        }
-
         /// <summary>
         /// Bit set of errors currently shown, used to mark pages and fields and to decide whether
         /// changes may be applied.
@@ -143,13 +123,6 @@ namespace Velnedor.Sam
         }
 
         private IntPtr _ctxt;
-
-        /// <summary>
-        /// Called with the closing reason. The bool result decides whether the window may close.
-        /// </summary>
-        private delegate bool WindowClosingHandler(Velnedor.Sam.BootRomOptions.WindowClosingReason reason);
-
-        private WindowClosingHandler _windowClosingHandler;
 
         /// <summary>
         /// Guard flags for CHAP editing. _inChapChanged stops change handlers from re-entering

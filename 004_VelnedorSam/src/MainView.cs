@@ -9,7 +9,6 @@ namespace Velnedor.Sam
     using Velnedor;
     using Velnedor.Controls;
     using Velnedor.WMI;
-    using CimV2 = Velnedor.WMI.CimV2;
     using EFX = Velnedor.WMI.EFX;
     using Velnedor.Win32;
     using Velnedor.Sam.Wizards;

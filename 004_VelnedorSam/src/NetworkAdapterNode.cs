@@ -551,8 +551,8 @@ namespace Velnedor.Sam
             (AdapterFeatures.SupportedFeatures)(
                 (thisGroup.RssSupported ? (uint)AdapterFeatures.SupportedFeatures.Rss : 0) |
                 (thisGroup.VmqSupported ? (uint)AdapterFeatures.SupportedFeatures.Vmq : 0) |
-                (port.IPv6OffloadsSupported ? (uint)AdapterFeatures.SupportedFeatures.Ipv6offload : 0) |
-                (port.WakeOnSupported ? (uint)AdapterFeatures.SupportedFeatures.WOL : 0)
+                (port.IPv6OffloadsSupported ? (uint)AdapterFeatures.SupportedFeatures.IPv6 : 0) |
+                (port.WakeOnSupported ? (uint)AdapterFeatures.SupportedFeatures.WakeOn : 0)
             );
 
             // The dialog is created before the lock check. Aborting the lock prompt closes it
@@ -925,7 +925,7 @@ namespace Velnedor.Sam
         {
             // The menu greys this entry while a window is open, so only one statistics window
             // exists per node.
-            _statsWin = new GeneralStatistics(Target, this, _groupType, GroupId, _adapterId);
+            _statsWin = new GeneralStatistics(Target, this, _groupType, _groupId, _adapterId);
             _statsWin.TopMost = Owner.KeepOnTop;
             _statsWin.WindowClosing += new GeneralStatistics.WindowClosingHandler(stats_OnClosing);
             Owner.RefreshMmcMenu();

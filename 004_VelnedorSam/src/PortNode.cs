@@ -1486,9 +1486,9 @@ namespace Velnedor.Sam
             // Each capability adds its flag; a port with none passes 0 and the window shows no
             // optional groups.
             AdapterFeatures.SupportedFeatures supportedFeatures =
-                                              ((p.RssSupported ? AdapterFeatures.SupportedFeatures.RSS : 0) |
-                                               (p.VmqSupported ? AdapterFeatures.SupportedFeatures.VMQ : 0) |
-                                               (p.IPv6OffloadsSupported ? AdapterFeatures.SupportedFeatures.IPv6Offloads : 0) |
+                                              ((p.RssSupported ? AdapterFeatures.SupportedFeatures.Rss : 0) |
+                                               (p.VmqSupported ? AdapterFeatures.SupportedFeatures.Vmq : 0) |
+                                               (p.IPv6OffloadsSupported ? AdapterFeatures.SupportedFeatures.IPv6 : 0) |
                                                (p.WakeOnSupported ? AdapterFeatures.SupportedFeatures.WakeOn : 0)
                                               );
             _features = new AdapterFeatures (Target, na, p,

@@ -1,5 +1,3 @@
-using Sfc.CLIConfig;
-using Efx;
 using System;
 using System.Management;
 using System.Net.Sockets;

@@ -9,7 +9,6 @@ namespace Velnedor.Sam
 	using Velnedor.Controls;
 	using Velnedor.Efx;
 	using Velnedor.Sam.Properties;
-	using Velnedor.SfCommon;
 
 	internal class ThirdPartyNode : NodeBase, IExpanderViewDetailProvider, IMenuCallback
 	{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Velnedor.Controls;
 using Velnedor.Efx;
-using Velnedor.WMI.EFX.EFX_PortGroup;
+using static Velnedor.WMI.EFX.EFX_PortGroup;
 
 namespace Velnedor.Sam.Wizards
 {

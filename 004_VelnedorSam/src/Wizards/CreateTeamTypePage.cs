@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Velnedor.Controls;
-using Velnedor.WMI.EFX.EFX_PortGroup;
+using static Velnedor.WMI.EFX.EFX_PortGroup;
 
 namespace Velnedor.Sam.Wizards
 {

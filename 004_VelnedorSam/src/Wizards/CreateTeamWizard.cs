@@ -9,6 +9,7 @@ using Velnedor.Controls;
 using Velnedor.Efx;
 using Velnedor.WMI.CIMV2;
 using Velnedor.WMI.EFX;
+using NetworkAdapter = Velnedor.Efx.NetworkAdapter;
 
 namespace Velnedor.Sam.Wizards
 {

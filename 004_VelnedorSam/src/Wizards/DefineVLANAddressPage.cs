@@ -3,12 +3,7 @@ namespace Velnedor.Sam.Wizards {
     using System.Windows.Forms;
     using System.ComponentModel;
     using System.Text;
-    using EfxCmd;
-    using EfxCmd.Sam;
-    using EFXTaskpad = Velnedor.EFX.SAM.EFXTaskpad;
-    using EFXTaskpadCommand = Velnedor.EFX.SAM.EFXTaskpadCommand;
     using Velnedor;
-    using EFXUI;
 
     public class DefineVLANAddressPage : Velnedor.Controls.WizardPage {
         const int BlankImageIndex = 0;
