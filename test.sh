@@ -8,7 +8,7 @@ packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages:
 runner="$packages/nunit.consolerunner/3.16.3/tools/nunit3-console.exe"
 x=""; [ -n "${DISPLAY:-}" ] || x="xvfb-run -a"
 out=$(mktemp)
-$x mono "$runner" tests/Velnedor.Tests/bin/Debug/net48/Velnedor.Tests.dll --noresult "$@" 2>&1 | tee "$out"
+$x mono "$runner" tests/Velnedor.Tests/bin/Debug/net48/Velnedor.Tests.dll --noresult --timeout=120000 "$@" 2>&1 | tee "$out"
 status=${PIPESTATUS[0]}
 line=$(grep -m1 'Test Count:' "$out")
 passed=$(sed -n 's/.*Passed: \([0-9]*\).*/\1/p' <<<"$line")

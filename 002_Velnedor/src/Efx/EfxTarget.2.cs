@@ -1540,6 +1540,16 @@ namespace Velnedor.Efx
                 }
                 else
                 {
+                    try
+                    {
+                        System.Net.Dns.GetHostEntry(_hostName);
+                    }
+                    catch (System.Net.Sockets.SocketException)
+                    {
+                        // A name that does not resolve is a host that cannot be found.
+                        ChangeState(ConnectionState.HostNotFound);
+                        return null;
+                    }
                     options.Impersonation = System.Management.ImpersonationLevel.Impersonate;
 
                     if (_userName.Length > 0)
@@ -2860,9 +2870,8 @@ namespace Velnedor.Efx
                 {
                     foreach (Group group in _knownGroups)
                     {
-                        // Ports of primary-pair groups of either type are reported as unteamed.
-                        if (group.GroupType == EFX_PortGroup.GroupTypeEnum.VelnedorPrimaryPair ||
-                            group.GroupType == EFX_PortGroup.GroupTypeEnum.OpenPrimaryPair)
+                        // Ports of groups that are not teams (direct and VLAN groups) are reported as unteamed.
+                        if (!group.IsTeamType)
                         {
                             for (UInt32 i = 0; i < group.PortIdsCount; i++)
                             {
@@ -2926,7 +2935,7 @@ namespace Velnedor.Efx
                     {
                         foreach (Group group in _knownGroups)
                         {
-                            if (group.GroupType != EFX_PortGroup.GroupTypeEnum.DirectPort)
+                            if (group.GroupType != EFX_PortGroup.GroupTypeEnum._Direct)
                             {
                                 ret = true;
                                 break;
@@ -2954,7 +2963,7 @@ namespace Velnedor.Efx
                     {
                         // Only DirectPort groups hold uncommitted ports, and only ports that
                         // support teaming are listed.
-                        if (group.GroupType == EFX_PortGroup.GroupTypeEnum.DirectPort)
+                        if (group.GroupType == EFX_PortGroup.GroupTypeEnum._Direct)
                         {
                             UInt64[] ids = group.PortIds;
                             foreach (UInt64 id in ids)
@@ -3338,7 +3347,7 @@ namespace Velnedor.Efx
             {
                 // A DirectPort group with no ports is ignored: it is never cached and never
                 // counted as new.
-                return (group.GroupType == EFX_PortGroup.GroupTypeEnum.DirectPort && group.NumPortIds == 0);
+                return (group.GroupType == EFX_PortGroup.GroupTypeEnum._Direct && group.NumPortIds == 0);
             } //IsGroupDormant
 
             /// <summary>
@@ -3348,7 +3357,7 @@ namespace Velnedor.Efx
             /// </summary>
             private bool IsGroupDormant(Group group)
             {
-                return (group.GroupType == EFX_PortGroup.GroupTypeEnum.DirectPort && group.PortIdsCount == 0);
+                return (group.GroupType == EFX_PortGroup.GroupTypeEnum._Direct && group.PortIdsCount == 0);
             } //IsGroupDormant
 
             /// <summary>

@@ -176,7 +176,7 @@ namespace Velnedor.Efx
       // Loop until both hold: a refresh newer than the generation captured before RefreshNow, and
       // the Running state. A Running state seen from data older than that refresh does not end the
       // wait.
-      while (!na.HasRefreshed(gen) || (na.State != NetworkAdapter.StateEnum.Running))
+      while (!na.HasRefreshed(gen) || (na.State != EFX_NetworkAdapter.StateEnum._Running))
       {
         System.Threading.Thread.Sleep(100);
       }

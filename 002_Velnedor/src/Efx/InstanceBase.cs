@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Management;
 using Velnedor.WMI.EFX;
-using Velnedor.WMI.NDIS;
 using Velnedor.WMI.CIMV2;
 using Velnedor.WMI;
 
@@ -34,7 +33,7 @@ namespace Velnedor.Efx
         DateTime _nextRefresh;
         bool _tombStoned;
         string _name;
-        protected NetworkAdapter _wna;
+        protected Velnedor.WMI.CIMV2.NetworkAdapter _wna;
         protected NetworkAdapterConfiguration _wnac;
         /// <summary>
         /// Starts at 0. If the target's counter is also 0, the first configuration lookup is

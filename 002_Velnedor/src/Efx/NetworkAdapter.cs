@@ -478,7 +478,7 @@ namespace Velnedor.Efx
             set
             {
                 _GroupId = value.Id;
-                _GroupType = value.GroupType;
+                _GroupType = (EFX_NetworkAdapter.GroupTypeEnum)value.GroupType;
             }
         }
 
@@ -596,7 +596,7 @@ namespace Velnedor.Efx
                 {
                     // Only the first holder of a reference fetches the WMI object. Later callers
                     // share the same instance until the count falls back to zero.
-                    _naRef = EFX_NetworkAdapter.GetExactlyOne(Target.WMIConnection, _GroupType, _GroupId, _Id, Target.ExceptionHandler);
+                    _naRef = EFX_NetworkAdapter.GetExactlyOne(Target.WMIConnection, (EFX_PortGroup.GroupTypeEnum)_GroupType, _GroupId, _Id, Target.ExceptionHandler);
                     if (_naRef != null)
                     {
                         // An object whose identity differs from the one this wrapper was built for
@@ -3237,7 +3237,7 @@ namespace Velnedor.Efx
         public bool WaitForRunning()
         {
             // Waits up to StateChangeTimeout (30) seconds.
-            return WaitForState(StateChangeTimeout, Velnedor.WMI.EFX.EFX_NetworkAdapter.StateEnum.Running);
+            return WaitForState(StateChangeTimeout, Velnedor.WMI.EFX.EFX_NetworkAdapter.StateEnum._Running);
         }
 
         /// <summary>

@@ -96,7 +96,7 @@ namespace Velnedor.Efx
         /// 0 when idle, 1 while Refresh or RefreshPhy runs.
         /// </summary>
         private int _refreshing;
-        private EFX_Bootrom.BootTypeEnum _bootType = EFX_Bootrom.BootTypeEnum.BOOT_TYPE_NONE;
+        private EFX_Bootrom.BootTypeEnum _bootType = EFX_Bootrom.BootTypeEnum._Disable;
 
         // Indicates that repeated attempts to get the firmware really don't work
         private bool _blockGetRom;
@@ -402,7 +402,7 @@ namespace Velnedor.Efx
             }
             catch
             {
-                _deviceState = EFX_Port.DeviceStateEnum.DEVICE_STATE_READY;
+                _deviceState = EFX_Port.DeviceStateEnum._Started;
             }
             // _cacheValid is only ever set here, and until then the public getters return neutral
             // defaults.
@@ -516,7 +516,7 @@ namespace Velnedor.Efx
 
             // Get more detailed network adapter details if this is a 
             // standard enumerator.
-            if (ParentGroup.GroupType == EFX_PortGroup.GroupTypeEnum.ENUM_NET)
+            if (ParentGroup.GroupType == EFX_PortGroup.GroupTypeEnum._Direct)
             {
                 // We need the pnpDeviceId to match up to the CIM object
                 if (String.IsNullOrEmpty(_deviceId) || String.IsNullOrEmpty(_pnpDeviceId))
@@ -1040,8 +1040,8 @@ namespace Velnedor.Efx
             get
             {
                 return (IsCacheValid &&
-                        ((_deviceState == EFX_Port.DeviceStateEnum.DEVICE_STATE_READY)
-                        || (_deviceState == EFX_Port.DeviceStateEnum.DEVICE_STATE_REFLASH)));
+                        ((_deviceState == EFX_Port.DeviceStateEnum._Started)
+                        || (_deviceState == EFX_Port.DeviceStateEnum._Reflashing)));
             }
         }
 
@@ -1087,7 +1087,7 @@ namespace Velnedor.Efx
             {
                 if (!IsCacheValid)
                 {
-                    return EFX_Port.CurrentFlowControlEnum.CURRENT_FLOW_CONTROL_NONE;
+                    return EFX_Port.CurrentFlowControlEnum._NoFlowControl;
                 }
                 return _currentFlowControl;
             }
@@ -1126,7 +1126,7 @@ namespace Velnedor.Efx
             {
                 if (!IsCacheValid)
                 {
-                    return EFX_Port.FlowControlEnum.FLOW_CONTROL_OFF;
+                    return EFX_Port.FlowControlEnum._NoFlowControl;
                 }
                 return _flowControl;
             }
@@ -1221,7 +1221,7 @@ namespace Velnedor.Efx
                         {
                             try
                             {
-                                byte bootTypeByte = (byte)EFX_Bootrom.BootTypeEnum.BOOT_TYPE_NONE;
+                                byte bootTypeByte = (byte)EFX_Bootrom.BootTypeEnum._Disable;
 
                                 // The native call needs FirmwareControllerSubType, so firmware
                                 // details must be loaded first.
@@ -1243,18 +1243,18 @@ namespace Velnedor.Efx
                             }
                             catch (DllNotFoundException)
                             {
-                                _bootType = EFX_Bootrom.BootTypeEnum.BOOT_TYPE_NONE;
+                                _bootType = EFX_Bootrom.BootTypeEnum._Disable;
                             }
                             catch (BadImageFormatException)
                             {
-                                _bootType = EFX_Bootrom.BootTypeEnum.BOOT_TYPE_NONE;
+                                _bootType = EFX_Bootrom.BootTypeEnum._Disable;
                             }
                             catch (AccessViolationException)
                             {
-                                _bootType = EFX_Bootrom.BootTypeEnum.BOOT_TYPE_NONE;
+                                _bootType = EFX_Bootrom.BootTypeEnum._Disable;
                             }
 
-                            _bootState = (_bootType == EFX_Bootrom.BootTypeEnum.BOOT_TYPE_ISCSI)
+                            _bootState = (_bootType == EFX_Bootrom.BootTypeEnum._Iscsi)
                                                 ? IscsiBootState.Booting : IscsiBootState.NotBooting;
 
                             return _bootState == IscsiBootState.Booting;
@@ -1385,7 +1385,7 @@ namespace Velnedor.Efx
             {
                 if (!IsCacheValid)
                 {
-                    return EFX_Port.LinkDuplexEnum.DUPLEX_HALF;
+                    return EFX_Port.LinkDuplexEnum._HalfDuplex;
                 }
                 return _linkDuplex;
             }
@@ -3556,7 +3556,7 @@ namespace Velnedor.Efx
             {
                 DateTime timeout = DateTime.Now.Add(new TimeSpan(0, 0, 20));
                 _port.Refresh();
-                while ((_port.FirmwareStatus != EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_ABORTED)
+                while ((_port.FirmwareStatus != EFX_Port.FirmwareStatusEnum._Aborted)
                        && (timeout > DateTime.Now))
                 {
                     Thread.Sleep(1000);
@@ -3569,7 +3569,7 @@ namespace Velnedor.Efx
             }
 
             wp.MessageFormatAppend("Aborted");
-            wp.Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_ABORTED;
+            wp.Status = EFX_Port.FirmwareStatusEnum._Aborted;
         }
 
         /// <summary>
@@ -3612,7 +3612,7 @@ namespace Velnedor.Efx
             }
 
             // Operations start as COMPLETED, and any failure below replaces that status.
-            wp.Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED;
+            wp.Status = EFX_Port.FirmwareStatusEnum._Success;
 
             uint stagingSize;
             if (!StagingReset(wp, false, out stagingSize))
@@ -3642,7 +3642,7 @@ namespace Velnedor.Efx
                 }
                 else
                 {
-                    PollStatus(wp, "Erasing ROM", EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_ERASING_ROM);
+                    PollStatus(wp, "Erasing ROM", EFX_Port.FirmwareStatusEnum._Erasing);
                 }
             }
 
@@ -3661,7 +3661,7 @@ namespace Velnedor.Efx
                 return;
             }
 
-            wp.Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED;
+            wp.Status = EFX_Port.FirmwareStatusEnum._Success;
 
             uint stagingSize;
             if (!StagingReset(wp, false, out stagingSize))
@@ -3693,7 +3693,7 @@ namespace Velnedor.Efx
                 return;
             }
 
-            wp.Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED;
+            wp.Status = EFX_Port.FirmwareStatusEnum._Success;
 
             uint stagingSize;
             if (!StagingReset(wp, false, out stagingSize))
@@ -3725,7 +3725,7 @@ namespace Velnedor.Efx
                 return;
             }
 
-            wp.Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED;
+            wp.Status = EFX_Port.FirmwareStatusEnum._Success;
 
             uint stagingSize;
             if (!StagingReset(wp, false, out stagingSize))
@@ -3749,7 +3749,7 @@ namespace Velnedor.Efx
                 return;
             }
 
-            wp.Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED;
+            wp.Status = EFX_Port.FirmwareStatusEnum._Success;
 
             uint stagingSize;
             if (!StagingReset(wp, false, out stagingSize))
@@ -3786,7 +3786,7 @@ namespace Velnedor.Efx
 
         private void UploadBootRom(WorkerParam wp)
         {
-            wp.Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED;
+            wp.Status = EFX_Port.FirmwareStatusEnum._Success;
 
             if (wp.Store == null)
             {
@@ -3820,7 +3820,7 @@ namespace Velnedor.Efx
                 return;
             }
 
-            if (!PollStatus(wp, "Reading ROM", EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_READING_ROM))
+            if (!PollStatus(wp, "Reading ROM", EFX_Port.FirmwareStatusEnum._Reading))
             {
                 return;
             }
@@ -3842,7 +3842,7 @@ namespace Velnedor.Efx
 
         private void UploadPhy(WorkerParam wp)
         {
-            wp.Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED;
+            wp.Status = EFX_Port.FirmwareStatusEnum._Success;
 
             if (wp.Store == null)
             {
@@ -3874,7 +3874,7 @@ namespace Velnedor.Efx
                 return;
             }
 
-            if (!PollStatus(wp, "Saving current PHY", EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_READING_ROM))
+            if (!PollStatus(wp, "Saving current PHY", EFX_Port.FirmwareStatusEnum._Reading))
             {
                 return;
             }
@@ -3912,7 +3912,7 @@ namespace Velnedor.Efx
                     if (!Target.Ping())
                     {
                         wp.MessageFormatAppend("Connection lost");
-                        wp.Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_IDLE;
+                        wp.Status = EFX_Port.FirmwareStatusEnum._Initializing;
                         return false;
                     }
                     Thread.Sleep(1000);
@@ -3921,7 +3921,7 @@ namespace Velnedor.Efx
                 if (_port.LastAsyncCompletion != 0)
                 {
                     wp.MessageFormatAppend("Unable to refresh this network adapter");
-                    wp.Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_IDLE;
+                    wp.Status = EFX_Port.FirmwareStatusEnum._Initializing;
                     return false;
                 }
 
@@ -3929,12 +3929,12 @@ namespace Velnedor.Efx
                 wp.NotifyProgress();
             }
             while ((_port.FirmwareStatus == expected) ||
-                   (_port.FirmwareStatus == EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_IDLE));
+                   (_port.FirmwareStatus == EFX_Port.FirmwareStatusEnum._Initializing));
 
             // Aborting or aborted firmware is awaited and reported as aborted rather than as an
             // error message.
-            if ((_port.FirmwareStatus == EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_ABORTED) ||
-                (_port.FirmwareStatus == EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_ABORTING))
+            if ((_port.FirmwareStatus == EFX_Port.FirmwareStatusEnum._Aborted) ||
+                (_port.FirmwareStatus == EFX_Port.FirmwareStatusEnum._Aborting))
             {
                 WaitForAbort(wp);
                 return false;
@@ -3949,7 +3949,7 @@ namespace Velnedor.Efx
                 wp.MessageFormatAppend("Adapter error, cannot continue.\r\n({0})", wp.Status);
             }
 
-            return _port.FirmwareStatus == EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED;
+            return _port.FirmwareStatus == EFX_Port.FirmwareStatusEnum._Success;
         }
 
         /// <summary>
@@ -3965,7 +3965,7 @@ namespace Velnedor.Efx
                 return;
             }
 
-            wp.Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED;
+            wp.Status = EFX_Port.FirmwareStatusEnum._Success;
             wp.SetProgressBase();
 
             if (length == 0 || image == null)
@@ -4002,8 +4002,8 @@ namespace Velnedor.Efx
 
                 _port.Refresh();
                 // An abort is checked between chunks, so a partial image is never stored.
-                if ((_port.FirmwareStatus == EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_ABORTED) ||
-                    (_port.FirmwareStatus == EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_ABORTING))
+                if ((_port.FirmwareStatus == EFX_Port.FirmwareStatusEnum._Aborted) ||
+                    (_port.FirmwareStatus == EFX_Port.FirmwareStatusEnum._Aborting))
                 {
                     WaitForAbort(wp);
                     return;
@@ -4083,7 +4083,7 @@ namespace Velnedor.Efx
 
             wp.ProgressOffset(100);
 
-            PollStatus(wp, message, EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_BUSY);
+            PollStatus(wp, message, EFX_Port.FirmwareStatusEnum._Writing);
         }
 
         #endregion
@@ -4172,7 +4172,7 @@ namespace Velnedor.Efx
                 Progress = progress;
                 Completion = complete;
 
-                Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED;
+                Status = EFX_Port.FirmwareStatusEnum._Success;
 
                 _completionMessage = new StringBuilder();
                 ProgressCount = 0;
@@ -4216,7 +4216,7 @@ namespace Velnedor.Efx
             internal void FailureMessageFormatAppend(string fmt, params object[] p)
             {
                 _completionMessage.AppendFormat(fmt, p);
-                Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_FAILED;
+                Status = EFX_Port.FirmwareStatusEnum._Failure;
             }
 
             internal void FailureMessageAppend(uint cc, string fmt, params object[] p)
@@ -4234,7 +4234,7 @@ namespace Velnedor.Efx
                 // non-zero code.
                 if (cc != 0)
                 {
-                    Status = EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_FAILED;
+                    Status = EFX_Port.FirmwareStatusEnum._Failure;
                 }
             }
 
@@ -4288,7 +4288,7 @@ namespace Velnedor.Efx
             {
                 // A successful completion passes an empty message, discarding any notes appended
                 // along the way.
-                if (wp.Status == EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED)
+                if (wp.Status == EFX_Port.FirmwareStatusEnum._Success)
                 {
                     wp.Completion(string.Empty, true);
                 }
@@ -4323,7 +4323,7 @@ namespace Velnedor.Efx
             {
                 get
                 {
-                    return (Status == EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_ABORTED);
+                    return (Status == EFX_Port.FirmwareStatusEnum._Aborted);
                 }
             }
 
@@ -4334,7 +4334,7 @@ namespace Velnedor.Efx
             {
                 get
                 {
-                    return (Status != EFX_Port.FirmwareStatusEnum.FIRMWARE_STATUS_COMPLETED);
+                    return (Status != EFX_Port.FirmwareStatusEnum._Success);
                 }
             }
         }
