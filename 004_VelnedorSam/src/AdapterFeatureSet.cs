@@ -1141,11 +1141,11 @@ namespace Velnedor.Sam
         {
             get
             {
-                if (Ipv4Offload == EFX_NetworkAdapter.IPChksumOffv4Enum.Disabled)
+                if (Ipv4Offload == EFX_NetworkAdapter.IPChksumOffv4Enum._Disabled)
                 {
                     return System.Windows.Forms.CheckState.Unchecked;
                 }
-                else if (Ipv4Offload == EFX_NetworkAdapter.IPChksumOffv4Enum.TxRx)
+                else if (Ipv4Offload == EFX_NetworkAdapter.IPChksumOffv4Enum._TxRxEnabled)
                 {
                     return System.Windows.Forms.CheckState.Checked;
                 }
@@ -1159,8 +1159,8 @@ namespace Velnedor.Sam
                 if (value != System.Windows.Forms.CheckState.Indeterminate)
                 {
                     Ipv4Offload = (value == System.Windows.Forms.CheckState.Checked) ?
-                        EFX_NetworkAdapter.IPChksumOffv4Enum.TxRx :
-                        EFX_NetworkAdapter.IPChksumOffv4Enum.Disabled;
+                        EFX_NetworkAdapter.IPChksumOffv4Enum._TxRxEnabled :
+                        EFX_NetworkAdapter.IPChksumOffv4Enum._Disabled;
                 }
             }
         }
@@ -1180,7 +1180,7 @@ namespace Velnedor.Sam
                 // this point gets the transmit-only text. Because this runs only in the
                 // Indeterminate state, that value is never Disabled or TxRx.
                 sb.AppendFormat(Resources.strChecksumOffloadState, Resources.strIP);
-                if (Ipv4Offload == EFX_NetworkAdapter.IPChksumOffv4Enum.RxOnly)
+                if (Ipv4Offload == EFX_NetworkAdapter.IPChksumOffv4Enum._RxEnabled)
                 {
                     sb.AppendFormat(Resources.strChecksumsAreVerifiedOnReceiptButNotGeneratedOnTransmitFmt, Resources.strIPv4);
                 }
@@ -1203,11 +1203,11 @@ namespace Velnedor.Sam
             {
                 if (!SupportsIPv6)
                 {
-                    if (Tcpv4Offload == EFX_NetworkAdapter.TCPChksumOffv4Enum.Disabled)
+                    if (Tcpv4Offload == EFX_NetworkAdapter.TCPChksumOffv4Enum._Disabled)
                     {
                         return System.Windows.Forms.CheckState.Unchecked;
                     }
-                    else if (Tcpv4Offload == EFX_NetworkAdapter.TCPChksumOffv4Enum.TxRx)
+                    else if (Tcpv4Offload == EFX_NetworkAdapter.TCPChksumOffv4Enum._TxRxEnabled)
                     {
                         return System.Windows.Forms.CheckState.Checked;
                     }
@@ -1216,13 +1216,13 @@ namespace Velnedor.Sam
                         return System.Windows.Forms.CheckState.Indeterminate;
                     }
                 }
-                if ((Tcpv4Offload == EFX_NetworkAdapter.TCPChksumOffv4Enum.Disabled) &&
-                    (Tcpv6Offload == EFX_NetworkAdapter.TCPChksumOffv6Enum.Disabled))
+                if ((Tcpv4Offload == EFX_NetworkAdapter.TCPChksumOffv4Enum._Disabled) &&
+                    (Tcpv6Offload == EFX_NetworkAdapter.TCPChksumOffv6Enum._Disabled))
                 {
                     return System.Windows.Forms.CheckState.Unchecked;
                 }
-                else if ((Tcpv4Offload == EFX_NetworkAdapter.TCPChksumOffv4Enum.TxRx) &&
-                    (Tcpv6Offload == EFX_NetworkAdapter.TCPChksumOffv6Enum.TxRx))
+                else if ((Tcpv4Offload == EFX_NetworkAdapter.TCPChksumOffv4Enum._TxRxEnabled) &&
+                    (Tcpv6Offload == EFX_NetworkAdapter.TCPChksumOffv6Enum._TxRxEnabled))
                 {
                     return System.Windows.Forms.CheckState.Checked;
                 }
@@ -1238,15 +1238,15 @@ namespace Velnedor.Sam
                     return;
                 }
                 Tcpv4Offload = (value == System.Windows.Forms.CheckState.Checked) ?
-                    EFX_NetworkAdapter.TCPChksumOffv4Enum.TxRx :
-                    EFX_NetworkAdapter.TCPChksumOffv4Enum.Disabled;
+                    EFX_NetworkAdapter.TCPChksumOffv4Enum._TxRxEnabled :
+                    EFX_NetworkAdapter.TCPChksumOffv4Enum._Disabled;
                 // TCPv6 is written only when IPv6 is supported. Otherwise it keeps its old value,
                 // which the getter then ignores.
                 if (SupportsIPv6)
                 {
                     Tcpv6Offload = (value == System.Windows.Forms.CheckState.Checked) ?
-                        EFX_NetworkAdapter.TCPChksumOffv6Enum.TxRx :
-                        EFX_NetworkAdapter.TCPChksumOffv6Enum.Disabled;
+                        EFX_NetworkAdapter.TCPChksumOffv6Enum._TxRxEnabled :
+                        EFX_NetworkAdapter.TCPChksumOffv6Enum._Disabled;
                 }
             }
         }
@@ -1267,16 +1267,16 @@ namespace Velnedor.Sam
                 // IPv6 is supported. Values outside the four listed cases add nothing.
                 switch (Tcpv4Offload)
                 {
-                    case EFX_NetworkAdapter.TCPChksumOffv4Enum.Disabled:
+                    case EFX_NetworkAdapter.TCPChksumOffv4Enum._Disabled:
                         sb.AppendFormat(Resources.strChecksumOffloadingIsDisabledFmt, Resources.strTCPv4);
                         break;
-                    case EFX_NetworkAdapter.TCPChksumOffv4Enum.RxOnly:
+                    case EFX_NetworkAdapter.TCPChksumOffv4Enum._RxEnabled:
                         sb.AppendFormat(Resources.strChecksumsAreVerifiedOnReceiptButNotGeneratedOnTransmitFmt, Resources.strTCPv4);
                         break;
-                    case EFX_NetworkAdapter.TCPChksumOffv4Enum.TxOnly:
+                    case EFX_NetworkAdapter.TCPChksumOffv4Enum._TxEnabled:
                         sb.AppendFormat(Resources.strChecksumsAreGeneratedOnTransmitButNotVerifiedOnReceiptFmt, Resources.strTCPv4);
                         break;
-                    case EFX_NetworkAdapter.TCPChksumOffv4Enum.TxRx:
+                    case EFX_NetworkAdapter.TCPChksumOffv4Enum._TxRxEnabled:
                         sb.AppendFormat(Resources.strChecksumsAreGeneratedOnTransmitAndVerifiedOnReceiptFmt, Resources.strTCPv4);
                         break;
                 }
@@ -1284,16 +1284,16 @@ namespace Velnedor.Sam
                 {
                     switch (Tcpv6Offload)
                     {
-                        case EFX_NetworkAdapter.TCPChksumOffv6Enum.Disabled:
+                        case EFX_NetworkAdapter.TCPChksumOffv6Enum._Disabled:
                             sb.AppendFormat(Resources.strChecksumOffloadingIsDisabledFmt, Resources.strTCPv6);
                             break;
-                        case EFX_NetworkAdapter.TCPChksumOffv6Enum.RxOnly:
+                        case EFX_NetworkAdapter.TCPChksumOffv6Enum._RxEnabled:
                             sb.AppendFormat(Resources.strChecksumsAreVerifiedOnReceiptButNotGeneratedOnTransmitFmt, Resources.strTCPv6);
                             break;
-                        case EFX_NetworkAdapter.TCPChksumOffv6Enum.TxOnly:
+                        case EFX_NetworkAdapter.TCPChksumOffv6Enum._TxEnabled:
                             sb.AppendFormat(Resources.strChecksumsAreGeneratedOnTransmitButNotVerifiedOnReceiptFmt, Resources.strTCPv6);
                             break;
-                        case EFX_NetworkAdapter.TCPChksumOffv6Enum.TxRx:
+                        case EFX_NetworkAdapter.TCPChksumOffv6Enum._TxRxEnabled:
                             sb.AppendFormat(Resources.strChecksumsAreGeneratedOnTransmitAndVerifiedOnReceiptFmt, Resources.strTCPv6);
                             break;
                     }
@@ -1312,11 +1312,11 @@ namespace Velnedor.Sam
             {
                 if (!SupportsIPv6)
                 {
-                    if (Udpv4Offload == EFX_NetworkAdapter.UDPChksumOffv4Enum.Disabled)
+                    if (Udpv4Offload == EFX_NetworkAdapter.UDPChksumOffv4Enum._Disabled)
                     {
                         return System.Windows.Forms.CheckState.Unchecked;
                     }
-                    else if (Udpv4Offload == EFX_NetworkAdapter.UDPChksumOffv4Enum.TxRx)
+                    else if (Udpv4Offload == EFX_NetworkAdapter.UDPChksumOffv4Enum._TxRxEnabled)
                     {
                         return System.Windows.Forms.CheckState.Checked;
                     }
@@ -1325,13 +1325,13 @@ namespace Velnedor.Sam
                         return System.Windows.Forms.CheckState.Indeterminate;
                     }
                 }
-                if ((Udpv4Offload == EFX_NetworkAdapter.UDPChksumOffv4Enum.Disabled) &&
-                    (Udpv6Offload == EFX_NetworkAdapter.UDPChksumOffv6Enum.Disabled))
+                if ((Udpv4Offload == EFX_NetworkAdapter.UDPChksumOffv4Enum._Disabled) &&
+                    (Udpv6Offload == EFX_NetworkAdapter.UDPChksumOffv6Enum._Disabled))
                 {
                     return System.Windows.Forms.CheckState.Unchecked;
                 }
-                else if ((Udpv4Offload == EFX_NetworkAdapter.UDPChksumOffv4Enum.TxRx) &&
-                    (Udpv6Offload == EFX_NetworkAdapter.UDPChksumOffv6Enum.TxRx))
+                else if ((Udpv4Offload == EFX_NetworkAdapter.UDPChksumOffv4Enum._TxRxEnabled) &&
+                    (Udpv6Offload == EFX_NetworkAdapter.UDPChksumOffv6Enum._TxRxEnabled))
                 {
                     return System.Windows.Forms.CheckState.Checked;
                 }
@@ -1347,14 +1347,14 @@ namespace Velnedor.Sam
                     return;
                 }
                 Udpv4Offload = (value == System.Windows.Forms.CheckState.Checked) ?
-                    EFX_NetworkAdapter.UDPChksumOffv4Enum.TxRx :
-                    EFX_NetworkAdapter.UDPChksumOffv4Enum.Disabled;
+                    EFX_NetworkAdapter.UDPChksumOffv4Enum._TxRxEnabled :
+                    EFX_NetworkAdapter.UDPChksumOffv4Enum._Disabled;
                 // UDPv6 is left untouched when IPv6 is unsupported.
                 if (SupportsIPv6)
                 {
                     Udpv6Offload = (value == System.Windows.Forms.CheckState.Checked) ?
-                        EFX_NetworkAdapter.UDPChksumOffv6Enum.TxRx :
-                        EFX_NetworkAdapter.UDPChksumOffv6Enum.Disabled;
+                        EFX_NetworkAdapter.UDPChksumOffv6Enum._TxRxEnabled :
+                        EFX_NetworkAdapter.UDPChksumOffv6Enum._Disabled;
                 }
             }
         }
@@ -1373,16 +1373,16 @@ namespace Velnedor.Sam
                 sb.AppendFormat(Resources.strChecksumOffloadState, Resources.strUDP);
                 switch (Udpv4Offload)
                 {
-                    case EFX_NetworkAdapter.UDPChksumOffv4Enum.Disabled:
+                    case EFX_NetworkAdapter.UDPChksumOffv4Enum._Disabled:
                         sb.AppendFormat(Resources.strChecksumOffloadingIsDisabledFmt, Resources.strUDPv4);
                         break;
-                    case EFX_NetworkAdapter.UDPChksumOffv4Enum.RxOnly:
+                    case EFX_NetworkAdapter.UDPChksumOffv4Enum._RxEnabled:
                         sb.AppendFormat(Resources.strChecksumsAreVerifiedOnReceiptButNotGeneratedOnTransmitFmt, Resources.strUDPv4);
                         break;
-                    case EFX_NetworkAdapter.UDPChksumOffv4Enum.TxOnly:
+                    case EFX_NetworkAdapter.UDPChksumOffv4Enum._TxEnabled:
                         sb.AppendFormat(Resources.strChecksumsAreGeneratedOnTransmitButNotVerifiedOnReceiptFmt, Resources.strUDPv4);
                         break;
-                    case EFX_NetworkAdapter.UDPChksumOffv4Enum.TxRx:
+                    case EFX_NetworkAdapter.UDPChksumOffv4Enum._TxRxEnabled:
                         sb.AppendFormat(Resources.strChecksumsAreGeneratedOnTransmitAndVerifiedOnReceiptFmt, Resources.strUDPv4);
                         break;
                 }
@@ -1390,16 +1390,16 @@ namespace Velnedor.Sam
                 {
                     switch (Udpv6Offload)
                     {
-                        case EFX_NetworkAdapter.UDPChksumOffv6Enum.Disabled:
+                        case EFX_NetworkAdapter.UDPChksumOffv6Enum._Disabled:
                             sb.AppendFormat(Resources.strChecksumOffloadingIsDisabledFmt, Resources.strUDPv6);
                             break;
-                        case EFX_NetworkAdapter.UDPChksumOffv6Enum.RxOnly:
+                        case EFX_NetworkAdapter.UDPChksumOffv6Enum._RxEnabled:
                             sb.AppendFormat(Resources.strChecksumsAreVerifiedOnReceiptButNotGeneratedOnTransmitFmt, Resources.strUDPv6);
                             break;
-                        case EFX_NetworkAdapter.UDPChksumOffv6Enum.TxOnly:
+                        case EFX_NetworkAdapter.UDPChksumOffv6Enum._TxEnabled:
                             sb.AppendFormat(Resources.strChecksumsAreGeneratedOnTransmitButNotVerifiedOnReceiptFmt, Resources.strUDPv6);
                             break;
-                        case EFX_NetworkAdapter.UDPChksumOffv6Enum.TxRx:
+                        case EFX_NetworkAdapter.UDPChksumOffv6Enum._TxRxEnabled:
                             sb.AppendFormat(Resources.strChecksumsAreGeneratedOnTransmitAndVerifiedOnReceiptFmt, Resources.strUDPv6);
                             break;
                     }

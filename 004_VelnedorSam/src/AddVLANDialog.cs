@@ -4,10 +4,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using Velnedor.Sam.Api;
 using Microsoft.ManagementConsole;
-using Velnedor.Sam.Utils;
-using Velnedor.Sam.Utils.Controls;
+using static Velnedor.Sam.Utils;
 
 namespace Velnedor.Sam
 {

@@ -20,7 +20,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return (BootType == EFX_Bootrom.BootTypeEnum.PXE);
+                return (BootType == EFX_Bootrom.BootTypeEnum._Pxe);
             }
         }
 
@@ -73,7 +73,7 @@ namespace Velnedor.Sam
                 }
                 else
                 {
-                    return EFX_Bootrom.LinkSpeedEnum.AUTO;
+                    return EFX_Bootrom.LinkSpeedEnum._Auto;
                 }
             }
         }
@@ -87,7 +87,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return (LinkSpeed == EFX_Bootrom.LinkSpeedEnum.AUTO);
+                return (LinkSpeed == EFX_Bootrom.LinkSpeedEnum._Auto);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return (LinkSpeed == EFX_Bootrom.LinkSpeedEnum.SPEED_10G);
+                return (LinkSpeed == EFX_Bootrom.LinkSpeedEnum._10g);
             }
         }
 
@@ -103,7 +103,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return (LinkSpeed == EFX_Bootrom.LinkSpeedEnum.SPEED_1G);
+                return (LinkSpeed == EFX_Bootrom.LinkSpeedEnum._1g);
             }
         }
 
@@ -111,7 +111,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return (LinkSpeed == EFX_Bootrom.LinkSpeedEnum.SPEED_100M);
+                return (LinkSpeed == EFX_Bootrom.LinkSpeedEnum._100m);
             }
         }
 
@@ -823,13 +823,13 @@ namespace Velnedor.Sam
 
                     return Wgpxe.sfgpxe_init_sam_with_subtype(
                         _deviceid,
-                        (int)_portNumber,
+                        _portNumber,
                         _subType,
                         cfg,
                         _blockSize,
                         dynCfg,
                         _dynBlockSize,
-                        Wgpxe.LogType.StdOut);
+                        Wgpxe.LogType.sfgpxe_lt_normal);
                 }
             }
             catch (ManagementException)

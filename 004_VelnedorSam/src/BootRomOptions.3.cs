@@ -625,13 +625,13 @@ namespace Velnedor.Sam
             }
             else // legacy system with no boot type in bootrom
             {
-                v = BootTypeEnum.Disabled;
+                v = BootTypeEnum._Disable;
             }
 
             // Boot types at or beyond the table length map to "Unknown", so a firmware byte
             // outside the known values never indexes past the array.
             return bootTypeStrings[(int) (v >= (BootTypeEnum) bootTypeStrings.Length
-                                              ? (BootTypeEnum.Unknown)
+                                              ? (BootTypeEnum)(bootTypeStrings.Length - 1)
                                               : v)];
         }
 
@@ -716,7 +716,7 @@ namespace Velnedor.Sam
                                                      port.PciFunctionNumber,
                                                      port.FirmwareControllerSubType,
                                                      data, _blockSize,
-                                                     null, 0, Wgpxe.LogType.LOG_TYPE_NONE);
+                                                     null, 0, Wgpxe.LogType.sfgpxe_lt_silent);
 
                 if (Wgpxe.gpxe_boot_type_supported(tmpCtxt) != 0)
                 {
@@ -724,12 +724,12 @@ namespace Velnedor.Sam
                 }
                 else // legacy system with no boot type in bootrom
                 {
-                    bootType = (byte)BootTypeEnum.Disabled;
+                    bootType = (byte)BootTypeEnum._Disable;
                 }
 
                 // Only ports set to iSCSI boot are listed, because ranking applies only to
                 // multipath iSCSI boot.
-                if (bootType == (byte) BootTypeEnum.Iscsi)
+                if (bootType == (byte) BootTypeEnum._Iscsi)
                 {
                     InsertIntoList(port, PortMpioRank(tmpCtxt), PortBootType(tmpCtxt));
                 }

@@ -183,14 +183,42 @@ namespace Velnedor.Sam
         {
             // Only one image radio button is expected to be checked. They are tested in this
             // order: All, PXE, UEFI, and anything else counts as Disable.
-            if (imageAll.GetChecked()) type = Wgpxe.boot_image.SFGPXE_BOOT_IMAGE_ALL;
-            else if (imagePxe.GetChecked()) type = Wgpxe.boot_image.SFGPXE_BOOT_IMAGE_PXE;
-            else if (imageEfi.GetChecked()) type = Wgpxe.boot_image.SFGPXE_BOOT_IMAGE_UEFI;
-            else type = Wgpxe.boot_image.SFGPXE_BOOT_IMAGE_DISABLE;
+            if (imageAll.GetChecked()) type = Wgpxe.boot_image._UEFI_OptionROM;
+            else if (imagePxe.GetChecked()) type = Wgpxe.boot_image._OptionROM;
+            else if (imageEfi.GetChecked()) type = Wgpxe.boot_image._UEFI;
+            else type = Wgpxe.boot_image._DISABLED;
 
             // A change to any of the four radio buttons counts as dirty, including switching to
             // None.
             return IsDirty(imageAll) || IsDirty(imagePxe) || IsDirty(imageEfi) || IsDirty(imageNone);
+        }
+
+        private bool IsBootTypeDirty(out WMI.EFX.EFX_Bootrom.BootTypeEnum type)
+        {
+            if (bootIscsi.GetChecked()) type = WMI.EFX.EFX_Bootrom.BootTypeEnum._Iscsi;
+            else if (bootPxe.GetChecked()) type = WMI.EFX.EFX_Bootrom.BootTypeEnum._Pxe;
+            else type = WMI.EFX.EFX_Bootrom.BootTypeEnum._Disable;
+
+            return IsDirty(bootDisabled) || IsDirty(bootPxe) || IsDirty(bootIscsi);
+        }
+
+        private bool IsLinkSpeedDirty(out WMI.EFX.EFX_Bootrom.LinkSpeedEnum speed)
+        {
+            if (link10g.GetChecked()) speed = WMI.EFX.EFX_Bootrom.LinkSpeedEnum._10g;
+            else if (link1g.GetChecked()) speed = WMI.EFX.EFX_Bootrom.LinkSpeedEnum._1g;
+            else if (link100m.GetChecked()) speed = WMI.EFX.EFX_Bootrom.LinkSpeedEnum._100m;
+            else speed = WMI.EFX.EFX_Bootrom.LinkSpeedEnum._Auto;
+
+            return IsDirty(linkAuto) || IsDirty(link10g) || IsDirty(link1g) || IsDirty(link100m);
+        }
+
+        private bool IsChapDirty(out WMI.EFX.EFX_Bootrom.ChapEnum initChap, out WMI.EFX.EFX_Bootrom.MutualChapEnum targetChap)
+        {
+            // One-way and mutual CHAP both turn initiator CHAP on; only mutual turns on target CHAP.
+            initChap = chapDisabled.GetChecked() ? WMI.EFX.EFX_Bootrom.ChapEnum._No : WMI.EFX.EFX_Bootrom.ChapEnum._Yes;
+            targetChap = mutualChap.GetChecked() ? WMI.EFX.EFX_Bootrom.MutualChapEnum._Yes : WMI.EFX.EFX_Bootrom.MutualChapEnum._No;
+
+            return IsDirty(chapDisabled) || IsDirty(chapAuthentication) || IsDirty(mutualChap);
         }
 
         private bool IsFunctionMsixDirty()
@@ -261,7 +289,7 @@ namespace Velnedor.Sam
             int icc;
             var ctxt = Wgpxe.sfgpxe_init_sam_with_subtype(port.GetVendorDeviceId(),
                 port.PciFunctionNumber, port.FirmwareControllerSubType,
-                mpioArray, mpioArray.Length, null, 0, Wgpxe.LogType.LOG_TYPE_INVALID);
+                mpioArray, mpioArray.Length, null, 0, Wgpxe.LogType.sfgpxe_lt_silent);
 
             if (Wgpxe.gpxe_mpio_priority_supported(_ctxt) != 0)            
                 icc = Wgpxe.gpxe_mpio_priority_set(ctxt, iRank);
@@ -470,7 +498,7 @@ namespace Velnedor.Sam
                 {
                     ProgressInc();
                     if (Wgpxe.gpxe_initiator_dhcp_supported(_ctxt) != 0) {
-                        var val = dhcpInitiator.GetChecked() ? WMI.EFX.EFX_Bootrom.InitiatorDhcpEnum.Enabled : WMI.EFX.EFX_Bootrom.InitiatorDhcpEnum.Disabled;
+                        var val = dhcpInitiator.GetChecked() ? WMI.EFX.EFX_Bootrom.InitiatorDhcpEnum._Yes : WMI.EFX.EFX_Bootrom.InitiatorDhcpEnum._No;
                         HandleCC(Wgpxe.gpxe_initiator_dhcp_set(block, (byte)val), "Failed to set the iSCSI initiator DHCP setting", false);
                     } else {
                         ProgressInc();
@@ -527,7 +555,7 @@ namespace Velnedor.Sam
                 {
                     ProgressInc();
                     if (Wgpxe.gpxe_initiator_iqn_dhcp_supported(_ctxt) != 0) {
-                        var idhcp = initiatorNameDhcp.GetChecked() ? WMI.EFX.EFX_Bootrom.InitiatorIqnDhcpEnum.Enabled : WMI.EFX.EFX_Bootrom.InitiatorIqnDhcpEnum.Disabled;
+                        var idhcp = initiatorNameDhcp.GetChecked() ? WMI.EFX.EFX_Bootrom.InitiatorIqnDhcpEnum._Yes : WMI.EFX.EFX_Bootrom.InitiatorIqnDhcpEnum._No;
                         HandleCC(Wgpxe.gpxe_initiator_iqn_dhcp_set(block, (byte)idhcp), "Failed to change iSCSI initiator name DHCP setting", false);
                     } else {
                         ProgressInc();
@@ -553,7 +581,7 @@ namespace Velnedor.Sam
                 {
                     ProgressInc();
                     if (Wgpxe.gpxe_target_dhcp_supported(_ctxt) != 0) {                   
-                        var val = dhcpTarget.GetChecked() ? WMI.EFX.EFX_Bootrom.TargetDhcpEnum.Enabled : WMI.EFX.EFX_Bootrom.TargetDhcpEnum.Disabled;
+                        var val = dhcpTarget.GetChecked() ? WMI.EFX.EFX_Bootrom.TargetDhcpEnum._Yes : WMI.EFX.EFX_Bootrom.TargetDhcpEnum._No;
                         HandleCC(Wgpxe.gpxe_target_dhcp_set(block, (byte)val), "Failed to change iSCSI target DHCP setting", false);
                     } else {
                         ProgressInc();
@@ -778,9 +806,9 @@ namespace Velnedor.Sam
             {
                 port.IscsiBootable = bootIscsi.GetChecked() && !imageNone.GetChecked();
                 port.BootType = !imageNone.GetChecked() ?
-                    (bootIscsi.GetChecked() ? WMI.EFX.EFX_Bootrom.BootTypeEnum.Iscsi :
-                    (bootPxe.GetChecked() ? WMI.EFX.EFX_Bootrom.BootTypeEnum.Pxe : WMI.EFX.EFX_Bootrom.BootTypeEnum.Disabled))
-                    : WMI.EFX.EFX_Bootrom.BootTypeEnum.Disabled;
+                    (bootIscsi.GetChecked() ? WMI.EFX.EFX_Bootrom.BootTypeEnum._Iscsi :
+                    (bootPxe.GetChecked() ? WMI.EFX.EFX_Bootrom.BootTypeEnum._Pxe : WMI.EFX.EFX_Bootrom.BootTypeEnum._Disable))
+                    : WMI.EFX.EFX_Bootrom.BootTypeEnum._Disable;
             }
         }
 

@@ -732,7 +732,8 @@ namespace Velnedor.Sam
             // 
             this.generalTab.Controls.Add(this.flowLayoutPanel1);
             this.generalTab.Controls.Add(this.speedLabel);
-            this.errorProvider.SetIconPadding(this.generalTab, 2);
+            // No error icon padding on the tab pages: no error is set on a tab page, and Mono's ErrorProvider
+            // cannot attach to one (it adds its icon window to the TabControl, which takes only tab pages).
             this.generalTab.Location = new System.Drawing.Point(4, 23);
             this.generalTab.Name = "generalTab";
             this.generalTab.Padding = new System.Windows.Forms.Padding(3);
@@ -1052,7 +1053,6 @@ namespace Velnedor.Sam
             // initiatorTab
             // 
             this.initiatorTab.Controls.Add(this.initiatorGroup);
-            this.errorProvider.SetIconPadding(this.initiatorTab, 2);
             this.initiatorTab.Location = new System.Drawing.Point(4, 23);
             this.initiatorTab.Name = "initiatorTab";
             this.initiatorTab.Size = new System.Drawing.Size(562, 236);
@@ -1235,7 +1235,6 @@ namespace Velnedor.Sam
             // targetTab
             // 
             this.targetTab.Controls.Add(this.targetGroup);
-            this.errorProvider.SetIconPadding(this.targetTab, 2);
             this.targetTab.Location = new System.Drawing.Point(4, 23);
             this.targetTab.Name = "targetTab";
             this.targetTab.Size = new System.Drawing.Size(562, 236);
@@ -1402,7 +1401,6 @@ namespace Velnedor.Sam
             // chapTab
             // 
             this.chapTab.Controls.Add(this.chapGroup);
-            this.errorProvider.SetIconPadding(this.chapTab, 2);
             this.chapTab.Location = new System.Drawing.Point(4, 23);
             this.chapTab.Name = "chapTab";
             this.chapTab.Size = new System.Drawing.Size(562, 236);

@@ -464,7 +464,7 @@ namespace Velnedor.Sam
                     CheckWgpxe(Wgpxe.gpxe_boot_image_get(_ctxt, ref v));
                     return (Wgpxe.boot_image)v;
                 }
-                return Wgpxe.boot_image.disabled;
+                return Wgpxe.boot_image._DISABLED;
             }
         }
 
@@ -472,7 +472,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return BootImage == Wgpxe.boot_image.disabled;
+                return BootImage == Wgpxe.boot_image._DISABLED;
             }
         }
 
@@ -480,7 +480,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return BootImage == Wgpxe.boot_image.pxe;
+                return BootImage == Wgpxe.boot_image._OptionROM;
             }
         }
 
@@ -488,7 +488,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return BootImage == Wgpxe.boot_image.uefi;
+                return BootImage == Wgpxe.boot_image._UEFI;
             }
         }
 
@@ -496,7 +496,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return BootImage == Wgpxe.boot_image.pxe_uefi;
+                return BootImage == Wgpxe.boot_image._UEFI_OptionROM;
             }
         }
 
@@ -650,7 +650,7 @@ namespace Velnedor.Sam
                 }
                 // Unsupported boot type reads as DISABLED, so EfxBootDisabled is then true and
                 // EfxBootIscsi false.
-                return EFX_Bootrom.BootTypeEnum.DISABLED;
+                return EFX_Bootrom.BootTypeEnum._Disable;
             }
         }
 
@@ -658,7 +658,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return BootType == EFX_Bootrom.BootTypeEnum.DISABLED;
+                return BootType == EFX_Bootrom.BootTypeEnum._Disable;
             }
         }
 
@@ -666,7 +666,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return BootType == EFX_Bootrom.BootTypeEnum.ISCSI;
+                return BootType == EFX_Bootrom.BootTypeEnum._Iscsi;
             }
         }
 

@@ -227,7 +227,7 @@ namespace Velnedor.Sam
 						}
                                 	}
                                 	else
-                                	if (port.Phy.CableStatus[i] == PhyWrapper.CableStatusEnum.STATUS_SHORT || port.Phy.CableStatus[i] == PhyWrapper.CableStatusEnum.STATUS_INTER_PAIR_SHORT)
+                                	if (port.Phy.CableStatus[i] == PhyWrapper.CableStatusEnum.Intrapairshort || port.Phy.CableStatus[i] == PhyWrapper.CableStatusEnum.Interpairshort)
                                 	{
                                         	sb.AppendFormat("Pair short at {0}m", port.Phy.CableLength[i]);
                                 	}
@@ -269,7 +269,7 @@ namespace Velnedor.Sam
                         if (port != null)
                         {
                                 PhyWrapper.CableDiagsCompletionCode rc = port.PhyOnlineCableDiagnosticsImmediate();
-                                if (rc == PhyWrapper.CableDiagsCompletionCode.SUCCESS)
+                                if (rc == PhyWrapper.CableDiagsCompletionCode.Ok)
                                 {
                                         Application.DoEvents();
                                         // The phy is refreshed before RefreshDisplay reads its
@@ -321,7 +321,7 @@ namespace Velnedor.Sam
                         }
 
                         PhyWrapper.CableDiagsCompletionCode rc = (PhyWrapper.CableDiagsCompletionCode)e.Result;
-                        if (rc == PhyWrapper.CableDiagsCompletionCode.SUCCESS)
+                        if (rc == PhyWrapper.CableDiagsCompletionCode.Ok)
                         {
                                 // refresh display
                                 Port port = _target.FindPortById(_portId);
@@ -356,12 +356,12 @@ namespace Velnedor.Sam
                         {
 				// something is preventing the quiescence of this adapter 
 				// card, probably an iSCSI offload
-                                e.Result = PhyWrapper.CableDiagsCompletionCode.INVALID;
+                                e.Result = PhyWrapper.CableDiagsCompletionCode.CannotComplete;
                         }
 
 			// Any non-success sets this for the rest of the dialog's life, and EnableButtons then
 			// keeps the offline button disabled, so the failure note below is appended only once.
-			if ((PhyWrapper.CableDiagsCompletionCode)e.Result != PhyWrapper.CableDiagsCompletionCode.SUCCESS)
+			if ((PhyWrapper.CableDiagsCompletionCode)e.Result != PhyWrapper.CableDiagsCompletionCode.Ok)
 			{
 				_noOffline = true;
 			}

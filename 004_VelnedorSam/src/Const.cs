@@ -203,6 +203,22 @@ namespace Velnedor.Sam
         {
             return GroupTypeStr[(int)type];
         }
+
+        /// <summary>
+        /// The older detail pages' texts, indexed by the adapter's transmit/receive setting
+        /// (flow control and checksum offloads: 0 off, 1 transmit, 2 receive, 3 both) and by its
+        /// SpeedDuplexEnum value.
+        /// </summary>
+        internal static readonly string[] TxRxStrings = { "Disabled", "Transmit only", "Receive only", "Transmit and receive" };
+        /// <summary>
+        /// A WarnOn* setting: 0 the user has not chosen yet, 1 keep warning, 2 do not warn again.
+        /// </summary>
+        internal static bool ShowWarning(int warnSetting)
+        {
+            return warnSetting != 2;
+        }
+
+        internal static readonly string[] SpeedNegStrings = { "Auto-negotiated", "10M bits/sec, half duplex", "10M bits/sec, full duplex", "100M bits/sec, half duplex", "100M bits/sec, full duplex", "1G bits/sec, half duplex", "1G bits/sec, full duplex", "10G bits/sec, full duplex", "", "40G bits/sec, full duplex" };
         #endregion
 
         #region Invalid value constants

@@ -1,4 +1,3 @@
-using Velnedor.AdapterProperties;
 
 namespace Velnedor.Sam
 {

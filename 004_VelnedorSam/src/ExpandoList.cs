@@ -265,13 +265,15 @@ namespace Velnedor.Sam
             // the adapter panel below. Any other group type throws.
             switch (pg.GroupType)
             {
-                case EFX_PortGroup.GroupTypeEnum.Team:
+                case EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup:
+                case EFX_PortGroup.GroupTypeEnum._DynamicLinkAggregation:
+                case EFX_PortGroup.GroupTypeEnum._StaticLinkAggregation:
                     AddFTTeam(pg);
                     break;
-                case EFX_PortGroup.GroupTypeEnum.VLAN:
+                case EFX_PortGroup.GroupTypeEnum._VlanGroup:
                     AddVLANGroup(pg);
                     break;
-                case EFX_PortGroup.GroupTypeEnum.Single:
+                case EFX_PortGroup.GroupTypeEnum._Direct:
                     break;
                 default:
                     throw new NotImplementedException("Need to write support for group type "
@@ -329,7 +331,9 @@ namespace Velnedor.Sam
 
             switch (pg.GroupType)
             {
-                case EFX_PortGroup.GroupTypeEnum.Team:
+                case EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup:
+                case EFX_PortGroup.GroupTypeEnum._DynamicLinkAggregation:
+                case EFX_PortGroup.GroupTypeEnum._StaticLinkAggregation:
                     if (pg.Expando != null)
                     {
                         // Removing the panel from Controls unhooks its events; the using block
@@ -344,12 +348,12 @@ namespace Velnedor.Sam
                     }
                     break;
 
-                case EFX_PortGroup.GroupTypeEnum.VLAN:
+                case EFX_PortGroup.GroupTypeEnum._VlanGroup:
                     foreach (Vlan vl in pg.VLANs)
                         _vlanExpando.RemoveVLAN(vl);
                     break;
 
-                case EFX_PortGroup.GroupTypeEnum.Single:
+                case EFX_PortGroup.GroupTypeEnum._Direct:
                     break;
                 default:
                     throw new NotImplementedException(
@@ -372,11 +376,13 @@ namespace Velnedor.Sam
             // team this assumes the team's panel still exists.
             switch (pg.GroupType)
             {
-                case EFX_PortGroup.GroupTypeEnum.Team:
+                case EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup:
+                case EFX_PortGroup.GroupTypeEnum._DynamicLinkAggregation:
+                case EFX_PortGroup.GroupTypeEnum._StaticLinkAggregation:
                     pg.Expando.RemoveVLAN(vl);
                     break;
 
-                case EFX_PortGroup.GroupTypeEnum.VLAN:
+                case EFX_PortGroup.GroupTypeEnum._VlanGroup:
                     _vlanExpando.RemoveVLAN(vl);
                     break;
 
@@ -398,7 +404,7 @@ namespace Velnedor.Sam
             PortGroup pg = pp.Group;
             // Ports outside a team, or in a team whose panel is already gone, are left as they
             // are.
-            if (pg.GroupType == EFX_PortGroup.GroupTypeEnum.Team &&
+            if (Utilities.IsTeamType(pg.GroupType) &&
                 pg.Expando != null)
             {
                 pg.Expando.RemovePhysicalPort(pp);

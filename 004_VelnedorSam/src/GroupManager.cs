@@ -57,7 +57,7 @@ namespace Velnedor.Sam {
 			foreach (PortGroup pg in _groups) {
 				if (!pg.ThirdParty && !pg.IsVLAN && !pg.IsTeam) {
 					foreach (PhysicalPort pp in pg.Ports) {
-						if ( (pp.WmiState == ObjectState.State.Up) ||
+						if ( (pp.WmiState == ObjectState.State.OK) ||
 							(pp.WmiState == ObjectState.State.Down) ||
 							(pp.WmiState == ObjectState.State.Busy) )
 						{
@@ -74,7 +74,7 @@ namespace Velnedor.Sam {
 			foreach (PortGroup pg in _groups) {
 				if (!pg.ThirdParty && !pg.IsTeam) {
 					foreach (PhysicalPort pp in pg.Ports) {
-						if ((pp.WmiState == ObjectState.State.Up) ||
+						if ((pp.WmiState == ObjectState.State.OK) ||
 							(pp.WmiState == ObjectState.State.Down) ||
 							(pp.WmiState == ObjectState.State.Busy)) {
 							list.Add(pp);
@@ -124,7 +124,7 @@ namespace Velnedor.Sam {
 			get {
 				int count = 0;
 				foreach(PortGroup pg in _groups) {
-					if (pg.GroupType != EFX_PortGroup.GroupTypeEnum.Direct) count++;
+					if (pg.GroupType != EFX_PortGroup.GroupTypeEnum._Direct) count++;
 				}
 				return count;
 			}
@@ -262,7 +262,7 @@ namespace Velnedor.Sam {
 				}
 
 				// Skip direct connections that have no ports
-				if (wmiGroup.GroupType == EFX_PortGroup.GroupTypeEnum.Direct && wmiGroup.NumPortIds == 0) {
+				if (wmiGroup.GroupType == EFX_PortGroup.GroupTypeEnum._Direct && wmiGroup.NumPortIds == 0) {
 					continue;
 				}
 				
@@ -317,7 +317,7 @@ namespace Velnedor.Sam {
 			foreach (PhysicalPort pp in _ports) {
 				if (pp.PortId == id) {
 					// Add a port to the group if necessary
-					if (pg.GroupType == EFX_PortGroup.GroupTypeEnum.Expando) {
+					if (Utilities.IsTeamType(pg.GroupType)) {
 						pg.Expando.AddPort(pp, true);
 					}
 					return pp;
@@ -444,7 +444,7 @@ namespace Velnedor.Sam {
 				_eventLog.Log(EventLog.LogLevel.Major, string.Format(Sam.Properties.Resources.strStateNotFound, sender.Name));
 				return;
 			} 
-			if(prevState == ObjectState.State.NotFound && newState == ObjectState.State.Up) {
+			if(prevState == ObjectState.State.NotFound && newState == ObjectState.State.OK) {
 				_eventLog.Log(EventLog.LogLevel.Info, string.Format(Sam.Properties.Resources.strStateConnectionReestablished, sender.Name));
 				return;
 			}

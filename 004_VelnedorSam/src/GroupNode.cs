@@ -144,11 +144,11 @@ namespace Velnedor.Sam
             // Indexed by GroupTypeEnum cast to int, so the array must have a slot for every enum
             // value used here.
             _teamTypeStr = new String[5];
-            _teamTypeStr[(int)EFX_PortGroup.GroupTypeEnum.Nil] = String.Empty;
-            _teamTypeStr[(int)EFX_PortGroup.GroupTypeEnum.NIC] = String.Empty;
-            _teamTypeStr[(int)EFX_PortGroup.GroupTypeEnum.FT] = Properties.Resources.strFaultTolerant;
-            _teamTypeStr[(int)EFX_PortGroup.GroupTypeEnum.DLAG] = Properties.Resources.strDynamicLinkAggregation8023ad;
-            _teamTypeStr[(int)EFX_PortGroup.GroupTypeEnum.SLAG] = Properties.Resources.strStaticLinkAggregation;
+            _teamTypeStr[(int)EFX_PortGroup.GroupTypeEnum._Direct] = String.Empty;
+            _teamTypeStr[(int)EFX_PortGroup.GroupTypeEnum._VlanGroup] = String.Empty;
+            _teamTypeStr[(int)EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup] = Properties.Resources.strFaultTolerant;
+            _teamTypeStr[(int)EFX_PortGroup.GroupTypeEnum._DynamicLinkAggregation] = Properties.Resources.strDynamicLinkAggregation8023ad;
+            _teamTypeStr[(int)EFX_PortGroup.GroupTypeEnum._StaticLinkAggregation] = Properties.Resources.strStaticLinkAggregation;
         }
 
         // ----------------------------------------------------------------------------------------
@@ -801,19 +801,19 @@ namespace Velnedor.Sam
 
             switch (_status)
             {
-                case EFX_PortGroup.StatusEnum.Down:
+                case EFX_PortGroup.StatusEnum._Failed:
                     IconIndex = GetIconIndex(NodeBase.IconType.Down, _ndis);
                     break;
 
-                case EFX_PortGroup.StatusEnum.Critical:
+                case EFX_PortGroup.StatusEnum._Critical:
                     IconIndex = GetIconIndex(NodeBase.IconType.Critical, _ndis);
                     break;
 
-                case EFX_PortGroup.StatusEnum.Degraded:
+                case EFX_PortGroup.StatusEnum._Degraded:
                     IconIndex = GetIconIndex(NodeBase.IconType.Degraded, _ndis);
                     break;
 
-                case EFX_PortGroup.StatusEnum.Healthy:
+                case EFX_PortGroup.StatusEnum._FullyOperational:
                     IconIndex = GetIconIndex(NodeBase.IconType.Regular, _ndis);
                     break;
             }

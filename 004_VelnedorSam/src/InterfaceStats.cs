@@ -3,7 +3,6 @@ using System;
 using Velnedor.WMI.EFX;
 using Velnedor.WMI.CIMV2;
 
-using SyDev;
 
 namespace Velnedor.Sam
 {
@@ -20,6 +19,18 @@ namespace Velnedor.Sam
 			Qt2022c2 = 2,
 			Sfx7101 = 3,
 			Txc43128 = 4
+		}
+		/// <summary>
+		/// Index into the per-lane arrays (snr, snrMin, snrMax, sync, signal): lane A to D of the
+		/// connector's four pairs; MAX is their number.
+		/// </summary>
+		public enum LaneIndex
+		{
+			Connector0Pair0,
+			Connector0Pair1,
+			Connector0Pair2,
+			Connector0Pair3,
+			MAX
 		}
 		[Flags]
 		public enum Support
@@ -531,31 +542,31 @@ namespace Velnedor.Sam
 
 			// Only readings 1 to 255 are kept, so a lane with no valid reading keeps its previous
 			// value, or InvalidSNR.
-			if (phy.PmaPmdSnrA > 0 && phy.PmaPmdSnrA < 256)
+			if ((UInt64)phy.SignalToNoiseRatio_A > 0 && (UInt64)phy.SignalToNoiseRatio_A < 256)
 			{
-				snr[0] = phy.PmaPmdSnrA;
+				snr[0] = (UInt64)phy.SignalToNoiseRatio_A;
 				// snrMax starts at 0 and snrMin at InvalidSNR, so the first valid reading sets
 				// both.
-				snrMax[0] = snrMax[0] > phy.PmaPmdSnrA ? snrMax[0] : phy.PmaPmdSnrA;
-				snrMin[0] = snrMin[0] < phy.PmaPmdSnrA ? snrMin[0] : phy.PmaPmdSnrA;
+				snrMax[0] = snrMax[0] > (UInt64)phy.SignalToNoiseRatio_A ? snrMax[0] : (UInt64)phy.SignalToNoiseRatio_A;
+				snrMin[0] = snrMin[0] < (UInt64)phy.SignalToNoiseRatio_A ? snrMin[0] : (UInt64)phy.SignalToNoiseRatio_A;
 			}
-			if (phy.PmaPmdSnrB > 0 && phy.PmaPmdSnrB < 256)
+			if ((UInt64)phy.SignalToNoiseRatio_B > 0 && (UInt64)phy.SignalToNoiseRatio_B < 256)
 			{
-				snr[1] = phy.PmaPmdSnrB;
-				snrMax[1] = snrMax[1] > phy.PmaPmdSnrB ? snrMax[1] : phy.PmaPmdSnrB;
-				snrMin[1] = snrMin[1] < phy.PmaPmdSnrB ? snrMin[1] : phy.PmaPmdSnrB;
+				snr[1] = (UInt64)phy.SignalToNoiseRatio_B;
+				snrMax[1] = snrMax[1] > (UInt64)phy.SignalToNoiseRatio_B ? snrMax[1] : (UInt64)phy.SignalToNoiseRatio_B;
+				snrMin[1] = snrMin[1] < (UInt64)phy.SignalToNoiseRatio_B ? snrMin[1] : (UInt64)phy.SignalToNoiseRatio_B;
 			}
-			if (phy.PmaPmdSnrC > 0 && phy.PmaPmdSnrC < 256)
+			if ((UInt64)phy.SignalToNoiseRatio_C > 0 && (UInt64)phy.SignalToNoiseRatio_C < 256)
 			{
-				snr[2] = phy.PmaPmdSnrC;
-				snrMax[2] = snrMax[2] > phy.PmaPmdSnrC ? snrMax[2] : phy.PmaPmdSnrC;
-				snrMin[2] = snrMin[2] < phy.PmaPmdSnrC ? snrMin[2] : phy.PmaPmdSnrC;
+				snr[2] = (UInt64)phy.SignalToNoiseRatio_C;
+				snrMax[2] = snrMax[2] > (UInt64)phy.SignalToNoiseRatio_C ? snrMax[2] : (UInt64)phy.SignalToNoiseRatio_C;
+				snrMin[2] = snrMin[2] < (UInt64)phy.SignalToNoiseRatio_C ? snrMin[2] : (UInt64)phy.SignalToNoiseRatio_C;
 			}
-			if (phy.PmaPmdSnrD > 0 && phy.PmaPmdSnrD < 256)
+			if ((UInt64)phy.SignalToNoiseRatio_D > 0 && (UInt64)phy.SignalToNoiseRatio_D < 256)
 			{
-				snr[3] = phy.PmaPmdSnrD;
-				snrMax[3] = snrMax[3] > phy.PmaPmdSnrD ? snrMax[3] : phy.PmaPmdSnrD;
-				snrMin[3] = snrMin[3] < phy.PmaPmdSnrD ? snrMin[3] : phy.PmaPmdSnrD;
+				snr[3] = (UInt64)phy.SignalToNoiseRatio_D;
+				snrMax[3] = snrMax[3] > (UInt64)phy.SignalToNoiseRatio_D ? snrMax[3] : (UInt64)phy.SignalToNoiseRatio_D;
+				snrMin[3] = snrMin[3] < (UInt64)phy.SignalToNoiseRatio_D ? snrMin[3] : (UInt64)phy.SignalToNoiseRatio_D;
 			}
 		}
 		

@@ -580,7 +580,7 @@ namespace Velnedor.Sam
             NodeBase node = prov as NodeBase;
   
             // The wizard always starts with a fault-tolerant group type.
-            _wizard = new CreateTeamWizard(node.Target, EFX.EFX_PortGroup.GroupTypeEnum.FAULT_TOLERANT, null);
+            _wizard = new CreateTeamWizard(node.Target, EFX.EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup, null);
             _wizard.Tag = prov;
             // KeepOnTop is always false, so the wizard is never top-most.
             _wizard.TopMost = (KeepOnTop);
@@ -619,17 +619,12 @@ namespace Velnedor.Sam
         #endregion
 
         /// <summary>
-        /// Always false with writes ignored, so the reset confirmation is always shown.
+        /// Set by TopLevelControl.UTReset around its Reset call, so the reset confirmation is not shown.
         /// </summary>
         internal bool UTNoResetPrompt
         {
-            get
-            {
-                return false;
-            }
-            set
-            {
-            }
+            get;
+            set;
         }
         // Delete all teams and VLANs on the target, after confirmation.
         private void ResetTeams()

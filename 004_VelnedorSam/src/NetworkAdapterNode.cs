@@ -242,8 +242,8 @@ namespace Velnedor.Sam
         }
 
         /// <summary>
-        /// Works out the unusual state. When not in timeout, BadConfiguration or Initialising marks
-        /// the node unsafe. During a timeout, only an enabled or enabling adapter clears it.
+        /// Works out the unusual state. When not in timeout, _Deleting or _Initializing marks
+        /// the node unsafe. During a timeout, only a running or restarting adapter clears it.
         /// Without an adapter, a missing group means initialising.
         /// </summary>
         private bool HandleStrangeStates(Velnedor.Efx.NetworkAdapter na)
@@ -253,9 +253,9 @@ namespace Velnedor.Sam
             {
                 if (!IsTimeoutState)
                 {
-                    strangeState = (na.State == EFX_NetworkAdapter.StateEnum.BadConfiguration || na.State == EFX_NetworkAdapter.StateEnum.Initialising) ? StrangeStates.Unsafe : StrangeStates.None;
+                    strangeState = (na.State == EFX_NetworkAdapter.StateEnum._Deleting || na.State == EFX_NetworkAdapter.StateEnum._Initializing) ? StrangeStates.Unsafe : StrangeStates.None;
                 }
-                else if (na.State == EFX_NetworkAdapter.StateEnum.Enabled || na.State == EFX_NetworkAdapter.StateEnum.Enabling)
+                else if (na.State == EFX_NetworkAdapter.StateEnum._Running || na.State == EFX_NetworkAdapter.StateEnum._Restarting)
                 {
                     strangeState = StrangeStates.None;
                 }
@@ -654,7 +654,7 @@ namespace Velnedor.Sam
             // Start deleting a vlan
             // If this is going to be the last Vlan, warn the user that this action will end up in the team being deleted and ask for 
             // confirmation
-            if (_groupType == EFX_NetworkAdapter.GroupTypeEnum.GtPhysical)
+            if (_groupType == EFX_NetworkAdapter.GroupTypeEnum._Direct)
             {
                 Velnedor.Efx.Group gr = Target.FindGroupById(_groupType, _groupId);
                 if ((gr != null) && (gr.NetworkAdapterIdsCount == 1))
@@ -871,7 +871,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                if (_groupType != EFX_NetworkAdapter.GroupTypeEnum.GtPhysical)
+                if (_groupType != EFX_NetworkAdapter.GroupTypeEnum._Direct)
                     return MenuItemState.Hide;
 
                 return !BlockMenus ? MenuItemState.Show : MenuItemState.Grey;
@@ -899,7 +899,7 @@ namespace Velnedor.Sam
 
         MenuItemState IMenuCallback.SupportVlanSubMenu
         {
-            get { return _groupType == EFX_NetworkAdapter.GroupTypeEnum.GtPhysical ? (!TombStoned ? MenuItemState.Show : MenuItemState.Grey) : MenuItemState.Hide; }
+            get { return _groupType == EFX_NetworkAdapter.GroupTypeEnum._Direct ? (!TombStoned ? MenuItemState.Show : MenuItemState.Grey) : MenuItemState.Hide; }
         }
 
         private bool ShowingStats { get { return _statsWin != null; } }

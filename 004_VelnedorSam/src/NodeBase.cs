@@ -29,17 +29,23 @@ namespace Velnedor.Sam
 		protected enum IconType
 		{
 			/// <summary>
-			/// _max must stay last, because it is the size of each icon block in GetIconIndex.
+			/// _max must stay the last distinct value, because it is the size of each icon block in GetIconIndex.
 			/// Adding a member moves every later block in the image strip.
 			/// </summary>
-			Regular = 0, Missing, Down, Pause, Active, Degraded, Critical, _max
+			Regular = 0, Missing, Down, Pause, Active, Degraded, Critical, _max,
+			// The nodes' names for these icons
+			Connected = Regular, Disabled = Missing, MissingPort = Missing, Grey = Missing,
+			Unplugged = Down, LinkDown = Down, Red = Down,
+			Initialising = Pause, Timeout = Pause, TeamStandby = Pause, TeamActive = Active
 		}
 
 		Stopwatch _strangeTime = new Stopwatch();
 
 		protected enum StrangeStates
 		{
-			None, Initialising, Timeout
+			None, Initialising, Timeout,
+			// The nodes' names for the timed-out state, which IsUnsafe checks
+			TimedOut = Timeout, Unsafe = Timeout
 		}
 
 		#endregion
@@ -641,7 +647,7 @@ namespace Velnedor.Sam
 				case InstanceBase.AddressMode.Unknown:
 					return "Refreshing ...";
 
-				case InstanceBase.AddressMode.NotBoundIPv4Only:
+				case InstanceBase.AddressMode.NotIP:
 					if (LinkState)
 						return "Not bound to IP";
 					break;
@@ -649,7 +655,7 @@ namespace Velnedor.Sam
 
 			string addrStr;
 
-			if ((ib.AddressStatus == InstanceBase.AddressMode.OK) && (addrs.Count > 0) && (addrs[0].Address != "0.0.0.0"))
+			if ((ib.AddressStatus == InstanceBase.AddressMode.Valid) && (addrs.Count > 0) && (addrs[0].Address != "0.0.0.0"))
 				addrStr = addrs[0].Address;
 			else if (!LinkState)
 				addrStr = "Media disconnected";

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Management;
 using System.Windows.Forms;
 using Microsoft.ManagementConsole;
-using Velnedor.if_ft;
 using Velnedor.WMI.EFX;
 
 
@@ -84,7 +83,7 @@ namespace Velnedor.Sam
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
-            if (_wmiState != (int)ObjectState.State.Deleted)
+            if (_wmiState != (int)ObjectState.State.Disposing)
             {
                 if (disposing)
                 {
@@ -96,7 +95,7 @@ namespace Velnedor.Sam
                     }
                 }
             }
-            _wmiState = (int)ObjectState.State.Deleted;
+            _wmiState = (int)ObjectState.State.Disposing;
         }
 
         #endregion
@@ -111,7 +110,7 @@ namespace Velnedor.Sam
         /// </summary>
         internal void Add(IComponent item)
         {
-            if (_wmiState == (int)ObjectState.State.Deleted)
+            if (_wmiState == (int)ObjectState.State.Disposing)
             {
                 throw new ObjectDisposedException(Name);
             }
@@ -121,7 +120,7 @@ namespace Velnedor.Sam
 
         internal void Remove(IComponent item)
         {
-            if (_wmiState == (int)ObjectState.State.Deleted)
+            if (_wmiState == (int)ObjectState.State.Disposing)
             {
                 throw new ObjectDisposedException(Name);
             }
@@ -237,9 +236,9 @@ namespace Velnedor.Sam
             ec = unchecked((uint)-1);
             switch (ot)
             {
-                case ObjectType.Port: if (_wmiObj.Port != null) { _wmiObj.Port.EFX_Port_ClearStatistics(ref ec); } break;
-                case ObjectType.VLAN: if (_wmiObj.NetAdapter != null) { _wmiObj.NetAdapter.EFX_NetworkAdapter_ClearStatistics(ref ec); } break;
-                case ObjectType.FT_Team: if (_wmiObj.PortGroup != null) { _wmiObj.PortGroup.EFX_PortGroup_ClearStatistics(ref ec); } break;
+                case ObjectType.Port: if (_wmiObj.Port != null) { _wmiObj.Port.EFX_Port_ClearStatistics(out ec); } break;
+                case ObjectType.VLAN: if (_wmiObj.NetAdapter != null) { _wmiObj.NetAdapter.EFX_NetworkAdapter_ClearStatistics(out ec); } break;
+                case ObjectType.FT_Team: if (_wmiObj.PortGroup != null) { _wmiObj.PortGroup.EFX_PortGroup_ClearStatistics(out ec); } break;
             }
             return ec;
         }
@@ -267,9 +266,9 @@ namespace Velnedor.Sam
             ec = unchecked((uint)-1);
             switch (ot)
             {
-                case ObjectType.Port: if (_wmiObj.Port != null) { _wmiObj.Port.EFX_Port_SetMemo((string)args[1], ref ec); } break;
-                case ObjectType.VLAN: if (_wmiObj.NetAdapter != null) { _wmiObj.NetAdapter.EFX_NetworkAdapter_SetMemo((string)args[1], ref ec); } break;
-                case ObjectType.FT_Team: if (_wmiObj.PortGroup != null) { _wmiObj.PortGroup.EFX_PortGroup_SetMemo((string)args[1], ref ec); } break;
+                case ObjectType.Port: if (_wmiObj.Port != null) { _wmiObj.Port.EFX_Port_SetMemo((string)args[1], out ec); } break;
+                case ObjectType.VLAN: if (_wmiObj.NetAdapter != null) { _wmiObj.NetAdapter.EFX_NetworkAdapter_SetMemo((string)args[1], out ec); } break;
+                case ObjectType.FT_Team: if (_wmiObj.PortGroup != null) { _wmiObj.PortGroup.EFX_PortGroup_SetMemo((string)args[1], out ec); } break;
             }
             // A successful change marks the object for rescan so the new value is read back.
             if (!EFX.IsError(ec))
@@ -297,8 +296,8 @@ namespace Velnedor.Sam
             ec = unchecked((uint)-1);
             switch (ot)
             {
-                case ObjectType.VLAN: if (_wmiObj.NetAdapter != null) { _wmiObj.NetAdapter.EFX_NetworkAdapter_SetName((string)args[1], ref ec); } break;
-                case ObjectType.FT_Team: if (_wmiObj.PortGroup != null) { _wmiObj.PortGroup.EFX_PortGroup_SetName((string)args[1], ref ec); } break;
+                case ObjectType.VLAN: if (_wmiObj.NetAdapter != null) { _wmiObj.NetAdapter.EFX_NetworkAdapter_SetName((string)args[1], out ec); } break;
+                case ObjectType.FT_Team: if (_wmiObj.PortGroup != null) { _wmiObj.PortGroup.EFX_PortGroup_SetName((string)args[1], out ec); } break;
             }
             if (!EFX.IsError(ec))
             {
@@ -879,7 +878,7 @@ namespace Velnedor.Sam
             {
                 // A WMI state of Up is reported as Down when the statistics can report link state
                 // and the link is down. The stored _wmiState itself is not changed.
-                if(_stats.Supports(InterfaceStats.Support.LinkUp) && !_stats.linkUp && (_wmiState == (int)ObjectState.State.Up))
+                if(_stats.Supports(InterfaceStats.Support.LinkUp) && !_stats.linkUp && (_wmiState == (int)ObjectState.State.OK))
                 {
                     return ObjectState.State.Down;
                 }
@@ -1536,7 +1535,7 @@ namespace Velnedor.Sam
                     {
                         Velnedor.WMI.EFX.EFX_NetworkAdapter adapter =
                             Velnedor.WMI.EFX.EFX_NetworkAdapter.GetExactlyOne(TargetHost.WMIConnection,
-                            _wmiObj.NetAdapter.GroupType, _wmiObj.NetAdapter.GroupId, _wmiObj.NetAdapter.Id, ValidateExceptionHandler);
+                            (EFX_PortGroup.GroupTypeEnum)_wmiObj.NetAdapter.GroupType, _wmiObj.NetAdapter.GroupId, _wmiObj.NetAdapter.Id, ValidateExceptionHandler);
 
                         if (adapter != null)
                         {

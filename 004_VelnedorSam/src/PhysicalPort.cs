@@ -237,7 +237,7 @@ namespace Velnedor.Sam
         return uint.MaxValue;
       }
       uint ecode = 0;
-      _wmiObj.Port.EFX_Port_SetRank(newRank, ref ecode);
+      _wmiObj.Port.EFX_Port_SetRank(newRank, out ecode);
       if (false == EFX.IsError(ecode))
       {
         // On success the port is refreshed before the group is told, so listeners see the new
@@ -335,11 +335,11 @@ namespace Velnedor.Sam
           return null;
         }
         uint exitCode = 0;
-        theTest.EFX_DiagnosticTest_CreateJob(ref jobId, ref exitCode);
+        theTest.EFX_DiagnosticTest_CreateJob(out jobId, out exitCode);
         // A job id of 0 counts as failure even when the exit code reports success.
         if (EFX.IsError(exitCode) || jobId == 0)
         {
-          Log(EventLog.LogLevel.ERROR, 
+          Log(EventLog.LogLevel.Error, 
               "Unable to create a diagnostic job for test {0}",
               theTest.Name);
           return null;
@@ -369,11 +369,11 @@ namespace Velnedor.Sam
         if (config != null)
         {
           uint exitCode = 0;
-          config.EFX_ConfigurationParams_SetIterations(ji.Iterations, ref exitCode);
+          config.EFX_ConfigurationParams_SetIterations(ji.Iterations, out exitCode);
           return exitCode;
         }
       }
-      Log(EventLog.LogLevel.ERROR, "Cannot find job {0} - has the target been reset?", ji.JobId);
+      Log(EventLog.LogLevel.Error, "Cannot find job {0} - has the target been reset?", ji.JobId);
       return uint.MaxValue;
     }
 
@@ -437,12 +437,12 @@ namespace Velnedor.Sam
       uint ecode = 0;
       if (job == null)
       {
-        Log(EventLog.LogLevel.WARNING, 
+        Log(EventLog.LogLevel.Warning, 
             "Cannot delete job {0}.  Could it have been deleted elsewhere?", jobId
             );
         return uint.MaxValue;
       }
-      job.EFX_DiagnosticJob_Delete(ref ecode);
+      job.EFX_DiagnosticJob_Delete(out ecode);
       return ecode;
     }
 
@@ -495,7 +495,7 @@ namespace Velnedor.Sam
       uint ecode = 0;
       if (job == null)
       {
-        Log(EventLog.LogLevel.ERROR, 
+        Log(EventLog.LogLevel.Error, 
             "Cannot abort job {0}.  Could it have been aborted elsewhere?", jobId
             );
         // The caller is notified directly here. uint.MaxValue - 1 is returned instead of
@@ -503,7 +503,7 @@ namespace Velnedor.Sam
         data.NotifyCaller(uint.MaxValue, jobId);
         return uint.MaxValue - 1;
       }
-      job.EFX_DiagnosticJob_Abort(ref ecode);
+      job.EFX_DiagnosticJob_Abort(out ecode);
       return ecode;
     }
     /// <summary>
@@ -554,7 +554,7 @@ namespace Velnedor.Sam
         return uint.MaxValue;
       }
       uint ecode = 0;
-      job.EFX_DiagnosticJob_Start(ji.Wait, ref ecode);
+      job.EFX_DiagnosticJob_Start(ji.Wait, out ecode);
       return ecode;
     }
 
@@ -599,7 +599,7 @@ namespace Velnedor.Sam
         return uint.MaxValue - 1;
       }
       uint ecode = 0;
-      job.EFX_DiagnosticJob_Resume(ref ecode);
+      job.EFX_DiagnosticJob_Resume(out ecode);
       return ecode;
     }
     internal void ResumeDiagnosticJob(ulong jobId, DataAction.MethodCompleteNotification callback, object usedData)
@@ -626,7 +626,7 @@ namespace Velnedor.Sam
       }
       try
       {
-        _wmiObj.Port.EFX_Port_Quiesce(ref ecode);
+        _wmiObj.Port.EFX_Port_Quiesce(out ecode);
         if (false == EFX.IsError(ecode))
         {
           // The quiescent state and MAC address may be different now
@@ -694,7 +694,7 @@ namespace Velnedor.Sam
       uint ecode = 0;
       try
       {
-        _wmiObj.Port.EFX_Port_Awaken(ref ecode);
+        _wmiObj.Port.EFX_Port_Awaken(out ecode);
       }
       catch (Exception)
       {
@@ -712,7 +712,7 @@ namespace Velnedor.Sam
       uint ecode = uint.MaxValue;
       try
       {
-        _wmiObj.Port.EFX_Port_Awaken(ref ecode);
+        _wmiObj.Port.EFX_Port_Awaken(out ecode);
         if (false == EFX.IsError(ecode))
         {
           // The quiescent state and MAC address may be different now
@@ -762,7 +762,7 @@ namespace Velnedor.Sam
       }
       try
       {
-        _wmiObj.Port.EFX_Port_SetModeration(val, ref ecode);
+        _wmiObj.Port.EFX_Port_SetModeration(val, out ecode);
         if (false == EFX.IsError(ecode))
         {
           // Only the group is notified here; the port object itself is not re-read.
@@ -1412,7 +1412,7 @@ namespace Velnedor.Sam
         // Addresses are parsed for an IP-enabled third-party adapter, or for any port in a
         // Velnedor group. Every other case clears the address list.
         if ((_wmiObj.CimAdapterConfig.IPEnabled && ThirdParty == true)
-            || (this.Group != null && Group.GroupType == EFX_PortGroup.GroupTypeEnum.Velnedor))
+            || (this.Group != null && !Group.ThirdParty))
         {
           ParseIPAddresses(
             _wmiObj.CimAdapterConfig.DHCPEnabled,
@@ -1484,7 +1484,7 @@ namespace Velnedor.Sam
     private void GetEfxNetworkAdapter()
     {
       if (Group != null
-          && Group.GroupType == EFX_PortGroup.GroupTypeEnum.Velnedor
+          && !Group.ThirdParty
           && Group.VLAN0 != null)
       {
         _wmiObj.NetAdapter =
@@ -1530,7 +1530,7 @@ namespace Velnedor.Sam
                                _wmiObj.Port.CurrentMacAddress[4].ToString("X2"),
                                _wmiObj.Port.CurrentMacAddress[5].ToString("X2")
                                );
-      SetProperty(Index.PermanentMACAddress, builder.ToString());
+      SetProperty(Index.MACAddress, builder.ToString());
       // Port counters are recalculated here, so the Rx/Tx byte properties follow every port
       // refresh.
       CalcPortPerfStats();
@@ -1674,7 +1674,7 @@ namespace Velnedor.Sam
     {
       // Rate limiting is done by the base class. A false from it skips the update, and UpdateData
       // then reports that no UI update is needed.
-      if (!base.UpdateData(_thirdParty ? ObjectType.ThirdParty : ObjectType.Port, force))
+      if (!base.UpdateData(_thirdParty ? ObjectType.ThirdPartyPort : ObjectType.Port, force))
       {
         return false;
       }
@@ -1693,7 +1693,7 @@ namespace Velnedor.Sam
       }
       // The page gets the state first and then the data. Rescan is reset only after the page has
       // consumed it.
-      _detail.StateChange(_thirdParty ? ObjectType.ThirdParty : ObjectType.Port, WmiState);
+      _detail.StateChange(_thirdParty ? ObjectType.ThirdPartyPort : ObjectType.Port, WmiState);
       _detail.UpdateDisplay(_wmiObj, this.Rescan);
       this.Rescan = false;
     }

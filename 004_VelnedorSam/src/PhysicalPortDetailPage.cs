@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using Velnedor.Sam.Properties;
-using Velnedor.WMI.CIM2;
 using Velnedor.WMI.EFX;
 
 namespace Velnedor.Sam
@@ -281,7 +280,7 @@ namespace Velnedor.Sam
 				_detail = new Detail.PortDetail(_pp);
 			AddTabPage(_detail.Page);
 
-			if (!_pp.ThirdParty && _pp.Group.GroupType == EFX_PortGroup.GroupTypeEnum.Lacp)
+			if (!_pp.ThirdParty && _pp.Group.GroupType == EFX_PortGroup.GroupTypeEnum._DynamicLinkAggregation)
 			{
 				if (_features == null)
 					_features = new Detail.Features(_pp.Group);
@@ -381,7 +380,7 @@ namespace Velnedor.Sam
 			if (!_pp.ThirdParty)
 			{
 				// Add the Features tab for LACP ports only
-				if (_pp.Group.GroupType == EFX_PortGroup.GroupTypeEnum.Lacp)
+				if (_pp.Group.GroupType == EFX_PortGroup.GroupTypeEnum._DynamicLinkAggregation)
 				{
 					if (_features == null)
 						_features = new Detail.Features(_pp.Group);

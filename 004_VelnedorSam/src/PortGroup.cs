@@ -5,6 +5,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Velnedor.WMI.EFX;
 
+using State = Velnedor.Sam.ObjectState.State;
+
 namespace Velnedor.Sam
 {
     internal class PortGroup : ObjectBase, IReport, IEquatable<PortGroup>
@@ -81,7 +83,7 @@ namespace Velnedor.Sam
 
         private bool _syncedToEfx;
         private EFX_PortGroup.GroupTypeEnum _type;
-        private EFX_PortGroup.StatusEnum _groupState = EFX_PortGroup.StatusEnum.Optimal;
+        private EFX_PortGroup.StatusEnum _groupState = EFX_PortGroup.StatusEnum._FullyOperational;
 
         private PortGroupExpando _expando;
 
@@ -91,7 +93,7 @@ namespace Velnedor.Sam
         internal PortGroup()
         {
             // 'Null group' for adding groups and destroying groups
-            Init(vlansPerDirectGroup, portsPerDirectgroup, EFX_PortGroup.GroupTypeEnum.VLAN, thirdParty:true);
+            Init(vlansPerDirectGroup, portsPerDirectgroup, EFX_PortGroup.GroupTypeEnum._VlanGroup, thirdParty:true);
         }
 
         /// <summary>
@@ -135,7 +137,7 @@ namespace Velnedor.Sam
             : base(name, root)
         {
             // Temp group - no max
-            Init(0, portsPerDirectgroup, EFX_PortGroup.GroupTypeEnum.Untagged, thirdParty:true);
+            Init(0, portsPerDirectgroup, EFX_PortGroup.GroupTypeEnum._Direct, thirdParty:true);
         }
 
         /// <summary>
@@ -149,7 +151,7 @@ namespace Velnedor.Sam
             {
                 throw new ArgumentNullException( "port" );
             }
-            _type = EFX_PortGroup.GroupTypeEnum.Untagged;
+            _type = EFX_PortGroup.GroupTypeEnum._Direct;
             _isThirdParty = false;
             _wmiId = port.PortId;
             vlansPerGroup = 1;
@@ -333,16 +335,18 @@ namespace Velnedor.Sam
                 // per VLAN, teams per team.
                 switch (wpg.GroupType)
                 {
-                case EFX_PortGroup.GroupTypeEnum.Untagged:
+                case EFX_PortGroup.GroupTypeEnum._Direct:
                     _maxVlans = 1;
                     _maxPorts = 1;
                     break;
-                case EFX_PortGroup.GroupTypeEnum.VLAN:
+                case EFX_PortGroup.GroupTypeEnum._VlanGroup:
                     _maxVlans = vlansPerGroup;
                     _maxPorts = portsPerVlan;
                     break;
 
-                case EFX_PortGroup.GroupTypeEnum.Team:
+                case EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup:
+                case EFX_PortGroup.GroupTypeEnum._DynamicLinkAggregation:
+                case EFX_PortGroup.GroupTypeEnum._StaticLinkAggregation:
                     _maxVlans = vlansPerGroup;
                     _maxPorts = portsPerTeam;
                     break;
@@ -606,7 +610,7 @@ namespace Velnedor.Sam
             Properties.Settings settings = sm.GetCurrentSettings();
             if (Const.ShowWarning( settings.WarnOnAdapterRemove ))
             {
-                YesNoDialog ynd = new YesNoDialog( Properties.Resources.strRemoveThisAdapterTitle, Properties.Resources.strRemoveThisAdapter, settings.WarnOnAdapterRemove );
+                YesNoDialog ynd = new YesNoDialog( Sam.Properties.Resources.strRemoveThisAdapterTitle, Sam.Properties.Resources.strRemoveThisAdapter, settings.WarnOnAdapterRemove );
                 DialogResult dr = ynd.ShowDialog( this );
 
                 if (settings.WarnOnAdapterRemove == 0)
@@ -621,7 +625,7 @@ namespace Velnedor.Sam
                     return false;
                 }
             }
-            Log( EventLog.LogLevel.Debug, string.Format( "{0} {1} {2} {3}", Properties.Resources.strRemovingAdapter, pp.Name, (IsTeam ? Properties.Resources.strfromTeam : Properties.Resources.strfromVLAN), Name ) );
+            Log( EventLog.LogLevel.Debug, string.Format( "{0} {1} {2} {3}", Sam.Properties.Resources.strRemovingAdapter, pp.Name, (IsTeam ? Sam.Properties.Resources.strfromTeam : Sam.Properties.Resources.strfromVLAN), Name ) );
 
             // Ends with the adapter in a basic group of its own, taken over by Root.
             pp.RemoveFromGroup();
@@ -651,7 +655,7 @@ namespace Velnedor.Sam
 		/// <returns>True if the port is a member of this team, false otherwise</returns>
         internal bool IsTeamedPort( PhysicalPort pp )
         {
-            if (_type != EFX_PortGroup.GroupTypeEnum.Team)
+            if (!Utilities.IsTeamType(_type))
             { 
                 return false;
             }
@@ -665,7 +669,7 @@ namespace Velnedor.Sam
 		/// <returns>True if the port is the active port, false otherwise</returns>
         internal bool IsActivePort( PhysicalPort pp )
         {
-            if (_type != EFX_PortGroup.GroupTypeEnum.Team)
+            if (!Utilities.IsTeamType(_type))
             {
                 return false;
             }
@@ -679,7 +683,7 @@ namespace Velnedor.Sam
 		/// <returns>True if the port is the standby port, false otherwise</returns>
         internal bool IsStandbyPort( PhysicalPort pp )
         {
-            if (_type != EFX_PortGroup.GroupTypeEnum.Team)
+            if (!Utilities.IsTeamType(_type))
             {
                 return false;
             }
@@ -693,7 +697,7 @@ namespace Velnedor.Sam
 		/// <returns>True if the port is the key port, false otherwise</returns>
         internal bool IsKeyPort( PhysicalPort pp )
         {
-            if (_type != EFX_PortGroup.GroupTypeEnum.Team)
+            if (!Utilities.IsTeamType(_type))
             {
                 return false;
             }
@@ -737,7 +741,7 @@ namespace Velnedor.Sam
         {
             // Non-team groups have no key port. The callback still runs, with the error code
             // 0xFFFFFFFF, so callers always get an answer.
-            if (_type != EFX_PortGroup.GroupTypeEnum.Team)
+            if (!Utilities.IsTeamType(_type))
             {
                 if (callback != null)
                 {
@@ -794,9 +798,9 @@ namespace Velnedor.Sam
                     Memo = _wmiObj.PortGroup.Memo;
 
                     // FT groups trap status changes
-                    if (_wmiObj.PortGroup.GroupType == EFX_PortGroup.GroupTypeEnum.Team)
+                    if (Utilities.IsTeamType(_wmiObj.PortGroup.GroupType))
                     {
-                        // _groupState starts as Optimal, so only a change away from that value is
+                        // _groupState starts as _FullyOperational, so only a change away from that value is
                         // logged. Repeated updates with an unchanged status stay silent.
                         if (_wmiObj.PortGroup.Status != _groupState)
                         {
@@ -889,7 +893,8 @@ namespace Velnedor.Sam
             {
                 if (_wmiObj.PortGroup == null)
                 {
-                    return EFX_PortGroup.StatusEnum.Unknown;
+                    // No status: a value outside _Failed.._FullyOperational.
+                    return (EFX_PortGroup.StatusEnum)byte.MaxValue;
                 }
                 return _wmiObj.PortGroup.Status;
             }
@@ -949,7 +954,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return _type == EFX_PortGroup.GroupTypeEnum.VLAN;
+                return _type == EFX_PortGroup.GroupTypeEnum._VlanGroup;
             }
         }
 
@@ -957,7 +962,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return _type == EFX_PortGroup.GroupTypeEnum.Team;
+                return Utilities.IsTeamType(_type);
             }
         }
 
@@ -965,7 +970,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                return (_type != EFX_PortGroup.GroupTypeEnum.Untagged);
+                return (_type != EFX_PortGroup.GroupTypeEnum._Direct);
             }
         }
 

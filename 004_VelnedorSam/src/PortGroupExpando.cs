@@ -93,7 +93,7 @@ namespace Velnedor.Sam
             Properties.Settings s = sm.GetCurrentSettings();
             // The header order here fixes the indexes that SaveSettings reads back, and the
             // Columns enum lists the same order.
-            listView.InstallColumnHeaders(
+            listView.InstallColumnHeaders(new SamListView.HeaderInit[] {
                 new SamListView.HeaderInit(Properties.Resources.strListName, HorizontalAlignment.Left, ObjectBase.Index.Name, true, s.GroupExp_Name_Width),
                 new SamListView.HeaderInit("VLAN Id", HorizontalAlignment.Left, ObjectBase.Index.VLANTag, s.GroupExp_Tag_Visible, s.GroupExp_Tag_Width),
                 new SamListView.HeaderInit("Priority", HorizontalAlignment.Left, ObjectBase.Index.Priority, s.GroupExp_Priority_Visible, s.GroupExp_Priority_Width),
@@ -101,7 +101,7 @@ namespace Velnedor.Sam
                 new SamListView.HeaderInit(Properties.Resources.strListIPv6Address, HorizontalAlignment.Left, ObjectBase.Index.IP6Address, s.GroupExp_IP6_Visible, s.GroupExp_IP6_Width),
                 new SamListView.HeaderInit(Properties.Resources.strListRxBytes, HorizontalAlignment.Right, ObjectBase.Index.RxBytes, s.GroupExp_RxB_Visible, s.GroupExp_RxB_Width),
                 new SamListView.HeaderInit(Properties.Resources.strListTxBytes, HorizontalAlignment.Right, ObjectBase.Index.TxBytes, s.GroupExp_TxB_Visible, s.GroupExp_TxB_Width)
-            );
+            });
             foreach (PhysicalPort pp in Group.Ports)
             {
                 AddPort(pp, true);

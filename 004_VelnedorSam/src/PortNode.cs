@@ -104,7 +104,7 @@ namespace Velnedor.Sam
                 Items.Add (new ExpanderViewNodeItem (this));
             }
 
-            this.IconIndex = GetIconIndex (IconType.Regular, _groupType == EFX_PortGroup.GroupTypeEnum.Physical);
+            this.IconIndex = GetIconIndex (IconType.Regular, _groupType == EFX_PortGroup.GroupTypeEnum._Direct);
 
             // One extra detail row is reserved when quiescence is unsupported, to make room for
             // the boot device note that RefreshDetails adds; for example 4 rows become 5.
@@ -237,7 +237,7 @@ namespace Velnedor.Sam
         /// </summary>
         void EnumerateVlansData ()
         {
-            if (_groupType != EFX_PortGroup.GroupTypeEnum.Vlan)
+            if (_groupType != EFX_PortGroup.GroupTypeEnum._VlanGroup)
                 return;
 
             ExpanderViewNode[] children = this.Children;
@@ -371,7 +371,7 @@ namespace Velnedor.Sam
         void RefreshSummary (Efx.Port port)
         {
             this.Name = port.GetDisplayName ();
-            if (_groupType == EFX_PortGroup.GroupTypeEnum.Physical)
+            if (_groupType == EFX_PortGroup.GroupTypeEnum._Direct)
             {
                 Items [1].Text = port.InterfaceName;
             }
@@ -435,7 +435,7 @@ namespace Velnedor.Sam
             // the last update.
             if ((port == null) || IsUnsafe)
             {
-                detail.Text = (_groupType == EFX_PortGroup.GroupTypeEnum.Physical
+                detail.Text = (_groupType == EFX_PortGroup.GroupTypeEnum._Direct
                                ? XmlRenderer.Start
                                + Row (Resources.strPleaseCheckTheDeviceInDeviceManager, Color.Red, true)
                                + Row (Resources.strTheInformationBelowIsFromTheLastAvailableData, Color.Black, false)
@@ -462,7 +462,7 @@ namespace Velnedor.Sam
             String statesRow;
             if (IsInitialisingState)
             {
-                statesRow = (_groupType == EFX_PortGroup.GroupTypeEnum.Physical
+                statesRow = (_groupType == EFX_PortGroup.GroupTypeEnum._Direct
                              ? Row (Resources.strPleaseCheckTheDeviceInDeviceManager, Color.Red, true)
                              : Row (Resources.strPleaseCheckTheDeviceInDeviceManagerSystemDevices, Color.Red, true)
                             );
@@ -878,7 +878,7 @@ namespace Velnedor.Sam
         /// <summary>
         /// Sets StrangeState from the associated adapter and returns true while in the timed-out
         /// state, which tells Refresh to stop after the details. Entering the timeout needs an
-        /// Unknown or HardwareFailed adapter; leaving it needs Enabled or Snapped, so an adapter
+        /// _Initializing or _Deleting adapter; leaving it needs _Running or _Dormant, so an adapter
         /// moving between other states does not make the display flicker.
         /// </summary>
         bool HandleStrangeStates (Efx.Port port)
@@ -892,15 +892,15 @@ namespace Velnedor.Sam
             {
                 if (IsTimeoutState == false)
                 {
-                    state = (on.State == EFX_NetworkAdapter.StateEnum.Unknown)
-                            || (on.State == EFX_NetworkAdapter.StateEnum.HardwareFailed)
+                    state = (on.State == EFX_NetworkAdapter.StateEnum._Initializing)
+                            || (on.State == EFX_NetworkAdapter.StateEnum._Deleting)
                             ? StrangeStates.TimedOut
                             : StrangeStates.None;           // Don't flicker state
                 }
                 else
                 {
-                    if ((on.State == EFX_NetworkAdapter.StateEnum.Enabled)
-                        || (on.State == EFX_NetworkAdapter.StateEnum.Snapped))
+                    if ((on.State == EFX_NetworkAdapter.StateEnum._Running)
+                        || (on.State == EFX_NetworkAdapter.StateEnum._Dormant))
                     {
                         state = StrangeStates.None;
                     }
@@ -1250,7 +1250,7 @@ namespace Velnedor.Sam
                                           : IsInitialisingState
                                             ? IconType.Timeout
                                             : state,
-                                          _groupType == EFX_PortGroup.GroupTypeEnum.Physical
+                                          _groupType == EFX_PortGroup.GroupTypeEnum._Direct
                                          );
                 base.Paint (graphics, clientRect, iconSpace, indentSize, indent);
             }
@@ -1944,8 +1944,8 @@ namespace Velnedor.Sam
         {
             get
             {
-                if ((_groupType != EFX_PortGroup.GroupTypeEnum.Physical) &&
-                     (_groupType != EFX_PortGroup.GroupTypeEnum.Vlan))
+                if ((_groupType != EFX_PortGroup.GroupTypeEnum._Direct) &&
+                     (_groupType != EFX_PortGroup.GroupTypeEnum._VlanGroup))
                     return MenuItemState.Hide;
                 Efx.Port port = Target.FindPortById (_portId);
                 Efx.Group group = Target.FindGroupByPortId (_portId);
@@ -1963,7 +1963,7 @@ namespace Velnedor.Sam
         /// </summary>
         void IMenuCallback.AddVlan ()
         {
-            _wizard = new CreateTeamWizard(Target, EFX_PortGroup.GroupTypeEnum.Vlan, this);
+            _wizard = new CreateTeamWizard(Target, EFX_PortGroup.GroupTypeEnum._VlanGroup, this);
             _wizard.Owner = Owner.FindForm ();
             _wizard.TopMost = Owner.KeepOnTop;
             _wizard.WindowClosing += new CreateTeamWizard.WindowClosingHandler (wiz_WindowClosing);
@@ -1988,7 +1988,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                if (_groupType != EFX_PortGroup.GroupTypeEnum.Vlan)
+                if (_groupType != EFX_PortGroup.GroupTypeEnum._VlanGroup)
                     return MenuItemState.Hide;
                 return ((!Target.IsLimitedOrBusy) && (!_removing) && !TombStoned)
                        ? MenuItemState.Show : MenuItemState.Grey;
@@ -2338,8 +2338,8 @@ namespace Velnedor.Sam
         {
             get
             {
-                if ((_groupType == EFX_PortGroup.GroupTypeEnum.Vlan) ||
-                    (_groupType == EFX_PortGroup.GroupTypeEnum.Physical))
+                if ((_groupType == EFX_PortGroup.GroupTypeEnum._VlanGroup) ||
+                    (_groupType == EFX_PortGroup.GroupTypeEnum._Direct))
                 {
                     return TombStoned ? MenuItemState.Grey : MenuItemState.Show;
                 }

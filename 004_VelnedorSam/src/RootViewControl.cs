@@ -13,7 +13,6 @@ namespace Velnedor.Sam
 {
     using Velnedor.Sam.Controls;
     using Velnedor.Sam.Wizards;
-    using Velnedor.WMI.EFX.V1;
     using Microsoft.ManagementConsole;
 
     /// <summary>
@@ -53,6 +52,7 @@ namespace Velnedor.Sam
         private Target.ConnectionState _prevState;
         private int _enumRef;
         private ulong _lastRefresh;
+        private Velnedor.Efx.EfxTarget _wizardTarget;
 
         protected override void Dispose(bool disposing)
         {
@@ -296,7 +296,7 @@ namespace Velnedor.Sam
         {
             if (_formView != null)
             {
-                _formView.DoMenuItems();
+                // The older view's general menu (its SamFormView.DoMenuItems) is not part of this build.
             }
         }
 
@@ -530,7 +530,7 @@ namespace Velnedor.Sam
         {
             // will be null when using the commandline forms
             if (_formView != null)
-                _formView.SelectionData.HelpTopic = Const.HelpTopic(topic);
+                _formView.SelectionData.HelpTopic = Const.HelpSpec(topic);
         }
 
         private delegate void BlockMenusHandler(bool block);
@@ -551,7 +551,7 @@ namespace Velnedor.Sam
             {
                 // The menu only updates when there is an MMC form view; without one the flag is
                 // still stored and AddActionItem applies it to items made later.
-                _formView.DoMenuItems();
+                // The older view's general menu (its SamFormView.DoMenuItems) is not part of this build.
                 EnableContextMenuItems(!block);
             }
         }
@@ -1388,7 +1388,7 @@ namespace Velnedor.Sam
 
                 if (refreshGeneralMenu)
                 {
-                    _formView.DoMenuItems();
+                    // The older view's general menu (its SamFormView.DoMenuItems) is not part of this build.
                 }
             }
         }
@@ -1463,10 +1463,10 @@ namespace Velnedor.Sam
             }
 
             MessagePane mp = new MessagePane();
-            mp.Caption.Text = caption;
-            mp.Message.Text = message;
-            // The icon is turned into a bitmap because BackgroundImage needs an Image.
-            mp.Img.BackgroundImage = image.ToBitmap();
+            mp.Caption = caption;
+            mp.Text = message;
+            // The icon is turned into a bitmap because StateImage needs an Image.
+            mp.StateImage = image.ToBitmap();
             mp.Dock = DockStyle.Fill;
             mp.Location = new Point(0, 0);
             mp.Width = splitter.Panel1.ClientRectangle.Width;
@@ -1512,7 +1512,7 @@ namespace Velnedor.Sam
             if (_machineName.Length==0)
                 SwapTo(@"Connection has been lost", @"This is highly unusual.  Please contact you System Administrator.", SystemIcons.Error);
             else
-                SwapTo(@"The connection has been lost", @"The connection to " + _machineName + @" has been lost.  This means that " + Const.Product() +
+                SwapTo(@"The connection has been lost", @"The connection to " + _machineName + @" has been lost.  This means that " + Branding.strGenericProductName +
                        @" is no longer able to collect information from the computer.  Please verify that the remote computer is online and that this computer is " +
                        @"able to access it (for example by running the Ping utility).", SystemIcons.Error);
         }
@@ -1691,12 +1691,30 @@ namespace Velnedor.Sam
             }
         }
         
+        /// <summary>
+        /// The team/VLAN wizard works on the Velnedor.Efx object model: a target connected to this
+        /// console's machine, made when a wizard is first started. The wizard is given no node to
+        /// start from (this console's groups and adapters are not nodes of that model).
+        /// </summary>
+        private Velnedor.Efx.EfxTarget WizardTarget
+        {
+            get
+            {
+                if (_wizardTarget == null)
+                {
+                    _wizardTarget = new Velnedor.Efx.EfxTarget();
+                    _wizardTarget.Connect(_machineName);
+                }
+                return _wizardTarget;
+            }
+        }
+
         internal void ActionCreateVlanWizard()
         {
             BlockMenus(true);
 
             // third parameter -> isn't based on an existing group, and wire is in a suitable state...
-            CreateTeamWizard wiz = new CreateTeamWizard(this, EFX_PortGroup.GroupTypeEnum.vlan, null);
+            CreateTeamWizard wiz = new CreateTeamWizard(WizardTarget, EFX_PortGroup.GroupTypeEnum._VlanGroup, null);
 
             wiz.CompletionEvent += new Velnedor.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
 
@@ -1717,7 +1735,7 @@ namespace Velnedor.Sam
             BlockMenus(true);
 
             // third parameter -> isn't based on an existing group, and wire is in a suitable state...
-            CreateTeamWizard wiz = new CreateTeamWizard(this, EFX_PortGroup.GroupTypeEnum.fault_tolerant, null);
+            CreateTeamWizard wiz = new CreateTeamWizard(WizardTarget, EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup, null);
 
             wiz.CompletionEvent += new Velnedor.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
 
@@ -1857,8 +1875,9 @@ namespace Velnedor.Sam
                 pg = aw.Obj.Group;
             }
 
-            // based on an existing group, so no need to check the wire...
-            CreateTeamWizard wiz = new CreateTeamWizard(this, pg.GroupType, pg);
+            // based on an existing group, so no need to check the wire... (the wizard is not given
+            // the group itself: see WizardTarget)
+            CreateTeamWizard wiz = new CreateTeamWizard(WizardTarget, pg.GroupType, null);
 
             wiz.CompletionEvent += new Velnedor.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
             if (!wiz.ShowWizard(this))
@@ -1876,14 +1895,14 @@ namespace Velnedor.Sam
 
             PhysicalPort pp = (PhysicalPort)aw.Obj;
 
-            if (pp.WmiState != ObjectState.State.Up && pp.WmiState != ObjectState.State.Down)
+            if (pp.WmiState != ObjectState.State.OK && pp.WmiState != ObjectState.State.Down)
             {
                 MessageBox.Show(this, "It is not currently possible to create a VLAN for this adapter.", "Cannot proceed", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 BlockMenus(false);
                 return;
             }
 
-            CreateTeamWizard wiz = new CreateTeamWizard(this, EFX_PortGroup.GroupTypeEnum.vlan, pp);
+            CreateTeamWizard wiz = new CreateTeamWizard(WizardTarget, EFX_PortGroup.GroupTypeEnum._VlanGroup, null);
             wiz.CompletionEvent += new Velnedor.Controls.Wizard.CompletionEventDelegate(wiz_CompletionEvent);
 
             if (!wiz.ShowWizard(this))
@@ -2043,7 +2062,7 @@ namespace Velnedor.Sam
             // When ask is false the reset runs without a dialog.
             DialogResult dr = DialogResult.Yes;
 
-            ResetDialog rd = new ResetDialog();
+            YesNoDialog rd = new YesNoDialog(Properties.Resources.strConfirmAction, Properties.Resources.strProceedWithResetMessage, false);
 
             if (ask)
             {

@@ -5,6 +5,8 @@ using Velnedor.Utils;
 
 namespace Velnedor.Sam
 {
+	using Win32 = Velnedor.Utils.Win32;
+
 	internal class SamListView : ListView
 	{
 		// Constants that we need in the class 

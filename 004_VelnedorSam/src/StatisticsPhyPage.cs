@@ -48,7 +48,7 @@ namespace Velnedor.Sam
 		/// </summary>
 		private string PairLength(PhyWrapper phy, int idx)
 		{
-			if (phy.CableStatus[idx] != CableDiag.Ok)
+			if (phy.CableStatus[idx] != PhyWrapper.CableStatusEnum.Ok)
 			{
 				return "Fault";
 			}

@@ -120,7 +120,7 @@ namespace Velnedor.Sam {
 
         private ulong _groupId=0;
         private ulong _adapterId=0;
-        private EFX_PortGroup.GroupTypeEnum _groupType = EFX_PortGroup.GroupTypeEnum.Unknown;
+        private EFX_PortGroup.GroupTypeEnum _groupType = EFX_PortGroup.GroupTypeEnum._Direct;
 
         public StatisticsTaskOffloadPage(Efx.EfxTarget target, NodeBase node, TabControl tab, EFX_PortGroup.GroupTypeEnum groupType, ulong groupId,ulong adapterId)
             : base(target, node, tab, "Features", -1) {

@@ -303,7 +303,7 @@ namespace Velnedor.Sam
                 // capability can raise StateChangedEvent.
                 if (SupportsMinimumEfx && Ping(true))
                 {
-                    _busDriverServiceName = _wmiObj.Root.BusDriverNameCapability;
+                    _busDriverServiceName = _wmiObj.Root.BusDriverName;
                 }
 
                 return _busDriverServiceName;
@@ -323,7 +323,7 @@ namespace Velnedor.Sam
 
                 if (SupportsMinimumEfx && Ping(true))
                 {
-                    _maxVLANsPerGroup = _wmiObj.Root.MaxVlansPerGroupCapability;
+                    _maxVLANsPerGroup = _wmiObj.Root.MaxVlansPerGroup;
                 }
 
                 return _maxVLANsPerGroup;
@@ -341,7 +341,7 @@ namespace Velnedor.Sam
 
                 if (SupportsMinimumEfx && Ping(true))
                 {
-                    _maxPortsPerGroup = _wmiObj.Root.MaxPortsPerGroupCapability;
+                    _maxPortsPerGroup = _wmiObj.Root.MaxPortsPerGroup;
                 }
 
                 return _maxPortsPerGroup;
@@ -359,7 +359,7 @@ namespace Velnedor.Sam
 
                 if (SupportsMinimumEfx && Ping(true))
                 {
-                    _maxVLANsPerHost = _wmiObj.Root.MaxVlansPerHostCapability;
+                    _maxVLANsPerHost = _wmiObj.Root.MaxVlansPerHost;
                 }
 
                 return _maxVLANsPerHost;
@@ -377,7 +377,7 @@ namespace Velnedor.Sam
 
                 if (SupportsMinimumEfx && Ping(true))
                 {
-                    _maxPortsPerHost = _wmiObj.Root.MaxPortsPerHostCapability;
+                    _maxPortsPerHost = _wmiObj.Root.MaxPortsPerHost;
                 }
 
                 return _maxPortsPerHost;
@@ -395,7 +395,7 @@ namespace Velnedor.Sam
 
                 if (SupportsMinimumEfx && Ping(true))
                 {
-                    _maxPortGroups = _wmiObj.Root.MaxPortGroupsCapability;
+                    _maxPortGroups = _wmiObj.Root.MaxPortGroups;
                 }
 
                 return _maxPortGroups;
@@ -415,7 +415,7 @@ namespace Velnedor.Sam
 
                 if (SupportsMinimumEfx && Ping(true))
                 {
-                    _supportsVLANs = _wmiObj.Root.SupportsVlansCapability;
+                    _supportsVLANs = _wmiObj.Root.SupportsVlans;
                 }
 
                 return _supportsVLANs;
@@ -433,7 +433,7 @@ namespace Velnedor.Sam
 
                 if (SupportsMinimumEfx && Ping(true))
                 {
-                    _supportsTeams = _wmiObj.Root.SupportsPortGroupsCapability;
+                    _supportsTeams = _wmiObj.Root.SupportsPortGroups;
                 }
 
                 return _supportsTeams;
@@ -451,7 +451,7 @@ namespace Velnedor.Sam
 
                 if (SupportsMinimumEfx && Ping(true))
                 {
-                    _supportsDiags = _wmiObj.Root.SupportsDiagnosticsCapability;
+                    _supportsDiags = _wmiObj.Root.SupportsDiagnostics;
                 }
 
                 return _supportsDiags;

@@ -481,10 +481,10 @@ namespace Velnedor.Sam {
                 }
             } else {
                 switch (state) {
-                    case EfxTarget.ConnectionState.CONNECTING:
+                    case EfxTarget.ConnectionState.Connecting:
                         ShowConnecting();
                         break;
-                    case EfxTarget.ConnectionState.CONNECTION_LOST:
+                    case EfxTarget.ConnectionState.ConnectionLost:
                         ShowReestablishing();
                         //We have to close them because even if we're successful at establishing the
                         //connection we won't have any way to know what (if anything) has changed.
@@ -492,20 +492,20 @@ namespace Velnedor.Sam {
                         _expanderView.Nodes.Clear();
                         ExplainAboutClosedWindows(true, closedCount);
                         break;
-                    case EfxTarget.ConnectionState.REFRESHING:
+                    case EfxTarget.ConnectionState.Refreshing:
                         ShowRefreshing();
                         break;
-                    case EfxTarget.ConnectionState.HOST_NOT_FOUND:
+                    case EfxTarget.ConnectionState.HostNotFound:
                         ShowHostNotFound();
                         break;
-                    case EfxTarget.ConnectionState.ACCESS_DENIED:
+                    case EfxTarget.ConnectionState.LogonAccessDenied:
                         ShowAccessDenied();
                         ((SamScopeNode)FormView.ScopeNode).ShowAccessDenied();
                         break;
-                    case EfxTarget.ConnectionState.HOST_INACCESSIBLE:
+                    case EfxTarget.ConnectionState.CannotConnect:
                         ShowCannotConnect();
                         break;
-                    case EfxTarget.ConnectionState.IDLE:
+                    case EfxTarget.ConnectionState.Refreshed:
                         ShowReady();
                         break;
                 }
@@ -701,7 +701,7 @@ namespace Velnedor.Sam {
         #region Rebuild
         /// <summary>
         /// Ends a rebuild: loads the nodes, hides the message pane, resumes the background work
-        /// suspended in _target_RefreshedEvent, and clears Busy, which UTReady reads.
+        /// suspended in _target_RefreshedEvent, clears Busy and sets UTReadyFlag, which UTReady reads.
         /// </summary>
         private void FillExpanderView() {
             if (_shutdown) {
@@ -719,6 +719,7 @@ namespace Velnedor.Sam {
                 ShowReady();
                 _target.ResumeBackground();
                 _target.Busy = false;
+                UTReadyFlag = true;
             }
         }
 
@@ -1693,16 +1694,16 @@ namespace Velnedor.Sam {
         /// True only while the target is connecting.
         /// </summary>
         public bool UTConnecting {
-            get { return _target.State == EfxTarget.ConnectionState.CONNECTING; }
+            get { return _target.State == EfxTarget.ConnectionState.Connecting; }
         }
 
         /// <summary>
-        /// Both IDLE and REFRESHING count as connected.
+        /// Both Refreshed and Refreshing count as connected.
         /// </summary>
         public bool UTConnected {
             get {
-                return _target.State == EfxTarget.ConnectionState.IDLE ||
-                       _target.State == EfxTarget.ConnectionState.REFRESHING;
+                return _target.State == EfxTarget.ConnectionState.Refreshed ||
+                       _target.State == EfxTarget.ConnectionState.Refreshing;
             }
         }
 

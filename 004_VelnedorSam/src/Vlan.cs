@@ -232,11 +232,11 @@ namespace Velnedor.Sam
                     // is shown as the number itself.
                     if (_tag == 0)
                     {
-                        SetProperty(ObjectBase.Index.VLANTag, Properties.Resources.strZeroUntagged);
+                        SetProperty(ObjectBase.Index.VLANTag, Sam.Properties.Resources.strZeroUntagged);
                     }
                     else if (_wmiObj.NetAdapter.VLANTag == 4095)
                     {
-                        SetProperty(ObjectBase.Index.VLANTag, Properties.Resources.strDefault);
+                        SetProperty(ObjectBase.Index.VLANTag, Sam.Properties.Resources.strDefault);
                     }
                     else
                     {
@@ -299,11 +299,11 @@ namespace Velnedor.Sam
                 // Vlan groups get a page tied to their single port, and team groups get one with
                 // no port. Any other group type gets no page, and ShowDetailPage then does
                 // nothing.
-                if (this._type == EFX_PortGroup.GroupTypeEnum.Vlan)
+                if (this._type == EFX_PortGroup.GroupTypeEnum._VlanGroup)
                 {
                     _detail = new VlanDetailPage(this, Group.Port0, Name, TargetHost.IsLocal, this._type);
                 }
-                else if (_type == EFX_PortGroup.GroupTypeEnum.Team)
+                else if (Utilities.IsTeamType(_type))
                 {
                     _detail = new VlanDetailPage(this, null, Name, TargetHost.IsLocal, this._type);
                 }
@@ -578,7 +578,7 @@ namespace Velnedor.Sam
                     return UInt32.MaxValue;
                 }
 
-                if ((apply) && (EFX.ToCC(cc) == EFX.CompletionCode.OK))
+                if ((apply) && (EFX.ToCC(cc) == EFX.CompletionCode.Success))
                 {
                     _wmiObj.NetAdapter.EFX_NetworkAdapter_ApplyChanges(out cc);
                     if (!EFX.IsError(cc))
@@ -635,7 +635,7 @@ namespace Velnedor.Sam
             {
                 if (_wmiObj.NetAdapter == null)
                 {
-                    return EFX_NetworkAdapter.StateEnum.OFF;   // not available
+                    return EFX_NetworkAdapter.StateEnum._Dormant;   // not available
                 }
                 return _wmiObj.NetAdapter.State;
             }
@@ -673,7 +673,7 @@ namespace Velnedor.Sam
                 // unless the host is connected and IP or DHCP is enabled.
                 if (Root.IsConnected && (this.IPEnabled || this.DHCPEnabled))
                 {
-                    return Utilities.GetNetworkProtocols(Root.TargetHost.CIMConnection, this._wmiObj.CimNetworkAdapter, _dummyEh);
+                    return Utilities.GetNetworkProtocols(Root.TargetHost.CIMConnection, this._wmiObj.CimNetworkAdapter.DeviceID, _dummyEh);
                 }
                 else
                 {
@@ -1005,7 +1005,7 @@ namespace Velnedor.Sam
 
         private UInt32 _SetIRQBalance(ObjectBase.DataAction data)
         {
-            EFX_NetworkAdapter.IRQBalanceEnum irqb = (EFX_NetworkAdapter.IRQBalanceEnum)data.CallData;
+            uint irqb = (uint)data.CallData;
             if (!CanCallHost())
             {
                 return UInt32.MaxValue;
@@ -1014,7 +1014,7 @@ namespace Velnedor.Sam
             UInt32 cc = 0;
             try
             {
-                _wmiObj.NetAdapter.SetIRQBalance(irqb, out cc);
+                _wmiObj.NetAdapter.SetIRQBalance((UInt16)irqb, out cc);
                 return DoApply(cc, data.Apply);
             }
             catch (Exception ex)
@@ -1023,7 +1023,7 @@ namespace Velnedor.Sam
                 return 0xFFFFFFFD;
             }
         }
-        internal void SetIRQBalance(EFX_NetworkAdapter.IRQBalanceEnum irqb, ObjectBase.DataAction.MethodCompleteNotification callback, object userData)
+        internal void SetIRQBalance(uint irqb, ObjectBase.DataAction.MethodCompleteNotification callback, object userData)
         {
             base.PushAction(new ObjectBase.DataAction.DataActionHandler(_SetIRQBalance), irqb, callback, userData);
         }

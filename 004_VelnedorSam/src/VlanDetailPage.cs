@@ -71,7 +71,7 @@ namespace Velnedor.Sam
                 throw new ArgumentNullException("name");
             // A fault-tolerant group's VLAN is not tied to a single port. Its health is read from
             // the group's stats in UpdateDisplay.
-            if (type == EFX.EFX_PortGroup.GroupTypeEnum.FT_GROUP && pp != null)
+            if (type == EFX.EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup && pp != null)
                 throw new ArgumentException("For a Fault Tolerant Group you must not give a port");
 
             InitializeComponent();
@@ -100,7 +100,7 @@ namespace Velnedor.Sam
             // missing port -- host doesn't have a network adapter attached to a VLAN.  We can't display
             // quite a lot of stuff - different message at the top.
 
-            if (_pp == null && _vl.Group.GroupType == EFX.EFX_PortGroup.GroupTypeEnum.VLAN) {
+            if (_pp == null && _vl.Group.GroupType == EFX.EFX_PortGroup.GroupTypeEnum._VlanGroup) {
                 if (_missingPort == null) {
                     _missingPort = new Detail.MessageDetail("Problem", SystemIcons.Exclamation,
                         "Network adapter not configured",
@@ -227,7 +227,7 @@ namespace Velnedor.Sam
                 // For a fault-tolerant group, health comes from the group's aggregate stats.
                 // Otherwise it needs both the interface stats and the port, and is skipped if
                 // either is null.
-                if(_vl.Group.GroupType == EFX.EFX_PortGroup.GroupTypeEnum.FT_GROUP ) {
+                if(_vl.Group.GroupType == EFX.EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup ) {
                     _health.UpdateDisplay(stats, _vl.Group.Stats);
                 } else {
                     if (stats != null && _pp != null)

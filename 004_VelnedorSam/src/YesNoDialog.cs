@@ -24,6 +24,15 @@ namespace Velnedor.Sam
             _showAgain.Visible = warnSetting;
         }
 
+        /// <summary>
+        /// The older callers' form: warnSetting is a WarnOn* setting (Const.ShowWarning), and the
+        /// check box is offered while the user has not chosen yet (0).
+        /// </summary>
+        public YesNoDialog(string caption, string text, int warnSetting)
+            : this(caption, text, warnSetting == 0)
+        {
+        }
+
         private void InitializeComponent()
         {
             _icon = new PictureBox();

@@ -5,9 +5,9 @@ using System.Windows.Forms;
 
 using Velnedor.WMI.EFX;
 
-using ObjectState = Velnedor.WMI.ObjectState;
+using ObjectState = Velnedor.Sam.ObjectState;
 
-using State = Velnedor.WMI.ObjectState.State;
+using State = Velnedor.Sam.ObjectState.State;
 
 namespace Velnedor.Sam
 {

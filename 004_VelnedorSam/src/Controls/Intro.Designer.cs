@@ -63,7 +63,7 @@ namespace Velnedor.Sam.Controls
             label1.Name = "label1";
             label1.Size = new System.Drawing.Size(196, 17);
             label1.TabIndex = 1;
-            label1.Text = Const.Product();
+            label1.Text = Branding.strGenericProductName;
             // 
             // createTeam
             // 

@@ -23,7 +23,7 @@ namespace Velnedor.Sam.Controls
         /// </summary>
         public Startup()
         {
-            // The heading comes from Branding.Const.Product and the background image from the
+            // The heading comes from Branding.strGenericProductName and the background image from the
             // resource file, so both are read here when the control is built.
             InitializeComponent();
         }
@@ -87,7 +87,7 @@ namespace Velnedor.Sam.Controls
             label1.Name = "label1";
             label1.Size = new System.Drawing.Size(196, 17);
             label1.TabIndex = 1;
-            label1.Text = Velnedor.Sam.Branding.Const.Product();
+            label1.Text = Branding.strGenericProductName;
             // 
             // label2
             // 

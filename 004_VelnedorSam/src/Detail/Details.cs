@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Management;
 using Microsoft.ManagementConsole;
 
-using Velnedor.Util;
 using Velnedor.WMI.EFX;
 
 namespace Velnedor.Sam.Detail
@@ -384,16 +383,16 @@ namespace Velnedor.Sam.Detail
         {
             switch (ctrl)
             {
-                case EFX_Port.FlowControlEnum.FlowControlNone:
+                case EFX_Port.FlowControlEnum._NoFlowControl:
                     AddLine("Flow control", "None");
                     break;
-                case EFX_Port.FlowControlEnum.FlowControlReceiveEnabled:
+                case EFX_Port.FlowControlEnum._GenerateOnly:
                     AddLine("Flow control", "Generate only");
                     break;
-                case EFX_Port.FlowControlEnum.FlowControlTransmitEnabled:
+                case EFX_Port.FlowControlEnum._RespondOnly:
                     AddLine("Flow control", "Respond only");
                     break;
-                case EFX_Port.FlowControlEnum.FlowControlFullEnabled:
+                case EFX_Port.FlowControlEnum._GenerateAndRespond:
                     AddLine("Flow control", "Generate and respond");
                     break;
                 // Unrecognised values are shown as "Unknown" instead of throwing.

@@ -597,7 +597,7 @@ namespace Velnedor.Sam.Detail
         private bool _lro;
         private bool _lso;
         private uint _intMod;
-        private EFX_NetworkAdapter.IRQBalanceEnum _rssMode;
+        private uint _rssMode;
 
         private bool _waitingForRunning;
         private bool _isDisplayQuiesced;
@@ -649,11 +649,11 @@ namespace Velnedor.Sam.Detail
         internal struct RssModeInfo
         {
             private string _name;
-            private EFX_NetworkAdapter.IRQBalanceEnum _mode;
+            private uint _mode;
 
-            internal RssModeInfo(EFX_NetworkAdapter.IRQBalanceEnum mode)
+            internal RssModeInfo(uint mode)
             {
-                if (mode == EFX_NetworkAdapter.IRQBalanceEnum.IRQTxRxStaticBalanced)
+                if (mode == (Const.IrqBalanceNotCustom | Const.IrqBalanceEnableOptimised))
                 {
                     _name = "Dynamic";
                 }
@@ -667,7 +667,7 @@ namespace Velnedor.Sam.Detail
             /// <summary>
             /// Methodof implementing RSS (static/dynamic).
             /// </summary>
-            internal EFX_NetworkAdapter.IRQBalanceEnum Mode
+            internal uint Mode
             {
                 get
                 {
@@ -875,8 +875,8 @@ namespace Velnedor.Sam.Detail
 
             if (pg != null)
             {
-                if ((pg.GroupType != EFX_PortGroup.GroupTypeEnum.Direct)
-                            && (pg.GroupType != EFX_PortGroup.GroupTypeEnum.VLANGroup))
+                if ((pg.GroupType != EFX_PortGroup.GroupTypeEnum._Direct)
+                            && (pg.GroupType != EFX_PortGroup.GroupTypeEnum._VlanGroup))
                 {
                     throw new ArgumentException("Port group must be of type \"Direct\" or \"VLANGroup\"");
                 }
@@ -903,36 +903,36 @@ namespace Velnedor.Sam.Detail
 
             this.InitializeComponent();
             flowControl.Items.AddRange(new object[] {
-                            new TxRxInfo(EFX_NetworkAdapter.FlowControlEnum.flowControlOff),
-                            new TxRxInfo(EFX_NetworkAdapter.FlowControlEnum.flowControlRXOn),
-                            new TxRxInfo(EFX_NetworkAdapter.FlowControlEnum.flowControlTXOn),
-                            new TxRxInfo(EFX_NetworkAdapter.FlowControlEnum.flowControlTXandRXOn) });
+                            new TxRxInfo(EFX_NetworkAdapter.FlowControlEnum._Disabled),
+                            new TxRxInfo(EFX_NetworkAdapter.FlowControlEnum._RxEnabled),
+                            new TxRxInfo(EFX_NetworkAdapter.FlowControlEnum._TxEnabled),
+                            new TxRxInfo(EFX_NetworkAdapter.FlowControlEnum._TxRxEnabled) });
             tcpSum.Items.AddRange(new object[] {
-                            new TxRxInfo(EFX_NetworkAdapter.TCPChksumOffv4Enum.tcpChksumOffOff),
-                            new TxRxInfo(EFX_NetworkAdapter.TCPChksumOffv4Enum.tcpChksumOffRXOn),
-                            new TxRxInfo(EFX_NetworkAdapter.TCPChksumOffv4Enum.tcpChksumOffTXOn),
-                            new TxRxInfo(EFX_NetworkAdapter.TCPChksumOffv4Enum.tcpChksumOffTXandRXOn) });
+                            new TxRxInfo(EFX_NetworkAdapter.TCPChksumOffv4Enum._Disabled),
+                            new TxRxInfo(EFX_NetworkAdapter.TCPChksumOffv4Enum._RxEnabled),
+                            new TxRxInfo(EFX_NetworkAdapter.TCPChksumOffv4Enum._TxEnabled),
+                            new TxRxInfo(EFX_NetworkAdapter.TCPChksumOffv4Enum._TxRxEnabled) });
             udpSum.Items.AddRange(new object[] {
-                            new TxRxInfo(EFX_NetworkAdapter.UDPChksumOffv4Enum.udpChksumOffOff),
-                            new TxRxInfo(EFX_NetworkAdapter.UDPChksumOffv4Enum.udpChksumOffRXOn),
-                            new TxRxInfo(EFX_NetworkAdapter.UDPChksumOffv4Enum.udpChksumOffTXOn),
-                            new TxRxInfo(EFX_NetworkAdapter.UDPChksumOffv4Enum.udpChksumOffTXandRXOn) });
+                            new TxRxInfo(EFX_NetworkAdapter.UDPChksumOffv4Enum._Disabled),
+                            new TxRxInfo(EFX_NetworkAdapter.UDPChksumOffv4Enum._RxEnabled),
+                            new TxRxInfo(EFX_NetworkAdapter.UDPChksumOffv4Enum._TxEnabled),
+                            new TxRxInfo(EFX_NetworkAdapter.UDPChksumOffv4Enum._TxRxEnabled) });
             ipSum.Items.AddRange(new object[] {
-                            new TxRxInfo(EFX_NetworkAdapter.IPChksumOffv4Enum.ipChksumOffOff),
-                            new TxRxInfo(EFX_NetworkAdapter.IPChksumOffv4Enum.ipChksumOffRXOn),
-                            new TxRxInfo(EFX_NetworkAdapter.IPChksumOffv4Enum.ipChksumOffTXOn),
-                            new TxRxInfo(EFX_NetworkAdapter.IPChksumOffv4Enum.ipChksumOffTXandRXOn) });
+                            new TxRxInfo(EFX_NetworkAdapter.IPChksumOffv4Enum._Disabled),
+                            new TxRxInfo(EFX_NetworkAdapter.IPChksumOffv4Enum._RxEnabled),
+                            new TxRxInfo(EFX_NetworkAdapter.IPChksumOffv4Enum._TxEnabled),
+                            new TxRxInfo(EFX_NetworkAdapter.IPChksumOffv4Enum._TxRxEnabled) });
             // The second RSS mode offered depends on the host version.
             if (vl.Root.TargetHost.IsWin2k3)
             {
                 rssMode.Items.AddRange(new object[] {
-                                new RssModeInfo(EFX_NetworkAdapter.IRQBalanceEnum.IRQTxRxStaticBalanced),
-                                new RssModeInfo(EFX_NetworkAdapter.IRQBalanceEnum.IRQRxDynamicBalanced) });
+                                new RssModeInfo(Const.IrqBalanceNotCustom | Const.IrqBalanceEnableOptimised),
+                                new RssModeInfo(Const.IrqBalanceNotCustom | Const.IrqBalanceEnableMicrosoft) });
             }
             else {
                 rssMode.Items.AddRange(new object[] {
-                                new RssModeInfo(EFX_NetworkAdapter.IRQBalanceEnum.IRQTxRxStaticBalanced),
-                                new RssModeInfo(EFX_NetworkAdapter.IRQBalanceEnum.IRQRxDynamicBalanced2) });                
+                                new RssModeInfo(Const.IrqBalanceNotCustom | Const.IrqBalanceEnableOptimised),
+                                new RssModeInfo(Const.IrqBalanceNotCustom | Const.IrqBalanceEnableMicrosoft) });                
             }
 
             // Subscribed before the first display so that no state change is missed.
@@ -997,7 +997,7 @@ namespace Velnedor.Sam.Detail
 
             // Have been waiting for the adapter to restart - if so 
             // force an emit of a display state
-            if (IsDisplayQuiesced && _waitingForRunning && _vl.BackingState == EFX_NetworkAdapter.StateEnum.runningState)
+            if (IsDisplayQuiesced && _waitingForRunning && _vl.BackingState == EFX_NetworkAdapter.StateEnum._Running)
             {
                 vl_BackingStateChanged(_vl, _vl.BackingState);
             }
@@ -1071,7 +1071,7 @@ namespace Velnedor.Sam.Detail
             }
             // Re-evaluates the current backing state, which wakes or quiesces the display to match
             // it.
-            vl_BackingStateChanged(_vl, EFX_NetworkAdapter.StateEnum.undefinedState);
+            vl_BackingStateChanged(_vl, _vl.BackingState);
         }
 
         #endregion
@@ -1366,13 +1366,13 @@ namespace Velnedor.Sam.Detail
             else {
 
                 // If the backing store is busy show progress
-                if ((sender.BackingState == EFX_NetworkAdapter.StateEnum.shutdownState)
-                            || (sender.BackingState == EFX_NetworkAdapter.StateEnum.transitionState))
+                if ((sender.BackingState == EFX_NetworkAdapter.StateEnum._Deleting)
+                            || (sender.BackingState == EFX_NetworkAdapter.StateEnum._Restarting))
                 {
                     // Quiesces without the wait cursor. _waitingForRunning is left as it is here.
                     QuiesceDisplay(false);
                 }
-                else if (sender.BackingState == EFX_NetworkAdapter.StateEnum.runningState)
+                else if (sender.BackingState == EFX_NetworkAdapter.StateEnum._Running)
                 {
                     // Only the first running state after a wait wakes the display. Later ones only
                     // hide the message pane.
@@ -1386,7 +1386,7 @@ namespace Velnedor.Sam.Detail
                     {
                         _message.Visible = false;
                     }
-                } // else if ((sender.BackingState == EFX_NetworkAdapter.StateEnum.runningState)
+                } // else if ((sender.BackingState == EFX_NetworkAdapter.StateEnum._Running)
             } // else !InvokeRequired
         }
 
@@ -1544,10 +1544,10 @@ namespace Velnedor.Sam.Detail
             // Kept hidden while its text and size are updated.
             _message.Visible = false;
 
-            _message.Caption.Text = title;
-            _message.Message.Text = m.ToString();
+            _message.Caption = title;
+            _message.Text = m.ToString();
 
-            _message.Img.BackgroundImage = SystemIcons.Exclamation.ToBitmap();
+            _message.StateImage = SystemIcons.Exclamation.ToBitmap();
 
             _message.Width = DisplayRectangle.Width;
             _message.Height = DisplayRectangle.Height;
@@ -1599,7 +1599,7 @@ namespace Velnedor.Sam.Detail
             if (EFX.IsError(cc))
             {
                 ShowMessagePane(cc);
-                if (_vl.BackingState == EFX_NetworkAdapter.StateEnum.runningState)
+                if (_vl.BackingState == EFX_NetworkAdapter.StateEnum._Running)
                 {
                     AwakenDisplay();
                 }
@@ -1789,7 +1789,7 @@ namespace Velnedor.Sam.Detail
                 // Nothing is left to send. The display wakes now if the adapter is running,
                 // otherwise when vl_BackingStateChanged sees the running state.
                 ProgressStep("Waiting for confirmation ...");
-                if (_vl.BackingState == EFX_NetworkAdapter.StateEnum.runningState)
+                if (_vl.BackingState == EFX_NetworkAdapter.StateEnum._Running)
                 {
                     AwakenDisplay();
                 }

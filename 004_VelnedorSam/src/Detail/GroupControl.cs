@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Velnedor.Sam.Support;
 using Velnedor.WMI;
 using Velnedor.WMI.EFX;
 
@@ -182,8 +181,8 @@ namespace Velnedor.Sam.Detail
 			for (int n = 0; n < _needJumboChange.Count; n++)
 			{
 				Vlan v = _needJumboChange[n];
-				if (v.BackingState != EFX_NetworkAdapter.StateEnum.Starting &&
-					v.BackingState != EFX_NetworkAdapter.StateEnum.Updating)
+				if (v.BackingState != EFX_NetworkAdapter.StateEnum._Initializing &&
+					v.BackingState != EFX_NetworkAdapter.StateEnum._Restarting)
 				{
 					// Step back after removing so the element that slid into slot n is not
 					// skipped.

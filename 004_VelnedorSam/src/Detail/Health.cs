@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using AccessControl = System.Security.AccessControl;
 using Management = System.Management;
 
-using ConsoleSupport;
 using Velnedor.WMI.EFX;
 
 namespace Velnedor.Sam.Detail

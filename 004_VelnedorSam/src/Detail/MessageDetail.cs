@@ -83,9 +83,9 @@ namespace Velnedor.Sam.Detail {
 			// ToBitmap fails after the controls exist.
 			if (title == null) throw new ArgumentNullException("title");
 			this.InitializeComponent();
-			this.msgPane.Img.BackgroundImage = icon.ToBitmap();
-			this.msgPane.Caption.Text = caption;
-			this.msgPane.Message.Text = message;
+			this.msgPane.StateImage = icon.ToBitmap();
+			this.msgPane.Caption = caption;
+			this.msgPane.Text = message;
 
 			TabPage page = new TabPage(title);
 			this.Dock = DockStyle.Fill;
@@ -109,8 +109,8 @@ namespace Velnedor.Sam.Detail {
 		/// </summary>
 		/// <param name="rb">Builder for the report.</param>
 		public void BuildReport( ReportBuilder rb ) {
-			rb.H2(this.msgPane.Caption.Text);
-			rb.Paragraph(this.msgPane.Message.Text);
+			rb.H2(this.msgPane.Caption);
+			rb.Paragraph(this.msgPane.Text);
 		}
 
 		/// <summary>

@@ -3,7 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
 using Microsoft.ManagementConsole;
-using Velnedor.Gui;
 using Velnedor.Sam.Properties;
 
 namespace Velnedor.Sam.Detail

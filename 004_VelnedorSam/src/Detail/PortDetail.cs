@@ -115,7 +115,7 @@ namespace Velnedor.Sam.Detail
                 AddLine("RSS supported", wos.Port.RssSupported ? "Yes" : "No");
                 DoStatsResetTime(wos.Port.LastCleared);
                 DoLink(wos.Port.LinkUp, wos.Port.LinkTransitionCount, wos.Port.LinkLastTransitionTime, wos.Port.TimeNow);
-                AddLine("Link duplex", wos.Port.LinkDuplex == EFX_Port.LinkDuplexEnum.Full ? "Full" : "Half");
+                AddLine("Link duplex", wos.Port.LinkDuplex == EFX_Port.LinkDuplexEnum._FullDuplex ? "Full" : "Half");
                 // Speeds arrive in bits per second and integer division truncates to Mbps. For
                 // example, 10000000000 becomes 10000 and 2500000 becomes 2.
                 AddLine("Maximum line rate (Mbps)", wos.Port.LinkMaximumSpeed / 1000000UL);

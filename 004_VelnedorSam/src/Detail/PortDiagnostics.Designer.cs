@@ -47,7 +47,7 @@ namespace Velnedor.Sam.Detail
             this.progressText = new System.Windows.Forms.RichTextBox();
             this.columnTimer = new System.Windows.Forms.Timer(this.components);
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
-            this.tests = new Velnedor.Sam.Detail.SamListView();
+            this.tests = new Velnedor.Sam.SamListView();
             instructionTitle = new System.Windows.Forms.RichTextBox();
             label2 = new System.Windows.Forms.Label();
             columnHead1 = new System.Windows.Forms.ColumnHeader();

@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 
-using Velnedor.Sam.Property;
 using Velnedor.Sam.Properties;
 using Velnedor.WMI.EFX;
 
@@ -431,7 +430,7 @@ namespace Velnedor.Sam.Detail
                 {
                     UInt64 id = jobs[i];
                     EFX_DiagnosticJob j = pp.JobById(id);
-                    if (j != null && j.State == EFX_DiagnosticJob.StateEnum.Waiting)
+                    if (j != null && j.State == EFX_DiagnosticJob.StateEnum._Waiting)
                     {
                         return i;
                     }
@@ -449,7 +448,7 @@ namespace Velnedor.Sam.Detail
             foreach (UInt64 id in jobs.Jobs)
             {
                 EFX_DiagnosticJob j = pp.JobById(id);
-                if (j != null && j.State == EFX_DiagnosticJob.StateEnum.Waiting)
+                if (j != null && j.State == EFX_DiagnosticJob.StateEnum._Waiting)
                 {
                     pp.ResumeDiagnosticJob(id, null, null);
                     return true;
@@ -595,11 +594,11 @@ namespace Velnedor.Sam.Detail
                 {
                     UpdateRow(tests.Items[jobs.RowForJob(job)], j);
 
-                    if (j.State == EFX_DiagnosticJob.StateEnum.Waiting)
+                    if (j.State == EFX_DiagnosticJob.StateEnum._Waiting)
                     {
                         waiting++;
                     }
-                    else if (j.State != EFX_DiagnosticJob.StateEnum.Done)
+                    else if (j.State != EFX_DiagnosticJob.StateEnum._Complete)
                     {
                         busy++;
                     }
@@ -910,7 +909,7 @@ namespace Velnedor.Sam.Detail
                 return;
             }
 
-            if (job.State == EFX_DiagnosticJob.StateEnum.Running)
+            if (job.State == EFX_DiagnosticJob.StateEnum._Running)
             {
                 lvi.SubItems[1].Text = String.Format("{0}%", job.Progress);
             }

@@ -3,7 +3,7 @@ using System.Management;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using ObjectBase;
+using static Velnedor.Sam.ObjectBase;
 
 namespace Velnedor.Sam.Detail
 {
@@ -12,7 +12,7 @@ namespace Velnedor.Sam.Detail
     /// and also provides a variety of (self) configuration
     /// operations.
     /// </summary>
-    internal partial class Teaming : UserControl, Velnedor.Sam.Detail.IReport, Velnedor.Sam.Detail.IHelpTopic
+    internal partial class Teaming : UserControl, Velnedor.Sam.IReport, Velnedor.Sam.IHelpTopic
     {
         #region Private fields
 

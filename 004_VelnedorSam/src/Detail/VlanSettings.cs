@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Microsoft.ManagementConsole;
 
 using Velnedor.WMI.EFX;
-using Velnedor.PowerWMI.Server;
 
 using Velnedor.Sam.Properties;
 
@@ -164,7 +163,7 @@ namespace Velnedor.Sam.Detail
 			SetDefaults();
 			// The handler ignores oldState and reads the current state, so this only resyncs
 			// enabled controls.
-			_vl_BackingStateChanged(_vl, Velnedor.WMI.EFX.EFX_NetworkAdapter.StateEnum.Unknown);
+			_vl_BackingStateChanged(_vl, _vl.BackingState);
 		}
 
 		private delegate void
@@ -183,8 +182,8 @@ namespace Velnedor.Sam.Detail
 				return;
 			}
 
-			if (_vl.BackingState == Velnedor.WMI.EFX.EFX_NetworkAdapter.StateEnum.DetachedFromPort
-				|| _vl.BackingState == Velnedor.WMI.EFX.EFX_NetworkAdapter.StateEnum.Disabled)
+			if (_vl.BackingState == Velnedor.WMI.EFX.EFX_NetworkAdapter.StateEnum._Dormant
+				|| _vl.BackingState == Velnedor.WMI.EFX.EFX_NetworkAdapter.StateEnum._Deleting)
 			{
 				QuiesceDisplay(false);
 			}
@@ -330,7 +329,7 @@ namespace Velnedor.Sam.Detail
 						// re-enables the display.
 						if (_diff == AlteredFeatures.Memo)
 						{
-							_vl.SetMemo(Velnedor.PowerWMI.Server.ObjectType.VLAN,
+							_vl.SetMemo(ObjectType.VLAN,
 								txtMemo.Text,
 								ApplyCompletionHandler,
 								AlteredFeatures.Memo);

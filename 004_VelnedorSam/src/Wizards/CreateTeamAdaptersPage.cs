@@ -9,7 +9,7 @@ namespace Velnedor.Sam.Wizards
 {
   internal partial class CreateTeamAdaptersPage : WizardPage
   {
-    private GroupTypeEnum _type = GroupTypeEnum.Undefined;
+    private GroupTypeEnum _type = GroupTypeEnum._Direct;
     private VLANDataCollection _vdc = null;
     private EfxTarget _target;
     private bool _ignoreCheckEvent = false;
@@ -21,7 +21,7 @@ namespace Velnedor.Sam.Wizards
     internal CreateTeamAdaptersPage()
     {
       //only called by the designer.
-      this.Init(null, null, GroupTypeEnum.Undefined, null);
+      this.Init(null, null, GroupTypeEnum._Direct, null);
     }
 
     internal CreateTeamAdaptersPage(EfxTarget target, List<UInt64> ports, GroupTypeEnum type, VLANDataCollection vdc)
@@ -59,7 +59,7 @@ namespace Velnedor.Sam.Wizards
         throw new ArgumentOutOfRangeException("The ports list must contain at least one member");
       }
 
-      if ((type == GroupTypeEnum.Vlan) && (vdc == null))
+      if ((type == GroupTypeEnum._VlanGroup) && (vdc == null))
       {
         throw new ArgumentNullException("Must provide a VlanDataCollection when wiking with VLAN groups");
       }
@@ -88,7 +88,7 @@ namespace Velnedor.Sam.Wizards
       }
 
       this.adapterList.MultiSelect = this.MultiSelectAdapters();
-      if (type == GroupTypeEnum.Vlan)
+      if (type == GroupTypeEnum._VlanGroup)
       {
         this.topText.Text = "VLANs are created for one network adapter.\r\n\r\n" +
           "The list below shows the network adapters that are installed in the computer and for which " +

@@ -22,7 +22,7 @@ namespace Velnedor.Sam.Wizards
     {
       if (this.automaticMode.Checked)
       {
-        this._agMode = RequestedAggregationModeEnum.Automatic;
+        this._agMode = RequestedAggregationModeEnum._Automatic;
       }
     }
 
@@ -30,7 +30,7 @@ namespace Velnedor.Sam.Wizards
     {
       if (this.bandwidthMode.Checked)
       {
-        this._agMode = RequestedAggregationModeEnum.ByBandwidth;
+        this._agMode = RequestedAggregationModeEnum._FavorBandwidth;
       }
     }
 
@@ -38,7 +38,7 @@ namespace Velnedor.Sam.Wizards
     {
       if (this.keyAdapterMode.Checked)
       {
-        this._agMode = RequestedAggregationModeEnum.ByKeyAdapter;
+        this._agMode = RequestedAggregationModeEnum._FavorKeyPort;
       }
     }
 
@@ -53,13 +53,13 @@ namespace Velnedor.Sam.Wizards
       {
         switch (value)
         {
-          case RequestedAggregationModeEnum.Automatic:
+          case RequestedAggregationModeEnum._Automatic:
             this.automaticMode.Checked = true;
             break;
-          case RequestedAggregationModeEnum.ByBandwidth:
+          case RequestedAggregationModeEnum._FavorBandwidth:
             this.bandwidthMode.Checked = true;
             break;
-          case RequestedAggregationModeEnum.ByKeyAdapter:
+          case RequestedAggregationModeEnum._FavorKeyPort:
             this.keyAdapterMode.Checked = true;
             break;
         }

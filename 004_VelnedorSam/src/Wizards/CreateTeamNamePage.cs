@@ -105,6 +105,10 @@ namespace Velnedor.Sam.Wizards
 
 		private void teamName_Validating(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			// Mono validates every child when the wizard closes, not only the focused one; once the
+			// team exists its name is in use, so the name is checked only while its page is shown.
+			if (!Visible)
+				return;
 			IsValidName();
 
             // The in-use check runs only after the characters pass, and only on Validating, so

@@ -14,7 +14,7 @@ namespace Velnedor.Sam.Wizards
       InitializeComponent();
 
       // Checking this raises faultTolerant_CheckedChanged, so GroupType starts as
-      // FaultTolerantTeam rather than the enum default.
+      // _FaultTolerantGroup rather than the enum default.
       faultTolerant.Checked = true;
     }
 
@@ -26,7 +26,7 @@ namespace Velnedor.Sam.Wizards
     {
       if (faultTolerant.Checked)
       {
-        _type = GroupTypeEnum.FaultTolerantTeam;
+        _type = GroupTypeEnum._FaultTolerantGroup;
       }
     }
 
@@ -34,7 +34,7 @@ namespace Velnedor.Sam.Wizards
     {
       if (dynamicLag.Checked)
       {
-        _type = GroupTypeEnum.Dynamic;
+        _type = GroupTypeEnum._DynamicLinkAggregation;
       }
     }
 
@@ -42,7 +42,7 @@ namespace Velnedor.Sam.Wizards
     {
       if (staticLag.Checked)
       {
-        _type = GroupTypeEnum.Static;
+        _type = GroupTypeEnum._StaticLinkAggregation;
       }
     }
 

@@ -137,15 +137,15 @@ namespace Velnedor.Sam.Wizards
 					_existingGroup = ((GroupNode)createFor.Parent).Group;
 			}
 			else
-			if ( !target.EFXSupportsLinkAggregation && type == EFX_PortGroup.GroupTypeEnum.PortGroupTypeUnknown )
+			if ( !target.EFXSupportsLinkAggregation && type == EFX_PortGroup.GroupTypeEnum._Direct )
 			{
                 // Without link aggregation support only switch groups can be created
-		        _type = EFX_PortGroup.GroupTypeEnum.PortGroupTypeMirroredPorts;
+		        _type = EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup;
 			}
 
 			// True only when an existing group of a known type was found. The wizard then adds
 			// VLANs to that group instead of creating one.
-			_adding = (_existingGroup != null) && (_existingGroup.GroupType != EFX_PortGroup.GroupTypeEnum.PortGroupTypeUnknown);
+			_adding = (_existingGroup != null) && (_existingGroup.GroupType != EFX_PortGroup.GroupTypeEnum._Direct);
 
 
 			// This call is required by the Windows Form Designer.
@@ -168,7 +168,7 @@ namespace Velnedor.Sam.Wizards
 		/// <returns>True if _type is a vlan</returns>
 		bool IsVlanType()
 		{
-			return IsType( EFX_PortGroup.GroupTypeEnum.PortGroupTypeVirtualAdapters );
+			return IsType( EFX_PortGroup.GroupTypeEnum._VlanGroup );
 		}
 
 		/// <summary>
@@ -177,7 +177,7 @@ namespace Velnedor.Sam.Wizards
 		/// <returns>True if _type is any type</returns>
 		bool IsAnyType()
 		{
-			return IsType( EFX_PortGroup.GroupTypeEnum.PortGroupTypeUnknown );
+			return IsType( EFX_PortGroup.GroupTypeEnum._Direct );
 		}
 
         /// <summary>
@@ -186,9 +186,9 @@ namespace Velnedor.Sam.Wizards
         /// <returns>True if _type is a general team type</returns>
         bool IsTeamType()
         {
-            return IsType(EFX_PortGroup.GroupTypeEnum.PortGroupTypeMirroredPorts) ||
-                   IsType(EFX_PortGroup.GroupTypeEnum.PortGroupTypeStaticAggregation) ||
-                   IsType(EFX_PortGroup.GroupTypeEnum.PortGroupTypeLinkAggregation);
+            return IsType(EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup) ||
+                   IsType(EFX_PortGroup.GroupTypeEnum._StaticLinkAggregation) ||
+                   IsType(EFX_PortGroup.GroupTypeEnum._DynamicLinkAggregation);
         }
 
         /// <summary>
@@ -197,8 +197,8 @@ namespace Velnedor.Sam.Wizards
         /// <returns>True if _type is any link aggregation type</returns>
         bool IsAggregatedType()
         {
-            return IsType(EFX_PortGroup.GroupTypeEnum.PortGroupTypeStaticAggregation) ||
-                   IsType(EFX_PortGroup.GroupTypeEnum.PortGroupTypeLinkAggregation);
+            return IsType(EFX_PortGroup.GroupTypeEnum._StaticLinkAggregation) ||
+                   IsType(EFX_PortGroup.GroupTypeEnum._DynamicLinkAggregation);
         }
 
 		/// <summary>
@@ -261,7 +261,7 @@ namespace Velnedor.Sam.Wizards
 
                 // The mode page is added only when mirrored ports was not fixed up front.
                 // NextPreHook can still skip it after the type page.
-                if (_type != EFX_PortGroup.GroupTypeEnum.PortGroupTypeMirroredPorts)
+                if (_type != EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup)
                 {
                     _laggModePage = new CreateTeamLagModePage();
                     _pages.Add(_laggModePage);
@@ -300,7 +300,7 @@ namespace Velnedor.Sam.Wizards
 			// Now create the last pages in a common function
 			_finishPage = new CreateTeamFinishPage( Callback );
 			_pages.AddRange( new WizardPage[] {
-				new DefineVLANsPage( _target, _vdc, _type, (bool)_target.HostVlansAvailable, _target.IsLocal, 
+				new DefineVLANsPage( _target, _vdc, _type, _target.HostVlansAvailable != 0, _target.IsLocal, 
                     _target.EFXRoot.SupportsEfxPortgroupCreatenetworkadapterex, _adding ),
 				new DefineVLANAddressPage( _vdc ),
 				_finishPage
@@ -321,11 +321,11 @@ namespace Velnedor.Sam.Wizards
 			if ( ReferenceEquals(currentPage, _teamTypePage) && _laggModePage != null )
 			{
                 // The mode page is skipped when mirrored ports are picked on the type page. Its
-                // mode is then forced to LACP disabled, so CreateGroup never reads a mode the user
+                // mode is then set to favour fault tolerance, so CreateGroup never reads a mode the user
                 // did not choose.
-                _laggModePage.Skip = _teamTypePage.GroupType == EFX_PortGroup.GroupTypeEnum.PortGroupTypeMirroredPorts;
+                _laggModePage.Skip = _teamTypePage.GroupType == EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup;
 				if ( _laggModePage.Skip )
-					_laggModePage.AggregationMode = EFX_PortGroup.RequestedAggregationModeEnum.LACP_AGGREGATION_DISABLED;
+					_laggModePage.AggregationMode = EFX_PortGroup.RequestedAggregationModeEnum._FavorFaultTolerance;
 			}
 
 			return base.NextPreHook( currentPage );
@@ -405,7 +405,7 @@ namespace Velnedor.Sam.Wizards
             bool ok;
 
             // When the type is still unknown, the type page supplies it.
-            if (_type == EFX_PortGroup.GroupTypeEnum.PortGroupTypeUnknown)
+            if (_type == EFX_PortGroup.GroupTypeEnum._Direct)
             {
                 _type = _teamTypePage.GroupType;
             }
@@ -627,7 +627,7 @@ namespace Velnedor.Sam.Wizards
 				if ( vlan.Delete )
 				{
 					// Check for an adapter that has already gone
-                    NetworkAdapter a = _target.FindNetworkAdapterByVlanTag(pg.GroupType, pg.Id, vlan.Tag);
+                    NetworkAdapter a = _target.FindNetworkAdapterByVlanTag((EFX_NetworkAdapter.GroupTypeEnum)pg.GroupType, pg.Id, vlan.Tag);
 					// A VLAN whose adapter is already gone is skipped without a message and does
 					// not count as a failure.
 					if ( a == null ) // if can't find it, we will not be deleting it
@@ -1011,7 +1011,7 @@ namespace Velnedor.Sam.Wizards
 			CtrInit( );
 			// Polls every _sleepTime. The adapter is refreshed only on the ticks CtrInc selects,
 			// up to _waitTimeoutSecs (180 s).
-			while ( vl.State != EFX_NetworkAdapter.StateEnum.NetworkAdapterStateRunning && 
+			while ( vl.State != EFX_NetworkAdapter.StateEnum._Running && 
 				DateTime.Now <= end )
 			{
 				if ( CtrInc( ) )
@@ -1022,7 +1022,7 @@ namespace Velnedor.Sam.Wizards
 
 			// Checked again after the loop, so reaching the running state exactly at the deadline
 			// still counts as success.
-			if ( vl.State != EFX_NetworkAdapter.StateEnum.NetworkAdapterStateRunning )
+			if ( vl.State != EFX_NetworkAdapter.StateEnum._Running )
 			{
 				_finishPage.AppendLine( true, Sam.Properties.Resources.strTimedOut );
 				return false;
