@@ -1429,7 +1429,7 @@ namespace Velnedor.Sam
                         true);
 
                     dialog.ShowDialog();
-                    Owner.PromptOnRemove = dialog.ShowWarningInFuture;
+                    Owner.PromptOnGroupDelete = dialog.ShowWarningInFuture;
 
                     // Declining must undo every step taken so far: Busy, menu state and the host
                     // lock.

@@ -663,11 +663,10 @@ namespace Velnedor.Sam
                     PortNode prnt = Parent as PortNode;
                     if (Owner.PromptOnRemove)
                     {
-                        // ShowWarningInFuture is read before ShowDialog, so it holds the dialog's
-                        // initial state rather than the user's choice from this showing.
                         YesNoDialog ynd = new YesNoDialog(Properties.Resources.strConfirmAction, Properties.Resources.strLastVlan, true);
+                        DialogResult answer = ynd.ShowDialog();
                         Owner.PromptOnRemove = ynd.ShowWarningInFuture;
-                        if (ynd.ShowDialog() == DialogResult.No)
+                        if (answer == DialogResult.No)
                         {
                             return false;
                         }

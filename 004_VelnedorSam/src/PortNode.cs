@@ -2040,9 +2040,7 @@ namespace Velnedor.Sam
                                                Resources.strConfirmDeleteVLANs,
                                                true);
                     querydlg.ShowDialog();
-                    // The "show again" answer is stored in PromptOnRemove, not in
-                    // PromptOnGroupDelete, the flag read above.
-                    Owner.PromptOnRemove = querydlg.ShowWarningInFuture;
+                    Owner.PromptOnGroupDelete = querydlg.ShowWarningInFuture;
                     if (querydlg.DialogResult == DialogResult.No)
                     {
                         _removing = false;

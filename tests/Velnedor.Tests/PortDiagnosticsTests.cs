@@ -114,7 +114,6 @@ namespace Velnedor.Tests
         /// <summary>
         /// The run ends when the port is awake again and the window is idle.
         /// </summary>
-        string Dbg(ListViewItem row) { string r = " state=" + _window.GetType().GetField("_diagState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_window) + " progress=" + Field<Label>(_window, "_progressText").Text + " q=" + _port.Quiescent; foreach (ListViewItem.ListViewSubItem si in row.SubItems) r += "|" + si.Text; return r; }
         bool RunEnded()
         {
             return Field<Label>(_window, "_progressText").Text.Contains("restarted");
@@ -129,7 +128,7 @@ namespace Velnedor.Tests
         {
             ListViewItem row = Run("MAC loopback test", 1);
 
-            Assert.That(WaitFor(RunEnded), "the run did not end" + Dbg(row));
+            Assert.That(WaitFor(RunEnded), "the run did not end");
             Assert.That(row.SubItems[1].Text, Is.EqualTo("Done"));
             Assert.That(row.SubItems[2].Text, Is.EqualTo("1/1"));
             Assert.That(row.SubItems[3].Text, Is.EqualTo("0"));
