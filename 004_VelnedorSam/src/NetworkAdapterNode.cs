@@ -654,7 +654,7 @@ namespace Velnedor.Sam
             // Start deleting a vlan
             // If this is going to be the last Vlan, warn the user that this action will end up in the team being deleted and ask for 
             // confirmation
-            if (_groupType == EFX_NetworkAdapter.GroupTypeEnum._Direct)
+            if (_groupType == EFX_NetworkAdapter.GroupTypeEnum._VlanGroup)
             {
                 Velnedor.Efx.Group gr = Target.FindGroupById(_groupType, _groupId);
                 if ((gr != null) && (gr.NetworkAdapterIdsCount == 1))
@@ -870,7 +870,7 @@ namespace Velnedor.Sam
         {
             get
             {
-                if (_groupType != EFX_NetworkAdapter.GroupTypeEnum._Direct)
+                if (_groupType != EFX_NetworkAdapter.GroupTypeEnum._VlanGroup)
                     return MenuItemState.Hide;
 
                 return !BlockMenus ? MenuItemState.Show : MenuItemState.Grey;
@@ -898,7 +898,7 @@ namespace Velnedor.Sam
 
         MenuItemState IMenuCallback.SupportVlanSubMenu
         {
-            get { return _groupType == EFX_NetworkAdapter.GroupTypeEnum._Direct ? (!TombStoned ? MenuItemState.Show : MenuItemState.Grey) : MenuItemState.Hide; }
+            get { return _groupType == EFX_NetworkAdapter.GroupTypeEnum._VlanGroup ? (!TombStoned ? MenuItemState.Show : MenuItemState.Grey) : MenuItemState.Hide; }
         }
 
         private bool ShowingStats { get { return _statsWin != null; } }

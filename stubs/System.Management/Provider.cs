@@ -43,6 +43,11 @@ namespace System.Management
                     cc = CreatePortGroup(Convert.ToByte(In(ins, "PortGroupType")), outs);
                     break;
                 case "ResetPortGroupState":
+                    // Every team and VLAN group goes; each port returns to its direct group.
+                    foreach (Instance g in All(Wmi, "EFX_PortGroup").Where(g => g.U64("GroupType") != 0).ToList())
+                    {
+                        DeleteGroup(g);
+                    }
                     foreach (Instance g in All(Wmi, "EFX_PortGroup"))
                     {
                         Update(g);
