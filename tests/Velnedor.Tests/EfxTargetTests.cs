@@ -161,9 +161,8 @@ namespace Velnedor.Tests
             ulong adapterId;
             uint rc;
 
-            // A direct group holds its port's own adapter and has no VLAN slot left.
+            // A direct group holds only its port's own adapter: its VLANs go into a VLAN group.
             Group direct = _target.FindGroupByPortId(portId);
-            Assert.That(direct.VlansAvailable, Is.EqualTo(0));
             direct.CreateNetworkAdapterImmediate(false, 42, out adapterId, out rc);
             Assert.That(EFX.IsError(rc), "a VLAN was made on a full group");
 

@@ -406,6 +406,9 @@ namespace Velnedor.Efx
         {
             get
             {
+                // A port in its direct group gets its VLANs in a new VLAN group, as the wizard makes one.
+                if (_groupType == EFX_PortGroup.GroupTypeEnum._Direct)
+                    return (uint)Math.Min(Target.HostVlansAvailable, uint.MaxValue);
                 return _maxNetworkAdapterIds > _networkAdapterIdsCount ? _maxNetworkAdapterIds - _networkAdapterIdsCount : 0;
             }
         }
