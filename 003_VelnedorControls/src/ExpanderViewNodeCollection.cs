@@ -83,7 +83,7 @@ namespace Velnedor.Controls
 		/// <summary>
 		/// Pass a mouse event in display client coordinates to every shown node.
 		/// </summary>
-		/// <returns>True if a node handled it.</returns>
+		/// <returns>True if a node handled it, or it was a click on a shown node's row.</returns>
 		public bool MouseEventHandler(Point location, MouseButtons buttonState, MouseEvent ev)
 		{
 			// The node tests its row against the width of the column it is given, so a column as
@@ -95,6 +95,16 @@ namespace Velnedor.Controls
 			{
 				if (!n.Hidden && n.MouseEventHandler(_owner, row, location, buttonState, ev, false))
 					hit = true;
+			}
+			// A click on a shown node's row is that node's, whether or not it reported a hit.
+			if (ev == MouseEvent.Click)
+			{
+				Point world = _owner.TranslateIntoWorldCoordinates(location);
+				foreach (ExpanderViewNode n in ShownNodes())
+				{
+					if (new Rectangle(n.Location, new Size(row.Width, n.ThisHeight)).Contains(world))
+						hit = true;
+				}
 			}
 			return hit;
 		}

@@ -275,7 +275,7 @@ namespace Velnedor.Sam
         {
             if (this.TopControl.UsingMMC)
             {
-                this.TopControl.SetMmcHelpTopic(Const.HelpSpec(topicName));
+                this.TopControl.SetMmcHelpTopic(topicName);
             }
         }
         internal void ShowHelpTopic(string topicName)
@@ -579,8 +579,7 @@ namespace Velnedor.Sam
             // check.
             NodeBase node = prov as NodeBase;
   
-            // The wizard always starts with a fault-tolerant group type.
-            _wizard = new CreateTeamWizard(node.Target, EFX.EFX_PortGroup.GroupTypeEnum._FaultTolerantGroup, null);
+            _wizard = new CreateTeamWizard(node.Target, EFX.EFX_PortGroup.GroupTypeEnum._Direct, null);
             _wizard.Tag = prov;
             // KeepOnTop is always false, so the wizard is never top-most.
             _wizard.TopMost = (KeepOnTop);

@@ -691,8 +691,9 @@ namespace Velnedor.Sam
                     if (Owner.PromptOnGroupDelete)
                     {
                         YesNoDialog ynd = new YesNoDialog(Properties.Resources.strConfirmAction, Properties.Resources.strDeletingTheLastVLANFromATeam, true);
+                        DialogResult answer = ynd.ShowDialog();
                         Owner.PromptOnGroupDelete = ynd.ShowWarningInFuture;
-                        if (ynd.ShowDialog() == DialogResult.No)
+                        if (answer == DialogResult.No)
                         {
                             return false;
                         }
@@ -714,8 +715,9 @@ namespace Velnedor.Sam
                 YesNoDialog d = new YesNoDialog(Properties.Resources.strConfirmAction, "Do you really want to delete this VLAN?", true);
                 // The check box text would read "Do not warn about this action again"
                 // Which has the opposite logic to PrompOnGroupDelete, [i.e. its "warn" rather than "remove"].
+                DialogResult answer = d.ShowDialog();
                 Owner.PromptOnRemove = d.ShowWarningInFuture;
-                if (d.ShowDialog() == DialogResult.No)
+                if (answer == DialogResult.No)
                 {
                     // The host was locked above, so every early exit after the lock must unlock it
                     // again.

@@ -59,6 +59,7 @@ namespace Velnedor.Sam
             try
             {
                 ManagementScope cim = new ManagementScope(Const.RootCimv2);
+                cim.Connect();
                 Win32OperatingSystem os = Utilities.GetOperatingSystem(cim, null);
                 if (os != null)
                 {

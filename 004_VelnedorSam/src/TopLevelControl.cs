@@ -770,6 +770,15 @@ namespace Velnedor.Sam {
             if (_shutdown) {
                 return;
             }
+            if (InvokeRequired) {
+                // We are in a non-UI thread - have to invoke the sync-ing routine on the UI thread.
+                // BeginInvoke, so RefreshUI is queued behind it and resumes the background work.
+                try {
+                    BeginInvoke((MethodInvoker)SyncUiToTarget);
+                } catch (Exception) {
+                }
+                return;
+            }
             int closed = 0;
             var tombstonedItems = new List<PortNode>();
 

@@ -148,8 +148,19 @@ namespace Velnedor.Tests
 	[TestFixture]
 	public class ExpanderViewTests
 	{
+		// Counts the clicks the display passes on as outside any node.
+		class CountingView : ExpanderView
+		{
+			public int Unhandled;
+
+			public override void UnhandledDisplayRightClick(MouseEventArgs e)
+			{
+				Unhandled++;
+			}
+		}
+
 		Form _form;
-		ExpanderView _view;
+		CountingView _view;
 		Control _display;
 		ExpanderViewNode _a, _a1, _b;
 		ExpanderViewNodeDetail _detail;
@@ -159,7 +170,7 @@ namespace Velnedor.Tests
 		{
 			_form = new Form();
 			_form.ClientSize = new Size(600, 400);
-			_view = new ExpanderView();
+			_view = new CountingView();
 			_view.Dock = DockStyle.Fill;
 			_form.Controls.Add(_view);
 			ExpanderViewColumn tx = new ExpanderViewColumn("Tx", 100);
@@ -226,6 +237,16 @@ namespace Velnedor.Tests
 			Key(Keys.Down);
 			Assert.That(_view.Nodes.GetSelectedNode(), Is.SameAs(_b));
 			Assert.That(_b.Location.Y, Is.EqualTo(_view.RowHeight));
+		}
+
+		[Test]
+		public void ExpanderView_ARightClickOnARowIsTheRowsAndBelowTheRowsIsPassedOn()
+		{
+			foreach (Point p in new[] { RowOf(_b, 250), new Point(20, 300) })
+			{
+				ControlsTests.Raise(_display, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, p.X, p.Y, 0));
+			}
+			Assert.That(_view.Unhandled, Is.EqualTo(1), "only the click below the rows");
 		}
 
 		[Test]

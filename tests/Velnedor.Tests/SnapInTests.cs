@@ -306,6 +306,109 @@ namespace Velnedor.Tests
         }
 
         [Test]
+        public void APortOffersItsBoardTemperatureGraph()
+        {
+            Assert.That(_host.Top.UTSelectPort(_host.Ports[0]), "UTSelectPort");
+            Assert.That(WaitFor(() => Lines(_host.Top.UTGetCurrentSelectionMenuItems()).Contains(TopLevelControl.UTTemperatureGraphMenuItem)),
+                        "the port's monitor gives the temperature graph");
+        }
+
+        /// <summary>
+        /// Both delete prompts of a team's VLANs keep the user's unticked "Show this warning in
+        /// future": a VLAN of two, then the last one, which takes the team with it.
+        /// </summary>
+        [Test]
+        public void TheTeamVlanDeletePromptsKeepTheAnswerToShowThisWarningInFuture()
+        {
+            MakeTeam("Vlan Team", _host.Ports[3]);
+            Group team = _host.Target.GetTeams().Single(g => g.Name == "Vlan Team");
+            foreach (ushort tag in new ushort[] { 10, 20 })
+            {
+                ulong id;
+                uint rc;
+                team.CreateNetworkAdapterImmediate(false, tag, out id, out rc);
+                Assert.That(EFX.IsError(rc), Is.False, "CreateNetworkAdapter");
+            }
+            team.RefreshNow();
+            MainView view = _host.Top.UTMainView;
+            PropertyInfo[] prompts = { typeof(MainView).GetProperty("PromptOnRemove", BindingFlags.Instance | BindingFlags.NonPublic),
+                                       typeof(MainView).GetProperty("PromptOnGroupDelete", BindingFlags.Instance | BindingFlags.NonPublic) };
+            int answered = 0;
+            System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 200 };
+            answer.Tick += delegate
+            {
+                foreach (YesNoDialog form in Application.OpenForms.OfType<YesNoDialog>().ToList())
+                {
+                    Field<CheckBox>(form, typeof(YesNoDialog), "_showAgain").Checked = false;
+                    Field<Button>(form, typeof(YesNoDialog), "_yes").PerformClick();
+                    answered++;
+                }
+            };
+            answer.Start();
+            try
+            {
+                for (int i = 0; i < prompts.Length; i++)
+                {
+                    // A VLAN of two first, then the last one.
+                    Assert.That(WaitFor(() => !_host.Target.Busy && team.NetworkAdapterIdsCount == prompts.Length - i
+                                              && _host.Top.UTSelectFirstVlan("Vlan Team")), "UTSelectFirstVlan");
+                    Assert.That(_host.Top.UTCallCurrentSelectionMenuItem("DeleteTeamVlan"), "DeleteTeamVlan");
+                    Assert.That(WaitFor(() => answered == i + 1), "asked");
+                    Assert.That(prompts[i].GetValue(view), Is.False, prompts[i].Name);
+                }
+                Assert.That(WaitFor(() => _host.Groups.Length == 0), "the last VLAN took the team");
+            }
+            finally
+            {
+                answer.Dispose();
+                foreach (PropertyInfo prompt in prompts)
+                {
+                    prompt.SetValue(view, true);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A team the background refresh finds is added to the view by the UI thread: while that
+        /// thread pumps no messages the refresh comes and goes and the team has no node yet.
+        /// </summary>
+        [Test]
+        public void ANewTeamFoundByTheBackgroundRefreshIsShownByTheUiThread()
+        {
+            EfxTarget target = _host.Target;
+            int refreshed = 0;
+            EfxTarget.EfxTargetEventHandler counter = delegate { Interlocked.Increment(ref refreshed); };
+            Assert.That(target.SuspendBackground(30), "SuspendBackground");
+            for (int i = 0; i < 20; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            ulong id;
+            uint rc;
+            Assert.That(target.CreatePortGroup(FaultTolerant, out id), "CreatePortGroup");
+            target.FindGroupById(FaultTolerant, id).SetNameImmediate("Background Team", out rc);
+            target.RefreshedEvent += counter;
+            try
+            {
+                target.ResumeBackground();
+                target.RefreshNow();
+                DateTime end = DateTime.Now.AddSeconds(30);
+                while (refreshed == 0 && DateTime.Now < end)
+                {
+                    Thread.Sleep(50);
+                }
+                Assert.That(refreshed, Is.GreaterThan(0), "a refresh while the UI thread was busy");
+                Assert.That(_host.Groups, Does.Not.Contain("Background Team"));
+            }
+            finally
+            {
+                target.RefreshedEvent -= counter;
+            }
+            Assert.That(WaitFor(() => Array.IndexOf(_host.Groups, "Background Team") >= 0), "shown once the UI thread runs");
+        }
+
+        [Test]
         public void DeleteAllTeamsAndVlansResetsTheMachine()
         {
             MakeTeam("Team To Reset", _host.Ports[2]);

@@ -176,9 +176,10 @@ namespace Velnedor.Tests
 
                 CreateTeamNamePage name = (CreateTeamNamePage)Next(wizard);
                 Field<TextBox>(name, "teamName").Text = "Wizard Team";
-                Assert.That(Next(wizard), Is.InstanceOf<CreateTeamTypePage>(), "fault tolerant is fixed: no mode page");
+                Assert.That(Next(wizard), Is.InstanceOf<CreateTeamTypePage>());
 
                 WizardPage adapters = Next(wizard);
+                Assert.That(adapters.GetType().Name, Is.EqualTo("CreateTeamAdaptersPage"), "fault tolerant skips the mode page");
                 ListView list = Field<ListView>(adapters, "adapterList");
                 foreach (ListViewItem item in list.Items)
                 {
@@ -224,6 +225,53 @@ namespace Velnedor.Tests
                 Assert.That(ip.Address, Is.EqualTo("192.168.10.5"));
                 Assert.That(ip.Mask, Is.EqualTo("255.255.255.0"));
                 Assert.That(ip.Gateway, Is.EqualTo("192.168.10.1"));
+            }
+            finally
+            {
+                CloseIfOpen(wizard);
+                if (team != null)
+                {
+                    Delete(team);
+                }
+            }
+        }
+
+        /// <summary>
+        /// "Create a Team..." leaves the type open: dynamic link aggregation picked on the type page
+        /// brings the mode page, and the ports are ticked by the names the adapters page lists.
+        /// </summary>
+        [Test]
+        public void TheWizardMakesALinkAggregationTeamInTheModeChosen()
+        {
+            SelectPort(1);
+            Assert.That(_top.UTCreateTeam(), "UTCreateTeam");
+            CreateTeamWizard wizard = _top.UTCreateTeamWizard;
+            Group team = null;
+            try
+            {
+                ControlsTests.Shown(wizard);
+                Field<TextBox>(Next(wizard), "teamName").Text = "Lag Team";
+                Field<RadioButton>(Next(wizard), "dynamicLag").Checked = true;
+                CreateTeamLagModePage mode = (CreateTeamLagModePage)Next(wizard);
+                Field<RadioButton>(mode, "bandwidthMode").Checked = true;
+                ListView list = Field<ListView>(Next(wizard), "adapterList");
+                string[] names = { _target.FindPortById(1).GetDisplayName(), _target.FindPortById(2).GetDisplayName() };
+                foreach (ListViewItem item in list.Items)
+                {
+                    item.Checked = names.Contains(item.Text);
+                }
+                Assert.That(list.CheckedItems.Count, Is.EqualTo(2), "the ports are listed by name");
+                Next(wizard);
+                Next(wizard);
+                string report = Finish(wizard, (CreateTeamFinishPage)Next(wizard));
+                Assert.That(report, Does.Contain(names[1]), "the progress names the ports");
+                Assert.That(report.TrimEnd(), Does.EndWith(Strings.GetString("strCompletedSuccessfully")), report);
+
+                team = _target.FindGroupByPortId(1);
+                Assert.That(team.GroupType, Is.EqualTo(EFX_PortGroup.GroupTypeEnum._DynamicLinkAggregation));
+                EFX_PortGroup pg = EFX_PortGroup.GetExactlyOne(_target.WMIConnection, team.GroupType, team.Id, null);
+                Assert.That(pg.RequestedAggregationMode, Is.EqualTo(EFX_PortGroup.RequestedAggregationModeEnum._FavorBandwidth));
+                Assert.That(pg.PortIds.Take((int)pg.NumPortIds), Is.EquivalentTo(new ulong[] { 1, 2 }));
             }
             finally
             {

@@ -504,6 +504,7 @@ namespace Velnedor.Efx
             }
             GetPhy();
             GetMac();
+            GetMonitor();
             GetTests();
 
             GetBootRom(false);
