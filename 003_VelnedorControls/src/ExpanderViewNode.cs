@@ -1088,7 +1088,8 @@ namespace Velnedor.Controls {
 					new Size(int.MaxValue, int.MaxValue), FormatFlags(i));
 				Items[i].Width = textSize.Width;
 				graphics.FillRectangle(_items[i].BackBrush, r);
-				Draw(graphics, i, r, ForeColor);
+				if (_owner.Columns[i].Visible)
+					Draw(graphics, i, r, ForeColor);
 				Consume(ref r, itemWidth, 0);
 			}
 			return retSz;

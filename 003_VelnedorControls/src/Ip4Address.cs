@@ -253,6 +253,11 @@ namespace Velnedor.Controls
 			}
 		}
 
+		protected override bool ScaleChildren
+		{
+			get { return false; }
+		}
+
 		protected override void OnSizeChanged(EventArgs e)
 		{
 			base.OnSizeChanged(e);

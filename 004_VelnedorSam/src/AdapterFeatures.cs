@@ -85,7 +85,7 @@ namespace Velnedor.Sam
 
             internal static VmqMode ToMode(bool vmq, bool split, bool filter)
             {
-                return (VmqMode)((vmq ? 1 : 0) | (split ? 2 : 0) | (filter ? 4 : 0));
+                return vmq ? (VmqMode)(1 | (split ? 2 : 0) | (filter ? 4 : 0)) : VmqMode.Disabled;
             }
 
             public static VmqMode ToMode(Efx.NetworkAdapter adapter)
@@ -332,7 +332,7 @@ namespace Velnedor.Sam
             {
                 Label l = new Label();
                 l.Location = new Point(8, y + 3);
-                l.Size = new Size(124, 13);
+                l.AutoSize = true;
                 l.Text = label;
                 g.Controls.Add(l);
                 c.Location = new Point(136, y);
@@ -500,7 +500,7 @@ namespace Velnedor.Sam
             }
             _edit.MaxRssProcessors = (ushort)_maxRssProcessors.Value;
 
-            if (_vmq.SelectedIndex >= 0)
+            if (_vmq.SelectedIndex >= 0 && ((VmqComboItem)_vmq.SelectedItem).Mode != VmqComboItem.ToMode(_edit.Vmq, _edit.VmqSplit, _edit.VmqFilter))
             {
                 int bits = (int)((VmqComboItem)_vmq.SelectedItem).Mode;
                 _edit.Vmq = (bits & 1) != 0;

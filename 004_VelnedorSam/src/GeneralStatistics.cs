@@ -103,6 +103,8 @@ namespace Velnedor.Sam
             _close.Text = "Close";
             _close.Click += new EventHandler(close_Click);
             CancelButton = _close;
+            AutoScaleDimensions = new SizeF(6F, 13F);
+            AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new Size(588, 391);
             Controls.Add(_tabs);
             Controls.Add(_help);
@@ -163,12 +165,12 @@ namespace Velnedor.Sam
                 {
                     Label name = new Label();
                     name.Location = new Point(3, 20 + 19 * i);
-                    name.Size = new Size(120, 13);
+                    name.AutoSize = true;
                     name.Text = _names[i];
                     name.TextAlign = ContentAlignment.TopRight;
                     _values[i] = new Label();
                     _values[i].Location = new Point(129, 20 + 19 * i);
-                    _values[i].Size = new Size(122, 13);
+                    _values[i].AutoSize = true;
                     _values[i].TextAlign = ContentAlignment.TopRight;
                     Controls.Add(name);
                     Controls.Add(_values[i]);

@@ -39,6 +39,7 @@ namespace Velnedor.Sam
             // The page wraps itself in a new tab page, as the older Detail pages did.
             TabPage page = new TabPage(title);
             page.ImageIndex = imageIndex;
+            page.Size = tab.DisplayRectangle.Size;
             Dock = DockStyle.Fill;
             page.Controls.Add(this);
             tab.TabPages.Add(page);

@@ -18,8 +18,8 @@ namespace Velnedor.Sam
 
         public YesNoDialog(string caption, string text, bool warnSetting)
         {
-            InitializeComponent();
             Text = caption;
+            InitializeComponent();
             _text.Text = text;
             _showAgain.Visible = warnSetting;
         }
