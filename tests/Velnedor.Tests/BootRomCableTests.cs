@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using NUnit.Framework;
 using Velnedor.Controls;
 using Velnedor.Sam;
+using static Velnedor.Tests.ControlsTests;
 
 namespace Velnedor.Tests
 {
@@ -40,26 +41,6 @@ namespace Velnedor.Tests
         public void Stop()
         {
             _host.Close();
-        }
-
-        static bool WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!condition())
-            {
-                if (DateTime.Now > end)
-                {
-                    return false;
-                }
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            return true;
-        }
-
-        static T Field<T>(object window, string name)
-        {
-            return (T)window.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
         }
 
         /// <summary>

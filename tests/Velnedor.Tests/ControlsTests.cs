@@ -32,6 +32,31 @@ namespace Velnedor.Tests
 			Application.DoEvents();
 		}
 
+		// Waits for condition while the window's messages are pumped; false after the time is up.
+		internal static bool WaitFor(Func<bool> condition, int seconds = 60)
+		{
+			DateTime end = DateTime.Now.AddSeconds(seconds);
+			while (!condition())
+			{
+				if (DateTime.Now > end)
+					return false;
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(50);
+			}
+			return true;
+		}
+
+		// A window's or control's own (private) field.
+		internal static T Field<T>(object o, Type declaring, string name)
+		{
+			return (T)declaring.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+		}
+
+		internal static T Field<T>(object o, string name)
+		{
+			return Field<T>(o, o.GetType(), name);
+		}
+
 		// Sf* state controls
 
 		[Test]

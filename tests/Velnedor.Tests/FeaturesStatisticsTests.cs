@@ -7,6 +7,7 @@ using NUnit.Framework;
 using Velnedor.Efx;
 using Velnedor.Sam;
 using Velnedor.WMI.EFX;
+using static Velnedor.Tests.ControlsTests;
 
 namespace Velnedor.Tests
 {
@@ -47,26 +48,6 @@ namespace Velnedor.Tests
         }
 
         EfxTarget Target { get { return Field<EfxTarget>(_top, "_target"); } }
-
-        static bool WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!condition())
-            {
-                if (DateTime.Now > end)
-                {
-                    return false;
-                }
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            return true;
-        }
-
-        static T Field<T>(object window, string name)
-        {
-            return (T)window.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
-        }
 
         /// <summary>
         /// The port's menu item, as the user picks it; the window it opens.

@@ -6,6 +6,7 @@ using NUnit.Framework;
 using Velnedor.Efx;
 using Velnedor.Sam;
 using Velnedor.WMI.EFX;
+using static Velnedor.Tests.ControlsTests;
 
 namespace Velnedor.Tests
 {
@@ -68,26 +69,6 @@ namespace Velnedor.Tests
         {
             _window.Close();
             Assert.That(WaitFor(() => !_target.IsTargetLocked), "the device lock was kept");
-        }
-
-        static T Field<T>(object window, string name)
-        {
-            return (T)window.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
-        }
-
-        static bool WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while (!condition())
-            {
-                if (DateTime.Now > end)
-                {
-                    return false;
-                }
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            return true;
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using NUnit.Framework;
 using Velnedor.Sam;
+using static Velnedor.Tests.ControlsTests;
 
 namespace Velnedor.Tests
 {
@@ -24,11 +25,6 @@ namespace Velnedor.Tests
             MethodInfo method = type.GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public,
                                                null, Array.ConvertAll(args, a => a.GetType()), null);
             return method.Invoke(target, args);
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
         }
 
         // Adapter keys no node makes: the nodes' keys start with a host name, which has no spaces.

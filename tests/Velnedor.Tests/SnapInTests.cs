@@ -15,6 +15,7 @@ using Velnedor.Efx;
 using Velnedor.Sam;
 using Velnedor.Sam.Wizards;
 using Velnedor.WMI.EFX;
+using static Velnedor.Tests.ControlsTests;
 
 namespace Velnedor.Tests
 {
@@ -117,26 +118,6 @@ namespace Velnedor.Tests
         static T Status<T>()
         {
             return (T)Activator.CreateInstance(typeof(T), true);
-        }
-
-        static T Field<T>(object o, Type declaring, string name)
-        {
-            return (T)declaring.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
-        static bool WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(60);
-            while (!condition())
-            {
-                if (DateTime.Now > end)
-                {
-                    return false;
-                }
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            return true;
         }
 
         Host _host;

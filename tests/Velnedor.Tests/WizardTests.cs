@@ -11,6 +11,7 @@ using Velnedor.Efx;
 using Velnedor.Sam;
 using Velnedor.Sam.Wizards;
 using Velnedor.WMI.EFX;
+using static Velnedor.Tests.ControlsTests;
 
 namespace Velnedor.Tests
 {
@@ -52,31 +53,6 @@ namespace Velnedor.Tests
         public void Stop()
         {
             _host.Close();
-        }
-
-        static bool WaitFor(Func<bool> condition, int seconds)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!condition())
-            {
-                if (DateTime.Now > end)
-                {
-                    return false;
-                }
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            return true;
-        }
-
-        static T Field<T>(object o, Type type, string name)
-        {
-            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
-        static T Field<T>(object o, string name)
-        {
-            return Field<T>(o, o.GetType(), name);
         }
 
         static WizardPage Current(Wizard wizard)
