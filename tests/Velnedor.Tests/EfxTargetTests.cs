@@ -195,5 +195,23 @@ namespace Velnedor.Tests
             Assert.That(_target.FindNetworkAdapterByVlanTag(EFX_NetworkAdapter.GroupTypeEnum._VlanGroup, group.Id, 42).VLANTag, Is.EqualTo(42));
             DeleteGroup(group, portId);
         }
+
+        /// <summary>
+        /// As AdapterFeatures applies a VMQ mode to a port's adapter: the setting, then Apply.
+        /// </summary>
+        [Test]
+        public void APortsNetworkAdapterTakesAVmqChange()
+        {
+            NetworkAdapter na = _target.FindGroupByPortId(_target.GetUncommittedPorts()[0]).Adapters[0];
+            bool vmq = na.Vmq;
+            uint rc;
+            na.SetVmqImmediate(!vmq, out rc);
+            Assert.That(EFX.IsError(rc), Is.False, "the adapter refused the VMQ change");
+            na.ApplyChangesImmediate(out rc);
+            Assert.That(EFX_NetworkAdapter.GetExactlyOne(_target.WMIConnection,
+                (EFX_PortGroup.GroupTypeEnum)na.GroupType, na.GroupId, na.Id, null).VMQ, Is.EqualTo(!vmq));
+            na.SetVmqImmediate(vmq, out rc);
+            na.ApplyChangesImmediate(out rc);
+        }
     }
 }

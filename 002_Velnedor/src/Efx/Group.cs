@@ -229,6 +229,15 @@ namespace Velnedor.Efx
             {
                 _ports = ports;
             }
+
+            // What an adapter supports is what the group and its key port support
+            Port key = GetPortById(_keyPortId);
+            foreach (NetworkAdapter na in adapters)
+            {
+                na.SupportsVmq = _vmqSupported;
+                na.SupportsIPv6 = key != null && key.IPv6OffloadsSupported;
+                na.SupportsWakeOn = key != null && key.WakeOnSupported;
+            }
         }
 
         // Throughput and load of the group from its link speed and byte counters
