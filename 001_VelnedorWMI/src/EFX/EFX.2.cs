@@ -184,6 +184,7 @@ namespace Velnedor.WMI.EFX
 			}
 			catch (Exception ex)
 			{
+				if (exHandler == null) throw;
 				// The handler gets the full query text so the failing statement can be reproduced.
 				if (exHandler != null)
 					DoException
