@@ -853,10 +853,9 @@ namespace Velnedor.WMI.EFX
 						s.AppendFormat("Expected PartnerChassisIdSubtype={0}, got {1}" + System.Environment.NewLine, PartnerChassisIdSubtype, l[0].PartnerChassisIdSubtype);
 					}
 				
-				// CompareTo compares by the current culture, not ordinally. A null string from the
-				// stored object throws here.
+				// String.Compare compares by the current culture, not ordinally.
 				if ( ! dict.ContainsKey("PartnerChassisId") )
-					if ( PartnerChassisId.CompareTo(l[0].PartnerChassisId) != 0 )
+					if ( String.Compare(PartnerChassisId, l[0].PartnerChassisId) != 0 )
 					{
 						s.AppendFormat("Expected PartnerChassisId={0}, got {1}" + System.Environment.NewLine, PartnerChassisId, l[0].PartnerChassisId);
 					}
@@ -868,7 +867,7 @@ namespace Velnedor.WMI.EFX
 					}
 				
 				if ( ! dict.ContainsKey("PartnerPortId") )
-					if ( PartnerPortId.CompareTo(l[0].PartnerPortId) != 0 )
+					if ( String.Compare(PartnerPortId, l[0].PartnerPortId) != 0 )
 					{
 						s.AppendFormat("Expected PartnerPortId={0}, got {1}" + System.Environment.NewLine, PartnerPortId, l[0].PartnerPortId);
 					}
@@ -882,19 +881,19 @@ namespace Velnedor.WMI.EFX
 					}
 				
 				if ( ! dict.ContainsKey("PartnerPortDescription") )
-					if ( PartnerPortDescription.CompareTo(l[0].PartnerPortDescription) != 0 )
+					if ( String.Compare(PartnerPortDescription, l[0].PartnerPortDescription) != 0 )
 					{
 						s.AppendFormat("Expected PartnerPortDescription={0}, got {1}" + System.Environment.NewLine, PartnerPortDescription, l[0].PartnerPortDescription);
 					}
 				
 				if ( ! dict.ContainsKey("PartnerSystemName") )
-					if ( PartnerSystemName.CompareTo(l[0].PartnerSystemName) != 0 )
+					if ( String.Compare(PartnerSystemName, l[0].PartnerSystemName) != 0 )
 					{
 						s.AppendFormat("Expected PartnerSystemName={0}, got {1}" + System.Environment.NewLine, PartnerSystemName, l[0].PartnerSystemName);
 					}
 				
 				if ( ! dict.ContainsKey("PartnerSystemDescription") )
-					if ( PartnerSystemDescription.CompareTo(l[0].PartnerSystemDescription) != 0 )
+					if ( String.Compare(PartnerSystemDescription, l[0].PartnerSystemDescription) != 0 )
 					{
 						s.AppendFormat("Expected PartnerSystemDescription={0}, got {1}" + System.Environment.NewLine, PartnerSystemDescription, l[0].PartnerSystemDescription);
 					}

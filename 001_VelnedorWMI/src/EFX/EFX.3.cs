@@ -775,15 +775,15 @@ namespace Velnedor.WMI.EFX
             // read, so a key mapped to false still skips the property. Keys must match the
             // property names exactly, since the default dictionary comparer is case-sensitive.
             if ( !dict.ContainsKey("DeviceInterfaceFilePath")) {
-                // String properties are compared with CompareTo, and numeric and bool properties
+                // String properties are compared with String.Compare, and numeric and bool properties
                 // with !=. In both cases "this" is the expected side and the freshly queried
                 // instance is the reported actual side.
-                if ( DeviceInterfaceFilePath.CompareTo(instances[0].DeviceInterfaceFilePath) != 0 ) { 
+                if ( String.Compare(DeviceInterfaceFilePath, instances[0].DeviceInterfaceFilePath) != 0 ) { 
                     sb.AppendFormat("Expected DeviceInterfaceFilePath={0}, got {1}" + Environment.NewLine, this.DeviceInterfaceFilePath, instances[0].DeviceInterfaceFilePath);
                 }
             }
             if ( !dict.ContainsKey("LockString")) {
-                if ( LockString.CompareTo(instances[0].LockString) != 0 ) { 
+                if ( String.Compare(LockString, instances[0].LockString) != 0 ) { 
                     sb.AppendFormat("Expected LockString={0}, got {1}" + Environment.NewLine, this.LockString, instances[0].LockString);
                 }
             }
@@ -801,12 +801,12 @@ namespace Velnedor.WMI.EFX
                 }
             }
             if ( !dict.ContainsKey("DriverVersion")) {
-                if ( DriverVersion.CompareTo(instances[0].DriverVersion) != 0 ) { 
+                if ( String.Compare(DriverVersion, instances[0].DriverVersion) != 0 ) { 
                     sb.AppendFormat("Expected DriverVersion={0}, got {1}" + Environment.NewLine, this.DriverVersion, instances[0].DriverVersion);
                 }
             }
             if ( !dict.ContainsKey("BusDriverName")) {
-                if ( BusDriverName.CompareTo(instances[0].BusDriverName) != 0 ) { 
+                if ( String.Compare(BusDriverName, instances[0].BusDriverName) != 0 ) { 
                     sb.AppendFormat("Expected BusDriverName={0}, got {1}" + Environment.NewLine, this.BusDriverName, instances[0].BusDriverName);
                 }
             }
@@ -861,7 +861,7 @@ namespace Velnedor.WMI.EFX
                 }
             }
             if ( !dict.ContainsKey("DriverBuild")) {
-                if ( DriverBuild.CompareTo(instances[0].DriverBuild) != 0 ) { 
+                if ( String.Compare(DriverBuild, instances[0].DriverBuild) != 0 ) { 
                     sb.AppendFormat("Expected DriverBuild={0}, got {1}" + Environment.NewLine, this.DriverBuild, instances[0].DriverBuild);
                 }
             }

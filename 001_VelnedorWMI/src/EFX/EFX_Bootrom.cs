@@ -1090,10 +1090,10 @@ namespace Velnedor.WMI.EFX
                 sb.AppendFormat("Expected InitiatorDhcp={0}, got {1}" + Environment.NewLine, this.InitiatorDhcp, target[0].InitiatorDhcp);
             if(!dict.ContainsKey("Ip") && this.Ip != target[0].Ip)
                 sb.AppendFormat("Expected Ip={0}, got {1}" + Environment.NewLine, this.Ip, target[0].Ip);
-            // String properties compare with CompareTo, which is culture-sensitive; the getters
+            // String properties compare with String.Compare, which is culture-sensitive; the getters
             // return an empty string when a read fails, so a failed read on either side shows up
             // as a mismatch rather than an exception.
-            if(!dict.ContainsKey("InitiatorIqn") && this.InitiatorIqn.CompareTo(target[0].InitiatorIqn) != 0)
+            if(!dict.ContainsKey("InitiatorIqn") && String.Compare(this.InitiatorIqn, target[0].InitiatorIqn) != 0)
                 sb.AppendFormat("Expected InitiatorIqn={0}, got {1}" + Environment.NewLine, this.InitiatorIqn, target[0].InitiatorIqn);
             if(!dict.ContainsKey("Netmask") && this.Netmask != target[0].Netmask)
                 sb.AppendFormat("Expected Netmask={0}, got {1}" + Environment.NewLine, this.Netmask, target[0].Netmask);
@@ -1103,19 +1103,19 @@ namespace Velnedor.WMI.EFX
                 sb.AppendFormat("Expected Dns={0}, got {1}" + Environment.NewLine, this.Dns, target[0].Dns);
             if(!dict.ContainsKey("TargetDhcp") && this.TargetDhcp != target[0].TargetDhcp)
                 sb.AppendFormat("Expected TargetDhcp={0}, got {1}" + Environment.NewLine, this.TargetDhcp, target[0].TargetDhcp);
-            if(!dict.ContainsKey("RootPathSetting") && this.RootPathSetting.CompareTo(target[0].RootPathSetting) != 0)
+            if(!dict.ContainsKey("RootPathSetting") && String.Compare(this.RootPathSetting, target[0].RootPathSetting) != 0)
                 sb.AppendFormat("Expected RootPathSetting={0}, got {1}" + Environment.NewLine, this.RootPathSetting, target[0].RootPathSetting);
             if(!dict.ContainsKey("Chap") && this.Chap != target[0].Chap)
                 sb.AppendFormat("Expected Chap={0}, got {1}" + Environment.NewLine, this.Chap, target[0].Chap);
-            if(!dict.ContainsKey("Username") && this.Username.CompareTo(target[0].Username) != 0)
+            if(!dict.ContainsKey("Username") && String.Compare(this.Username, target[0].Username) != 0)
                 sb.AppendFormat("Expected Username={0}, got {1}" + Environment.NewLine, this.Username, target[0].Username);
-            if(!dict.ContainsKey("Password") && this.Password.CompareTo(target[0].Password) != 0)
+            if(!dict.ContainsKey("Password") && String.Compare(this.Password, target[0].Password) != 0)
                 sb.AppendFormat("Expected Password={0}, got {1}" + Environment.NewLine, this.Password, target[0].Password);
             if(!dict.ContainsKey("MutualChap") && this.MutualChap != target[0].MutualChap)
                 sb.AppendFormat("Expected MutualChap={0}, got {1}" + Environment.NewLine, this.MutualChap, target[0].MutualChap);
-            if(!dict.ContainsKey("ReverseUsername") && this.ReverseUsername.CompareTo(target[0].ReverseUsername) != 0)
+            if(!dict.ContainsKey("ReverseUsername") && String.Compare(this.ReverseUsername, target[0].ReverseUsername) != 0)
                 sb.AppendFormat("Expected ReverseUsername={0}, got {1}" + Environment.NewLine, this.ReverseUsername, target[0].ReverseUsername);
-            if(!dict.ContainsKey("ReversePassword") && this.ReversePassword.CompareTo(target[0].ReversePassword) != 0)
+            if(!dict.ContainsKey("ReversePassword") && String.Compare(this.ReversePassword, target[0].ReversePassword) != 0)
                 sb.AppendFormat("Expected ReversePassword={0}, got {1}" + Environment.NewLine, this.ReversePassword, target[0].ReversePassword);
             if(!dict.ContainsKey("LinkupDelay") && this.LinkupDelay != target[0].LinkupDelay)
                 sb.AppendFormat("Expected LinkupDelay={0}, got {1}" + Environment.NewLine, this.LinkupDelay, target[0].LinkupDelay);
@@ -1123,7 +1123,7 @@ namespace Velnedor.WMI.EFX
                 sb.AppendFormat("Expected ForceTcpTimestamps={0}, got {1}" + Environment.NewLine, this.ForceTcpTimestamps, target[0].ForceTcpTimestamps);
             if(!dict.ContainsKey("LunRetries") && this.LunRetries != target[0].LunRetries)
                 sb.AppendFormat("Expected LunRetries={0}, got {1}" + Environment.NewLine, this.LunRetries, target[0].LunRetries);
-            if(!dict.ContainsKey("DhcpVendor") && this.DhcpVendor.CompareTo(target[0].DhcpVendor) != 0)
+            if(!dict.ContainsKey("DhcpVendor") && String.Compare(this.DhcpVendor, target[0].DhcpVendor) != 0)
                 sb.AppendFormat("Expected DhcpVendor={0}, got {1}" + Environment.NewLine, this.DhcpVendor, target[0].DhcpVendor);
             if(!dict.ContainsKey("InitiatorIqnDhcp") && this.InitiatorIqnDhcp != target[0].InitiatorIqnDhcp)
                 sb.AppendFormat("Expected InitiatorIqnDhcp={0}, got {1}" + Environment.NewLine, this.InitiatorIqnDhcp, target[0].InitiatorIqnDhcp);

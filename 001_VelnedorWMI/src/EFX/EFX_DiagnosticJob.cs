@@ -725,10 +725,9 @@ namespace Velnedor.WMI.EFX
 				errBuilder.AppendFormat("Expected IterationsRequested={0}, got {1}" + System.Environment.NewLine, 
 					IterationsRequested, snapshot[0].IterationsRequested);
 			}
-			// CompareTo is ordinal-by-culture and throws if this wrapper's OutputFile is null. A
-			// null snapshot value compares as greater, so it is reported as a mismatch.
+			// A null OutputFile on one side only is reported as a mismatch.
 			if (!dict.ContainsKey("OutputFile")
-				&& (OutputFile.CompareTo(snapshot[0].OutputFile) != 0))
+				&& (String.Compare(OutputFile, snapshot[0].OutputFile) != 0))
 			{
 				errBuilder.AppendFormat("Expected OutputFile={0}, got {1}" + System.Environment.NewLine, 
 					OutputFile, snapshot[0].OutputFile);

@@ -358,11 +358,9 @@ namespace Velnedor.WMI.EFX
 			if (dict == null)
 				dict = new Dictionary<string, bool>();
 
-			// CompareTo is ordinal-culture comparison on the getter result; a null property value
-			// here would throw, since getters only default on ManagementException.
-			if (!dict.ContainsKey("Name") && Name.CompareTo(list[0].Name) != 0)
+			if (!dict.ContainsKey("Name") && String.Compare(Name, list[0].Name) != 0)
 					sb.AppendFormat("Expected Name={0}, got {1}" + Environment.NewLine, this.Name, list[0].Name);
-			if (!dict.ContainsKey("Description") && Description.CompareTo(list[0].Description) != 0)
+			if (!dict.ContainsKey("Description") && String.Compare(Description, list[0].Description) != 0)
 					sb.AppendFormat("Expected Description={0}, got {1}" + Environment.NewLine, this.Description, list[0].Description);
 			if (!dict.ContainsKey("WillBlock") && this.WillBlock != list[0].WillBlock)
 					sb.AppendFormat("Expected WillBlock={0}, got {1}" + Environment.NewLine, this.WillBlock, list[0].WillBlock);
@@ -378,9 +376,9 @@ namespace Velnedor.WMI.EFX
 					sb.AppendFormat("Expected LikelyRunTime={0}, got {1}" + Environment.NewLine, this.LikelyRunTime, list[0].LikelyRunTime);
 			if (!dict.ContainsKey("Prerequisite") && this.Prerequisite != list[0].Prerequisite)
 					sb.AppendFormat("Expected Prerequisite={0}, got {1}" + Environment.NewLine, this.Prerequisite, list[0].Prerequisite);
-			if (!dict.ContainsKey("ConfigurationClass") && ConfigurationClass.CompareTo(list[0].ConfigurationClass) != 0)
+			if (!dict.ContainsKey("ConfigurationClass") && String.Compare(ConfigurationClass, list[0].ConfigurationClass) != 0)
 					sb.AppendFormat("Expected ConfigurationClass={0}, got {1}" + Environment.NewLine, this.ConfigurationClass, list[0].ConfigurationClass);
-			if (!dict.ContainsKey("ResultClass") && ResultClass.CompareTo(list[0].ResultClass) != 0)
+			if (!dict.ContainsKey("ResultClass") && String.Compare(ResultClass, list[0].ResultClass) != 0)
 					sb.AppendFormat("Expected ResultClass={0}, got {1}" + Environment.NewLine, this.ResultClass, list[0].ResultClass);
 
 			err = sb.ToString();

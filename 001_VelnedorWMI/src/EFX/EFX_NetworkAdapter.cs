@@ -2606,22 +2606,22 @@ namespace Velnedor.WMI.EFX
             {
                 report.AppendFormat("Expected RssMaxProcNumber={0}, got {1}" + Environment.NewLine, this.RssMaxProcNumber, adapterList[0].RssMaxProcNumber);
             }
-            // String properties are compared with CompareTo, which follows the current culture's
+            // String properties are compared with String.Compare, which follows the current culture's
             // ordering. A getter returns string.Empty only when the read throws
             // ManagementException.
-            if (!dict.ContainsKey("PnpDeviceId") && this.PnpDeviceId.CompareTo(adapterList[0].PnpDeviceId) != 0)
+            if (!dict.ContainsKey("PnpDeviceId") && String.Compare(this.PnpDeviceId, adapterList[0].PnpDeviceId) != 0)
             {
                 report.AppendFormat("Expected PnpDeviceId={0}, got {1}" + Environment.NewLine, this.PnpDeviceId, adapterList[0].PnpDeviceId);
             }
-            if (!dict.ContainsKey("PnpDeviceName") && this.PnpDeviceName.CompareTo(adapterList[0].PnpDeviceName) != 0)
+            if (!dict.ContainsKey("PnpDeviceName") && String.Compare(this.PnpDeviceName, adapterList[0].PnpDeviceName) != 0)
             {
                 report.AppendFormat("Expected PnpDeviceName={0}, got {1}" + Environment.NewLine, this.PnpDeviceName, adapterList[0].PnpDeviceName);
             }
-            if (!dict.ContainsKey("Name") && this.Name.CompareTo(adapterList[0].Name) != 0)
+            if (!dict.ContainsKey("Name") && String.Compare(this.Name, adapterList[0].Name) != 0)
             {
                 report.AppendFormat("Expected Name={0}, got {1}" + Environment.NewLine, this.Name, adapterList[0].Name);
             }
-            if (!dict.ContainsKey("Memo") && this.Memo.CompareTo(adapterList[0].Memo) != 0)
+            if (!dict.ContainsKey("Memo") && String.Compare(this.Memo, adapterList[0].Memo) != 0)
             {
                 report.AppendFormat("Expected Memo={0}, got {1}" + Environment.NewLine, this.Memo, adapterList[0].Memo);
             }

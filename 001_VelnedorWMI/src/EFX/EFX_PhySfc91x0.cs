@@ -1194,14 +1194,11 @@ namespace Velnedor.WMI.EFX
 			{	
 				sb.AppendFormat("Expected Index={0}, got {1}" + Environment.NewLine, this.Index, col[0].Index);
 			}
-			// CompareTo is ordinal-insensitive to nothing here: it is a culture-aware comparison,
-			// and it throws if this.Name is null, which happens when the stored property value is
-			// null rather than missing.
-			if(!dict.ContainsKey("Name")&& this.Name.CompareTo(col[0].Name) != 0)
+			if(!dict.ContainsKey("Name")&& String.Compare(this.Name, col[0].Name) != 0)
 			{	
 				sb.AppendFormat("Expected Name={0}, got {1}" + Environment.NewLine, this.Name, col[0].Name);
 			}
-			if(!dict.ContainsKey("Revision")&& this.Revision.CompareTo(col[0].Revision) != 0)
+			if(!dict.ContainsKey("Revision")&& String.Compare(this.Revision, col[0].Revision) != 0)
 			{	
 				sb.AppendFormat("Expected Revision={0}, got {1}" + Environment.NewLine, this.Revision, col[0].Revision);
 			}

@@ -1500,17 +1500,14 @@ namespace Velnedor.WMI.EFX
                                 lst[0].Index);
             }
 
-            // CompareTo is an ordinal-insensitive, culture-aware comparison, and it throws if
-            // this.Name is null. The property only returns an empty string when a
-            // ManagementException is caught, not when the stored value is null.
-            if (dict.ContainsKey("Name") == false && this.Name.CompareTo(lst[0].Name) != 0)
+            if (dict.ContainsKey("Name") == false && String.Compare(this.Name, lst[0].Name) != 0)
             {
                 sb.AppendFormat("Expected Name={0}, got {1}" + Environment.NewLine,
                                 this.Name,
                                 lst[0].Name);
             }
 
-            if (dict.ContainsKey("Revision") == false && this.Revision.CompareTo(lst[0].Revision) != 0)
+            if (dict.ContainsKey("Revision") == false && String.Compare(this.Revision, lst[0].Revision) != 0)
             {
                 sb.AppendFormat("Expected Revision={0}, got {1}" + Environment.NewLine,
                                 this.Revision,

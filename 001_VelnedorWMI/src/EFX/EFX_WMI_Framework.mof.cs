@@ -1600,15 +1600,13 @@ namespace Velnedor.WMI.EFX
                     "Expected Index={0}, got {1}" + System.Environment.NewLine,
                     this.Index, actual[0].Index);
             }
-            // This is an ordinal-style CompareTo on this instance's Name, so the left-hand value
-            // must not be null for the call to work.
-            if (!dict.ContainsKey("Name") && (this.Name.CompareTo(actual[0].Name) != 0))
+            if (!dict.ContainsKey("Name") && (String.Compare(this.Name, actual[0].Name) != 0))
             {
                 errSb.AppendFormat(
                     "Expected Name={0}, got {1}" + System.Environment.NewLine,
                     this.Name, actual[0].Name);
             }
-            if (!dict.ContainsKey("Revision") && (this.Revision.CompareTo(actual[0].Revision) != 0))
+            if (!dict.ContainsKey("Revision") && (String.Compare(this.Revision, actual[0].Revision) != 0))
             {
                 errSb.AppendFormat(
                     "Expected Revision={0}, got {1}" + System.Environment.NewLine,
