@@ -302,7 +302,16 @@ namespace Velnedor.WMI.EFX
 			return true;
 		}
 
-		string path = EscapeForWmiQuery(OurInstanceName);
+		string path;
+		try
+		{
+			path = EscapeForWmiQuery(OurInstanceName);
+		}
+		catch
+		{
+			_asyncQueryInProgress = 0;
+			throw;
+		}
 
 		// execute asynchronous query
 		// formulate a query to find a replacement object
@@ -331,6 +340,16 @@ namespace Velnedor.WMI.EFX
 		{
 			// replace our object with this object
 			ManagementObject replacedObj = System.Threading.Interlocked.Exchange(ref wmiObj, e.NewObject as ManagementObject);
+			if (replacedObj == null)
+			{
+				// owner was disposed; do not keep the new object
+				ManagementObject newObj = System.Threading.Interlocked.Exchange(ref wmiObj, null);
+				if (newObj != null)
+				{
+					newObj.Dispose();
+				}
+				return;
+			}
 			// dispose other object
 			replacedObj.Dispose();
 		}
@@ -571,11 +590,11 @@ namespace Velnedor.WMI.EFX
 
             // for UNC machine paths
             qs = qs.Trim();
-            // A leading backslash leaves an empty first segment after the split, so the escaped
-            // pair goes in front of that segment too.
+            // A leading backslash leaves an empty first segment after the split; the loop already
+            // puts the escaped pair before the next segment, so nothing goes in front of it.
             if (qs.StartsWith("\\"))
             {
-                prepend = "\\\\";
+                prepend = String.Empty;
             }
 
             // query requires double escapes
