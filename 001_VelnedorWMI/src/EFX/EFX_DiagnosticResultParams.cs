@@ -430,9 +430,9 @@ namespace Velnedor.WMI.EFX
 				errBuilder.AppendFormat("Expected ResultCode={0}, got {1}" + System.Environment.NewLine, 
 					ResultCode, snapshot[0].ResultCode);
 			}
-			// Throws if this wrapper's Message is null, because CompareTo is called on it.
+			// A null Message on either side is compared without throwing.
 			if (!dict.ContainsKey("Message")
-				&& (Message.CompareTo(snapshot[0].Message) != 0))
+				&& (String.Compare(Message, snapshot[0].Message) != 0))
 			{
 				errBuilder.AppendFormat("Expected Message={0}, got {1}" + System.Environment.NewLine, 
 					Message, snapshot[0].Message);
