@@ -2359,9 +2359,10 @@ namespace Velnedor.WMI.EFX
             {
                 // Each pass makes a fresh query, because the wmiObj held by this instance is a
                 // snapshot and would not show later state changes. The adapter is matched by
-                // GroupId and Id only.
+                // DummyInstance, GroupId and Id.
                 NetworkAdapterList adapterList = GetCollection(scope,
-                                                    "GroupId = " + GroupId.ToString() +
+                                                    "DummyInstance = false" +
+                                                    " AND GroupId = " + GroupId.ToString() +
                                                     " AND Id = " + Id.ToString());
                 // If the query no longer finds exactly one adapter, the method stops at once
                 // rather than waiting for the rest of the timeout. This happens when the adapter

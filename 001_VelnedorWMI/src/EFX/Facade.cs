@@ -445,13 +445,12 @@ namespace Velnedor.WMI.EFX
 
 		/// <summary>
 		/// The group must hold exactly one port; that single port is taken to be the adapter's
-		/// port. adapterId is used only in messages. This query does not filter out dummy
-		/// instances.
+		/// port. adapterId is used only in messages.
 		/// </summary>
 		public EFX_Port GetPortForNetworkAdapter(
 			EFX_NetworkAdapter.GroupTypeEnum type, ulong groupId, ulong adapterId )
 		{
-			string query = "GroupType = " + (byte)type + " AND Id = " + groupId;
+			string query = "DummyInstance = false AND GroupType = " + (byte)type + " AND Id = " + groupId;
 			List< EFX_PortGroup > objPortGroup = EFX_PortGroup.GetCollection( scope, query );
 			Assert.IsNotNull( objPortGroup );
 			Assert.That( objPortGroup.Count == 1,
@@ -468,7 +467,7 @@ namespace Velnedor.WMI.EFX
 			Assert.That( pgroup.PortIds[ 0 ] != 0,
 				"PortGroup with 1 port unexpectedly has PortIds[0] = 0" );
 			List< EFX_Port > objPort = EFX_Port.GetCollection( scope,
-				"Id = " + pgroup.PortIds[ 0 ] );
+				"DummyInstance = false AND Id = " + pgroup.PortIds[ 0 ] );
 			Assert.IsNotNull( objPort );
 			Assert.That( objPort.Count == 1, "Expected 1 instance when looking for port={0}, found {1}",
 				pgroup.PortIds[ 0 ], objPort.Count );
