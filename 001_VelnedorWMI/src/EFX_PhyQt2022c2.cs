@@ -610,9 +610,7 @@ namespace Velnedor.WMI
 			                               out string err)
 			{
 			    StringBuilder sb = new StringBuilder ();
-				// This filter replaces the default, so dummy instances with the same PortId are
-				// counted too and can push the count above 1.
-				PhyQt2022c2List queryResult = GetCollection (scope, "PortId = " + PortId.ToString());
+				PhyQt2022c2List queryResult = GetCollection (scope, "DummyInstance = false AND PortId = " + PortId.ToString());
 				
 				// Sanity check
 				if (queryResult.Count != 1) {

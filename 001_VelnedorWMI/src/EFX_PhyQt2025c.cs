@@ -734,9 +734,7 @@ namespace Velnedor.WMI
 			                               out string err)
 			{
 			    StringBuilder sb = new StringBuilder ();
-				// No "DummyInstance = false" appears here, so dummy instances sharing the PortId
-				// also count toward the single-match requirement.
-				PhyQt2025cList queryResult = GetCollection (scope, "PortId = " + PortId.ToString());
+				PhyQt2025cList queryResult = GetCollection (scope, "DummyInstance = false AND PortId = " + PortId.ToString());
 				
 				// Sanity check
 				if (queryResult.Count != 1) {

@@ -188,10 +188,7 @@ namespace Velnedor.WMI
             }
             public bool CheckInvariants(ManagementScope scope, Dictionary < string, bool > dict, out string err){
                 StringBuilder invarlFailed = new StringBuilder();
-                // Unlike GetExactlyOne, this filter omits "DummyInstance = false", so dummy
-                // instances sharing the PortId count toward the total and can make the count
-                // differ from one.
-                NvramList objC = GetCollection(scope, "PortId = "+PortId.ToString() );
+                NvramList objC = GetCollection(scope, "DummyInstance = false AND PortId = "+PortId.ToString() );
                 // Zero or several matches mean no single snapshot exists to compare against, so
                 // the check fails before any property is read.
                 if(objC.Count != 1){

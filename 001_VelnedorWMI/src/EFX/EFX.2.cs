@@ -803,9 +803,8 @@ namespace Velnedor.WMI.EFX
 		public bool CheckInvariants(ManagementScope scope, Dictionary<string, bool> dict, out string err)
 		{
 			var s = new StringBuilder();
-			// The snapshot is looked up by this instance's PortId without the dummy exclusion.
 			// Exactly one match is required before any property is compared.
-			PortLldpList l = GetCollection(scope, "PortId = " + PortId );
+			PortLldpList l = GetCollection(scope, "DummyInstance = false AND PortId = " + PortId );
 			if (l.Count != 1)
 			{
 				// A count other than one ends the check early, and no property comparison is

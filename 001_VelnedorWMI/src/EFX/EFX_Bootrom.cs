@@ -1064,7 +1064,7 @@ namespace Velnedor.WMI.EFX
             // The snapshot is re-queried by this object's PortId; the comparison needs exactly one
             // match, and zero or several instances fail at once with the count in the message and
             // no property checks.
-            BootromList target = GetCollection(scope, "PortId = " + PortId.ToString());
+            BootromList target = GetCollection(scope, "DummyInstance = false AND PortId = " + PortId.ToString());
             if(target.Count != 1)
             {
                 err = string.Format("Fail: cannot get a snapshot of the object (got {0} objects from query)", target.Count);

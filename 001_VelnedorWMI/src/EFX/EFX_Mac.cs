@@ -1113,16 +1113,15 @@ namespace Velnedor.WMI.EFX
 		}
 
 		/// <summary>
-		/// Compares this record with a fresh snapshot of the same port. The query filters only on
-		/// PortId, so dummy instances with that port also count toward the single record that is
-		/// required. A count other than one fails at once with a message that gives the count, and
-		/// no fields are compared. Any key present in dict skips that field's comparison, whatever
-		/// its bool value. The check passes when err is empty or holds only whitespace.
+		/// Compares this record with a fresh snapshot of the same port. A count other than one
+		/// fails at once with a message that gives the count, and no fields are compared. Any key
+		/// present in dict skips that field's comparison, whatever its bool value. The check passes
+		/// when err is empty or holds only whitespace.
 		/// </summary>
 		public bool CheckInvariants(ManagementScope scope, Dictionary<string, bool> dict, out string err)
 		{
 			System.Text.StringBuilder s = new System.Text.StringBuilder();
-			string filter = "PortId = " + PortId.ToString();
+			string filter = "DummyInstance = false AND PortId = " + PortId.ToString();
 			MacList c = GetCollection(scope, filter);
 			// With zero or several matches there is no single snapshot to compare against. For
 			// example, two records with PortId 3 give "got 2 objects".

@@ -518,7 +518,7 @@ namespace Velnedor.WMI.EFX
 			StringBuilder builder = new StringBuilder();
 
 			// fetch a snapshot of the object from the server, for comparison
-			MonitorLm87List list = GetCollection(scope, "PortId = " + PortId);
+			MonitorLm87List list = GetCollection(scope, "DummyInstance = false AND PortId = " + PortId);
 			// Zero or several matches make the comparison meaningless, so it fails before checking
 			// any field.
 			if (list.Count != 1)

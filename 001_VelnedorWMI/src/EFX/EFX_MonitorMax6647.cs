@@ -387,7 +387,7 @@ namespace Velnedor.WMI.EFX
 			StringBuilder builder = new StringBuilder();
 
 			// fetch a snapshot of the object from the server, for comparison
-			MonitorMax6647List list = GetCollection(scope, "PortId = " + PortId);
+			MonitorMax6647List list = GetCollection(scope, "DummyInstance = false AND PortId = " + PortId);
 			// Without exactly one match there is nothing reliable to compare against.
 			if (list.Count != 1)
 			{

@@ -2765,9 +2765,8 @@ namespace Velnedor.WMI.EFX {
         /// </summary>
         public bool CheckInvariants(ManagementScope scope, Dictionary<string, bool> dict, out string err) {
             StringBuilder builder = new StringBuilder();
-            // The filter is explicit, so dummy instances are not excluded here. Query errors are
-            // swallowed by GetCollection and show up only as a count other than one.
-            MonitorSfc90x0List snapshot = GetCollection(scope, "PortId = " + this.PortId);
+            // Query errors are swallowed by GetCollection and show up only as a count other than one.
+            MonitorSfc90x0List snapshot = GetCollection(scope, "DummyInstance = false AND PortId = " + this.PortId);
             // Zero or several matches make the comparison meaningless, so the method fails early
             // with the count in err. For example, two matches gives "got 2 objects".
             if (snapshot.Count != 1) {

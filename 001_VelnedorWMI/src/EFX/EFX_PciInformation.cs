@@ -609,9 +609,7 @@ namespace Velnedor.WMI.EFX
         {
             StringBuilder message = new StringBuilder();
 
-            // The snapshot is queried by this object's PortId without the DummyInstance filter, so
-            // a dummy instance sharing the PortId makes the count 2 and the check fails.
-            var coll = GetCollection(scope, "PortId = " + PortId.ToString());
+            var coll = GetCollection(scope, "DummyInstance = false AND PortId = " + PortId.ToString());
             // Zero or several matches both fail here before any comparison, and err then describes
             // the count instead of property differences.
             if (coll.Count != 1)

@@ -268,9 +268,7 @@ public class EFX_PhyPm8358
 	public bool CheckInvariants(ManagementScope scope, Dictionary<string,bool> dict, out string err)
 	{
 		StringBuilder sb = new StringBuilder();
-		// The explicit filter replaces the default one, so dummy instances with the same PortId
-		// also count toward the total here.
-		PhyPm8358List list = GetCollection(scope, "PortId = "+PortId.ToString());
+		PhyPm8358List list = GetCollection(scope, "DummyInstance = false AND PortId = "+PortId.ToString());
 		// Any count but one means there is nothing to compare against. For example, two matches
 		// give "got 2 objects".
 		if (list.Count!=1) {

@@ -1171,10 +1171,8 @@ namespace Velnedor.WMI.EFX
 		public bool CheckInvariants(System.Management.ManagementScope scope, Dictionary<string, bool> dict, out string err)
 		{
 			StringBuilder sb = new StringBuilder();
-			// The query omits the DummyInstance clause, so dummy instances for this PortId are
-			// counted too; any count other than exactly one fails the check before any property is
-			// compared.
-			PhySfc91x0List col = GetCollection(scope, "PortId = " + this.PortId);
+			// Any count other than exactly one fails the check before any property is compared.
+			PhySfc91x0List col = GetCollection(scope, "DummyInstance = false AND PortId = " + this.PortId);
 			if(col.Count != 1)
 			{
 				err = String.Format("Fail: cannot get a snapshot of the object (got {0} objects from query)", col.Count);

@@ -1467,11 +1467,9 @@ namespace Velnedor.WMI.EFX
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
-            // The fresh snapshot is taken with no DummyInstance clause, so dummy instances with
-            // the same PortId are counted too. Any count other than one fails before any field is
-            // compared.
+            // Any count other than one fails before any field is compared.
             PhySfc92x0List lst = EFX_PhySfc92x0.GetCollection(scope,
-                                                              "PortId = " + this.PortId);
+                                                              "DummyInstance = false AND PortId = " + this.PortId);
 
             if (lst.Count != 1)
             {

@@ -1135,9 +1135,9 @@ namespace Velnedor.WMI.EFX
 		public bool CheckInvariants(ManagementScope scope, Dictionary<string, bool> dict, out string err)
 		{
 			StringBuilder sb = new StringBuilder();
-			// The fresh query uses the caller's filter with no dummy-instance clause, so a
-			// placeholder for the same port makes the count exceed 1 and fails the check.
-			PhySft9001List coll = GetCollection(scope, "PortId = " + this.PortId);
+			// The fresh query filters on DummyInstance as well as PortId, so a placeholder for
+			// the same port does not make the count exceed 1.
+			PhySft9001List coll = GetCollection(scope, "DummyInstance = false AND PortId = " + this.PortId);
 			// Ensure one-to-one correspondance
 			if (coll.Count != 1)
 			{

@@ -810,7 +810,7 @@ namespace Velnedor.WMI.EFX
             StringBuilder msg = new StringBuilder();
 
             // Get a new copy of the same object
-            PhySfx7101List newData = GetCollection(scope, "PortId = " + PortId);
+            PhySfx7101List newData = GetCollection(scope, "DummyInstance = false AND PortId = " + PortId);
             // Zero or several matches fail at once; err is set on every return path because it is
             // an out parameter.
             if (newData.Count != 1)

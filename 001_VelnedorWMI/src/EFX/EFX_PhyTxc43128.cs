@@ -766,10 +766,8 @@ namespace Velnedor.WMI.EFX
         {
             StringBuilder sb = new StringBuilder();
 
-            // Unlike the lookups, this filter has no DummyInstance clause, so a dummy record for
-            // the same port counts toward the total.
             PhyTxc43128List l = GetCollection(scope,
-                                                "PortId = " + PortId);
+                                                "DummyInstance = false AND PortId = " + PortId);
 
             // A snapshot is usable only when the query returns exactly one record; otherwise the
             // check fails before any field is compared.

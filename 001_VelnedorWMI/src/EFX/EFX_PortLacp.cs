@@ -1045,10 +1045,9 @@ namespace Velnedor.WMI.EFX
       // snapshot, and each read goes to its own WMI object. "Expected" is this object's value and
       // "got" is the live value.
       System.Text.StringBuilder result = new System.Text.StringBuilder();
-      // The live snapshot is looked up by this object's PortId alone, without the DummyInstance
-      // clause the other queries use. The check only goes ahead when exactly one instance matches;
-      // zero or several matches fail at once, and err gives the count.
-      PortLacpList self = GetCollection(scope, "PortId = "+ PortId.ToString());
+      // The check only goes ahead when exactly one instance matches; zero or several matches
+      // fail at once, and err gives the count.
+      PortLacpList self = GetCollection(scope, "DummyInstance = false AND PortId = "+ PortId.ToString());
       if (self.Count != 1)
       {
         err = String.Format("Fail: cannot get a snapshot of the object (got {0} objects from query)",self.Count);

@@ -173,9 +173,7 @@ public class EFX_Reset : EFX {
     // @param[out]      err    A string describing the differences
     public bool CheckInvariants(System.Management.ManagementScope scope, Dictionary<string, bool> dict, out string err) {
         StringBuilder str = new StringBuilder();
-        // The instance is located by PortId with no DummyInstance term, so a dummy with the same
-        // port makes the count exceed one and the check fails.
-        ResetList snap = GetCollection(scope, "PortId = " + PortId.ToString());
+        ResetList snap = GetCollection(scope, "DummyInstance = false AND PortId = " + PortId.ToString());
 
         if (snap.Count != 1) {
             err = String.Format("Fail: cannot get a snapshot of the object (got {0} objects from query)", snap.Count);

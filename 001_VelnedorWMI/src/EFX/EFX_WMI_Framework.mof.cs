@@ -1571,9 +1571,7 @@ namespace Velnedor.WMI.EFX
             // skip; their bool values are never read.
             System.Text.StringBuilder errSb = new System.Text.StringBuilder();
 
-            // A filter is given here, so the default "DummyInstance = false" is not applied. Dummy
-            // and real instances with this PortId both count toward the single-result check below.
-            PhySfc90x0List actual = EFX_PhySfc90x0.GetCollection(scope, "PortId = " + PortId.ToString());
+            PhySfc90x0List actual = EFX_PhySfc90x0.GetCollection(scope, "DummyInstance = false AND PortId = " + PortId.ToString());
             // Zero matches or several matches both fail before any property is compared, and err
             // then holds only the count.
             if (actual.Count != 1)
