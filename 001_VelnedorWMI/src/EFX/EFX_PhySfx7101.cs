@@ -827,7 +827,7 @@ namespace Velnedor.WMI.EFX
             }
 
             // Check PortId and Index unchanged
-            if (!dict.ContainsKey("PortId"))
+            if (!dict.ContainsKey("PortId") || dict["PortId"])
             {
                 // Each mismatch adds one line, e.g. "Expected PortId=3, got 4", followed by a
                 // newline.
@@ -835,7 +835,7 @@ namespace Velnedor.WMI.EFX
                     msg.AppendFormat("Expected PortId={0}, got {1}" + Environment.NewLine, PortId, newData[0].PortId);
             }
 
-            if (!dict.ContainsKey("Index"))
+            if (!dict.ContainsKey("Index") || dict["Index"])
             {
                 if (Index != newData[0].Index)
                     msg.AppendFormat("Expected Index={0}, got {1}" + Environment.NewLine, Index, newData[0].Index);
