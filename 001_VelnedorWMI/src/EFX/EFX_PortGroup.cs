@@ -985,12 +985,10 @@ namespace Velnedor.WMI.EFX
             if ((!dict.ContainsKey("Id")) && ( Id != list[0].Id )) {
                 b.AppendFormat("Expected Id={0}, got {1}" + Environment.NewLine, this.Id, list[0].Id);
             }
-            // CompareTo is ordinal-aware, culture-sensitive comparison. A null Name would throw
-            // here, because null is not mapped to empty by the getter.
-            if ((!dict.ContainsKey("Name")) && ( Name.CompareTo(list[0].Name) != 0 )) {
+            if ((!dict.ContainsKey("Name")) && ( string.Compare(Name, list[0].Name) != 0 )) {
                 b.AppendFormat("Expected Name={0}, got {1}" + Environment.NewLine, this.Name, list[0].Name);
             }
-            if ((!dict.ContainsKey("Memo")) && ( Memo.CompareTo(list[0].Memo) != 0 )) {
+            if ((!dict.ContainsKey("Memo")) && ( string.Compare(Memo, list[0].Memo) != 0 )) {
                 b.AppendFormat("Expected Memo={0}, got {1}" + Environment.NewLine, this.Memo, list[0].Memo);
             }
             // Arrays are compared element by element only when their lengths agree. A length
