@@ -610,8 +610,8 @@ namespace Velnedor.WMI.EFX
 		}
 
 		/// <summary>
-		/// Both ids must be non-zero. The group is fetched before the delete, so the later
-		/// membership check runs on the pre-delete snapshot.
+		/// Both ids must be non-zero. The group is read again after the delete, so the
+		/// membership check runs on the post-delete state.
 		/// </summary>
 		public void DeleteNetworkAdapter( ulong groupId, ulong adapterId )
 		{
@@ -623,7 +623,7 @@ namespace Velnedor.WMI.EFX
 			objCurrent.EFX_NetworkAdapter_Delete( out cc );
 			Assert.That( !EFX.IsError( cc ), "EFX_NetworkAdapter_Delete returned completion code {0}",
 				EFX.ToCC( cc ) );
-			CheckGroupDoesNotContainNetworkAdapter( group, adapterId );
+			CheckGroupDoesNotContainNetworkAdapter( GetPortGroupById( group.Id ), adapterId );
 		}
 
 		public EFX_NetworkAdapter GetNetworkAdapterById( ulong groupId, ulong adapterId )
