@@ -51,11 +51,7 @@ namespace Velnedor.WMI.HyperV
         public const UInt32 OutofMemory = 0x800A;
         public const UInt32 FileNotFound = 0x800B;
 
-        /// <summary>
-        /// NotReady sits out of sequence at 0x8016, so code must match these by value rather than
-        /// assume a contiguous range.
-        /// </summary>
-        public const UInt32 NotReady = 0x8016;
+        public const UInt32 NotReady = 0x800C;
         public const UInt32 LockedMustForce = 0x800D;
         public const UInt32 AlreadyShuttingDown = 0x800E;
     }
