@@ -802,7 +802,8 @@ namespace Velnedor.WMI
             try
             {
                 // Any failure reading adapters means the user cannot use the namespace at all.
-                PerformQuery(scope, "SELECT * from Win32_NetworkAdapter", null);
+                scope.Connect();
+                Get(scope, "SELECT * from Win32_NetworkAdapter", null);
             }
             catch (Exception )
             {
@@ -812,7 +813,7 @@ namespace Velnedor.WMI
             // check the user is administrative by querying the system drivers
             try
             {
-                PerformQuery(scope, "SELECT * from Win32_SystemDriver", null);
+                Get(scope, "SELECT * from Win32_SystemDriver", null);
                 return AccessType.Administrative;
             }
             catch (ManagementException)
