@@ -864,7 +864,10 @@ namespace Velnedor.Efx
                 // Re-enumerates at once on the calling thread, so the new group is already cached
                 // when this returns instead of after the next background cycle. This also walks
                 // the poll and refresh queues on this thread.
-                EnumGroups();
+                lock (_enumGroupsLock)
+                {
+                    EnumGroups();
+                }
             }
             return !EFX.IsError(err); 
 
@@ -2330,7 +2333,12 @@ namespace Velnedor.Efx
             /// </summary>
             private void BeginRefreshAllGroups()
             {
-                foreach (Group group in _knownGroups)
+                List<Group> groups;
+                lock (InstanceLock)
+                {
+                    groups = new List<Group>(_knownGroups);
+                }
+                foreach (Group group in groups)
                 {
                     if (_shutdown)
                     {
@@ -3098,7 +3106,10 @@ namespace Velnedor.Efx
                     {
                         return null;
                     }
-                    return new List<Group>(_knownGroups);
+                    lock (InstanceLock)
+                    {
+                        return new List<Group>(_knownGroups);
+                    }
                 } //
             } //KnownGroups
 
@@ -3446,7 +3457,10 @@ namespace Velnedor.Efx
                 {
                     if (SupportsMinimumEfx)
                     {
-                        EnumGroups();
+                        lock (_enumGroupsLock)
+                        {
+                            EnumGroups();
+                        }
                     }
                     else
                     {
@@ -3455,27 +3469,30 @@ namespace Velnedor.Efx
                 }
                 else
                 {
-                    // Rebuilding is set before the caches are cleared. From then on every finder
-                    // and list property returns null or empty, so callers never see a half-cleared
-                    // cache.
-                    _buildState = BuildState.Rebuilding;
-                    foreach (Group group in _knownGroups)
+                    lock (_enumGroupsLock)
                     {
-                        Dequeue(group);
-                    }
-                    _knownGroups.Clear();
-                    foreach (ThirdPartyPort port in _thirdParties)
-                    {
-                        Dequeue(port);
-                    }
-                    _thirdParties.Clear();
+                        // Rebuilding is set before the caches are cleared. From then on every
+                        // finder and list property returns null or empty, so callers never see a
+                        // half-cleared cache.
+                        _buildState = BuildState.Rebuilding;
+                        foreach (Group group in _knownGroups)
+                        {
+                            Dequeue(group);
+                        }
+                        _knownGroups.Clear();
+                        foreach (ThirdPartyPort port in _thirdParties)
+                        {
+                            Dequeue(port);
+                        }
+                        _thirdParties.Clear();
 
-                    // Build runs only in Refreshing, which BeginRebuild sets through BeginRefresh.
-                    // In any other state the caches stay empty, and NotifyRefresh below resets
-                    // _buildState to None.
-                    if (State == ConnectionState.Refreshing)
-                    {
-                        Build();
+                        // Build runs only in Refreshing, which BeginRebuild sets through
+                        // BeginRefresh. In any other state the caches stay empty, and NotifyRefresh
+                        // below resets _buildState to None.
+                        if (State == ConnectionState.Refreshing)
+                        {
+                            Build();
+                        }
                     }
                 }
                 // Runs after both paths. This is where the first completed cycle moves Refreshing
@@ -4236,6 +4253,7 @@ namespace Velnedor.Efx
             System.Threading.Timer _win32Timer;
 
             object _listLock;
+            object _enumGroupsLock = new object();
             bool _forceWnaUpdate;
             bool _refreshingWna;
             bool _refreshingWnac;
