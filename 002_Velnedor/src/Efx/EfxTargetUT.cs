@@ -48,7 +48,7 @@ namespace Velnedor.Efx
         // A missing key gives null and leaves the defaults of local host and current user. Any
         // exception here, such as a non-string Hostname, is caught below, and the connection goes
         // ahead with whatever values were set so far.
-        RegistryKey settings = Registry.LocalMachine.OpenSubKey(_regKey, true);
+        RegistryKey settings = Registry.LocalMachine.OpenSubKey(_regKey, false);
         if (settings != null)
         {
           // The current empty host name is the default, so a missing value still yields a string
