@@ -178,14 +178,13 @@ namespace Velnedor.Sam
 		}
 		
 		/// <summary>
-		/// If current is less than previous, the subtraction wraps in an unchecked context and
-		/// throws in a checked one, where 0 is returned and the rate step is skipped.
+		/// If current is less than previous, 0 is returned and the rate step is skipped.
 		/// </summary>
 		private UInt64 SafeSubtract(UInt64 previous, UInt64 current)
 		{
 			try
 			{
-				return (current - previous);
+				return checked(current - previous);
 			}
 			catch(OverflowException)
 			{

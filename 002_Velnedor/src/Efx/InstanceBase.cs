@@ -671,7 +671,7 @@ namespace Velnedor.Efx
         {
             try
             {
-                ulong diff = (current - previous);
+                ulong diff = checked(current - previous);
                 return diff;
             }
             catch (OverflowException)
