@@ -644,6 +644,27 @@ namespace Velnedor.Efx
             }
         }
 
+        private delegate void NetworkAdapterMethod(EFX_NetworkAdapter na, out uint CompletionCode);
+
+        /// <summary>
+        /// Run one EFX_NetworkAdapter method; the reference is released even when the call throws.
+        /// </summary>
+        private void Invoke(NetworkAdapterMethod method, out uint CompletionCode)
+        {
+            EFX_NetworkAdapter na = GetNetworkAdapter(false);
+            try
+            {
+                method(na, out CompletionCode);
+            }
+            finally
+            {
+                if (na != null)
+                {
+                    ReleaseNetworkAdapter();
+                }
+            }
+        }
+
         /// <summary>
         /// Refresh the network adapter
         /// </summary>
@@ -664,11 +685,17 @@ namespace Velnedor.Efx
             base.Refresh();
             if (na != null)
             {
-                EvalSupportFlags(na);
-                RefreshCache(na);
-                // Release only when an object was obtained, to match the reference that
-                // GetNetworkAdapter kept.
-                ReleaseNetworkAdapter();
+                try
+                {
+                    EvalSupportFlags(na);
+                    RefreshCache(na);
+                }
+                finally
+                {
+                    // Release only when an object was obtained, to match the reference that
+                    // GetNetworkAdapter kept, even when caching throws.
+                    ReleaseNetworkAdapter();
+                }
             }
             // The CIM lookups need _PnpDeviceId, which is only set once a successful RefreshCache
             // has run.
@@ -1245,8 +1272,7 @@ namespace Velnedor.Efx
                 // If no adapter object is obtained, this call throws. The catch then reports
                 // EFX_ERR_FAILED, and the release is skipped because the count was already undone.
                 // The other Set*Immediate methods follow the same pattern.
-                GetNetworkAdapter(false).SetJumboPacket((UInt16)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetJumboPacket((UInt16)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1277,8 +1303,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetIPChksumOffv4((EFX_NetworkAdapter.IPChksumOffv4Enum)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetIPChksumOffv4((EFX_NetworkAdapter.IPChksumOffv4Enum)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1311,8 +1336,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetNumaNodeId(val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetNumaNodeId(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1342,8 +1366,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetTCPChksumOffv4((EFX_NetworkAdapter.TCPChksumOffv4Enum)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTCPChksumOffv4((EFX_NetworkAdapter.TCPChksumOffv4Enum)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1373,8 +1396,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetTCPChksumOffv6((EFX_NetworkAdapter.TCPChksumOffv6Enum)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTCPChksumOffv6((EFX_NetworkAdapter.TCPChksumOffv6Enum)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1404,8 +1426,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetUDPChksumOffv4((EFX_NetworkAdapter.UDPChksumOffv4Enum)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetUDPChksumOffv4((EFX_NetworkAdapter.UDPChksumOffv4Enum)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1435,8 +1456,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetUDPChksumOffv6((EFX_NetworkAdapter.UDPChksumOffv6Enum)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetUDPChksumOffv6((EFX_NetworkAdapter.UDPChksumOffv6Enum)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1466,8 +1486,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetLSOv1IPv4((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLSOv1IPv4((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1497,8 +1516,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetLSOv2IPv4((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLSOv2IPv4((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1528,8 +1546,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetLSOv2IPv6((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLSOv2IPv6((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1559,8 +1576,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetSpeedDuplex((EFX_NetworkAdapter.SpeedDuplexEnum)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetSpeedDuplex((EFX_NetworkAdapter.SpeedDuplexEnum)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1590,8 +1606,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetFlowControl((EFX_NetworkAdapter.FlowControlEnum)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetFlowControl((EFX_NetworkAdapter.FlowControlEnum)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1629,8 +1644,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetFlowControlAutoNegotiation((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetFlowControlAutoNegotiation((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1666,8 +1680,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetTransmitBuffers((UInt16)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTransmitBuffers((UInt16)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1703,8 +1716,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetReceiveBuffers((UInt16)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetReceiveBuffers((UInt16)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1740,8 +1752,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetRSS((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRSS((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1777,8 +1788,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetIRQBalance((UInt16)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetIRQBalance((UInt16)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1815,8 +1825,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetAdaptiveInterruptModeration((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetAdaptiveInterruptModeration((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1852,8 +1861,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetInterruptModeration((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetInterruptModeration((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1889,8 +1897,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetInterruptModerationTime((UInt16)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetInterruptModerationTime((UInt16)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1926,8 +1933,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetLROIPv4((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLROIPv4((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1963,8 +1969,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetLROIPv6((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLROIPv6((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1997,8 +2002,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetRSCIPv4((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRSCIPv4((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2031,8 +2035,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetRSCIPv6((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRSCIPv6((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2068,8 +2071,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetTCPConnectionOffloadIPv4((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTCPConnectionOffloadIPv4((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2105,8 +2107,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetWakeOnMagicPacket((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetWakeOnMagicPacket((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2142,8 +2143,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetWakeOnPattern((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetWakeOnPattern((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2209,8 +2209,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetPMARPOffload((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetPMARPOffload((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2231,8 +2230,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetPMNSOffload((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetPMNSOffload((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2253,8 +2251,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetDeviceSleepOnDisconnect((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetDeviceSleepOnDisconnect((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2628,8 +2625,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetVMQ((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetVMQ((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2647,8 +2643,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetVMQVlanFiltering((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetVMQVlanFiltering((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2666,8 +2661,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetVMQLookaheadSplit((bool)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetVMQLookaheadSplit((bool)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2719,8 +2713,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetRssProfile((EFX_NetworkAdapter.RssProfileEnum)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssProfile((EFX_NetworkAdapter.RssProfileEnum)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2769,8 +2762,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetRssAlgorithm((EFX_NetworkAdapter.RssAlgorithmEnum)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssAlgorithm((EFX_NetworkAdapter.RssAlgorithmEnum)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2819,8 +2811,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetRssQueueCount((EFX_NetworkAdapter.RssQueueCountEnum)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssQueueCount((EFX_NetworkAdapter.RssQueueCountEnum)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2869,8 +2860,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetNumRSSQueues((uint)val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetNumRSSQueues((uint)val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2919,8 +2909,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetMaxRssProcessors(val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetMaxRssProcessors(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2970,8 +2959,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetRssBaseProcGroup(val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssBaseProcGroup(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -3018,8 +3006,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetRssBaseProcNumber(val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssBaseProcNumber(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -3066,8 +3053,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetRssMaxProcGroup(val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssMaxProcGroup(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -3114,8 +3100,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).SetRssMaxProcNumber(val, out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssMaxProcNumber(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -3136,8 +3121,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).EFX_NetworkAdapter_Delete(out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.EFX_NetworkAdapter_Delete(out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -3172,6 +3156,10 @@ namespace Velnedor.Efx
             {
                 CompletionCode = EFX_ERR_FAILED;
                 Target.ExceptionHandler(e, null);
+                if (na != null)
+                {
+                    ReleaseNetworkAdapter();
+                }
                 return;
             }
 
@@ -3196,8 +3184,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).EFX_NetworkAdapter_ApplyChanges(out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.EFX_NetworkAdapter_ApplyChanges(out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -3252,8 +3239,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                GetNetworkAdapter(false).EFX_NetworkAdapter_ClearStatistics(out CompletionCode);
-                ReleaseNetworkAdapter();
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.EFX_NetworkAdapter_ClearStatistics(out cc), out CompletionCode);
             }
             catch (Exception e)
             {
