@@ -139,8 +139,14 @@ namespace Velnedor.Efx
             if (pg != null)
             {
                 TombStone(false);
-                RefreshCache(pg);
-                ReleasePortGroup();
+                try
+                {
+                    RefreshCache(pg);
+                }
+                finally
+                {
+                    ReleasePortGroup();
+                }
                 UpdateStats();
                 RefreshMembers();
             }

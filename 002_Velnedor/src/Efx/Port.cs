@@ -272,7 +272,14 @@ namespace Velnedor.Efx
 
             if (Reload)
             {
-                _port = null;
+                lock (_portLock)
+                {
+                    // A held instance is shared, so it is only cleared when nobody holds it.
+                    if (_portRefCount == 0)
+                    {
+                        _port = null;
+                    }
+                }
             }
             base.Refresh();
             TombStone(false);
@@ -281,27 +288,39 @@ namespace Velnedor.Efx
             // Cached values and associated objects are only updated when the fetched instance
             // matches this port's id. The reference is released whenever it was acquired, whether
             // or not the id matched.
-            bool again = GetPortInstance(true);
-            if (again && _port.Id == _id)
+            bool again = false;
+            try
             {
-                getAssociates = true;
-            }
+                again = GetPortInstance(true);
+                if (again && _port.Id == _id)
+                {
+                    getAssociates = true;
+                }
 
-            if (getAssociates)
+                if (getAssociates)
+                {
+                    CachePortProperties();
+
+                    RefreshAssociates();
+
+                    UpdateStats();
+                }
+                if (again)
+                {
+                    again = false;
+                    ReleasePortInstance();
+                }
+
+                RefreshComplete();
+            }
+            finally
             {
-                CachePortProperties();
-
-                RefreshAssociates();
-
-                UpdateStats();
+                if (again)
+                {
+                    ReleasePortInstance();
+                }
+                Interlocked.Exchange(ref _refreshing, 0);
             }
-            if (again)
-            {
-                ReleasePortInstance();
-            }
-
-            RefreshComplete();
-            Interlocked.Exchange(ref _refreshing, 0);
         }
 
         public bool RefreshPhy()
@@ -312,16 +331,27 @@ namespace Velnedor.Efx
                 return false;
             }
 
-            if (Target.IsWmiConnected && GetPortInstance(true))
+            try
             {
-                if (_port.Id == _id)
+                if (Target.IsWmiConnected && GetPortInstance(true))
                 {
-                    GetPhy();
+                    try
+                    {
+                        if (_port.Id == _id)
+                        {
+                            GetPhy();
+                        }
+                    }
+                    finally
+                    {
+                        ReleasePortInstance();
+                    }
                 }
-                ReleasePortInstance();
             }
-
-            Interlocked.Exchange(ref _refreshing, 0);
+            finally
+            {
+                Interlocked.Exchange(ref _refreshing, 0);
+            }
             return true;
         }
 
@@ -3391,11 +3421,17 @@ namespace Velnedor.Efx
                 throw new ArgumentNullException("complete");
             }
 
+            // The reference taken here is released in RunWorkerCompleted once the background work
+            // finishes.
+            if (!GetPortInstance(false))
+            {
+                complete("Unable to locate the network adapter.", false);
+                return;
+            }
+
             BackgroundWorker dw = new BackgroundWorker();
-            dw.DoWork += new DoWorkEventHandler(ebWorker_DoWork);
+            dw.DoWork += GuardedWork(ebWorker_DoWork);
             dw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RunWorkerCompleted);
-            // WorkerParam rejects a null port, so this throws at once when no port instance is
-            // held.
             dw.RunWorkerAsync(new WorkerParam(_port, null, store, progress, complete));
         }
 
@@ -3431,13 +3467,12 @@ namespace Velnedor.Efx
             // finishes.
             if (!GetPortInstance(false))
             {
-                WorkerParam wpmsg = new WorkerParam(null, null, null, null, complete);
-                wpmsg.Complete(wpmsg);
+                complete("Unable to locate the network adapter.", false);
                 return;
             }
 
             BackgroundWorker dw = new BackgroundWorker();
-            dw.DoWork += new DoWorkEventHandler(ubrWorker_DoWork);
+            dw.DoWork += GuardedWork(ubrWorker_DoWork);
             dw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RunWorkerCompleted);
             dw.RunWorkerAsync(new WorkerParam(_port, data, store, progress, complete));
         }
@@ -3468,8 +3503,14 @@ namespace Velnedor.Efx
                 throw new ArgumentNullException("complete");
             }
 
+            if (!GetPortInstance(false))
+            {
+                complete("Unable to locate the network adapter.", false);
+                return;
+            }
+
             BackgroundWorker dw = new BackgroundWorker();
-            dw.DoWork += new DoWorkEventHandler(upWorker_DoWork);
+            dw.DoWork += GuardedWork(upWorker_DoWork);
             dw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RunWorkerCompleted);
             dw.RunWorkerAsync(new WorkerParam(_port, data, store, progress, complete));
         }
@@ -3491,8 +3532,14 @@ namespace Velnedor.Efx
                 throw new ArgumentNullException("complete");
             }
 
+            if (!GetPortInstance(false))
+            {
+                complete("Unable to locate the network adapter.", false);
+                return;
+            }
+
             BackgroundWorker dw = new BackgroundWorker();
-            dw.DoWork += new DoWorkEventHandler(rpWorker_DoWork);
+            dw.DoWork += GuardedWork(rpWorker_DoWork);
             dw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RunWorkerCompleted);
             dw.RunWorkerAsync(new WorkerParam(_port, null, store, progress, complete));
         }
@@ -3514,8 +3561,14 @@ namespace Velnedor.Efx
                 throw new ArgumentNullException("complete");
             }
 
+            if (!GetPortInstance(false))
+            {
+                complete("Unable to locate the network adapter.", false);
+                return;
+            }
+
             BackgroundWorker dw = new BackgroundWorker();
-            dw.DoWork += new DoWorkEventHandler(rbWorker_DoWork);
+            dw.DoWork += GuardedWork(rbWorker_DoWork);
             dw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(RunWorkerCompleted);
             dw.RunWorkerAsync(new WorkerParam(_port, null, store, progress, complete));
         }
@@ -3599,6 +3652,27 @@ namespace Velnedor.Efx
             WorkerParam wp = e.Result as WorkerParam;
             wp.Complete(wp);
             ReleasePortInstance();
+        }
+
+        /// <summary>
+        /// Runs a worker and turns an exception into a failed WorkerParam result.
+        /// </summary>
+        private DoWorkEventHandler GuardedWork(DoWorkEventHandler work)
+        {
+            return (s, e) =>
+            {
+                try
+                {
+                    work(s, e);
+                }
+                catch (Exception ex)
+                {
+                    WorkerParam wp = e.Argument as WorkerParam;
+                    wp.FailureMessageFormatAppend("{0}", ex.Message);
+                    e.Result = wp;
+                    Target.ExceptionHandler(ex, null);
+                }
+            };
         }
 
         private void ebWorker_DoWork(object sender, DoWorkEventArgs e)
