@@ -356,14 +356,14 @@ namespace Velnedor.Efx {
 			if (this._lastUpdateTimestamp.Ticks != 0) {
 				TimeSpan diff = timestamp.Subtract(this._lastUpdateTimestamp);
 				if (diff.Ticks > 0) {
-					// Plain unsigned subtraction is used here, not WrappedDiff. A counter that
-					// drops below the previous value gives a huge delta.
-					ulong rxBytesDelta = (ulong)stats.BytesReceived - this._lastBytesReceived;
+					// A counter that drops below the previous value has been reset, so its
+					// current value is taken as the delta.
+					ulong rxBytesDelta = (ulong)stats.BytesReceived >= this._lastBytesReceived ? (ulong)stats.BytesReceived - this._lastBytesReceived : (ulong)stats.BytesReceived;
 					// There are 10,000,000 DateTime ticks in a second, so 1,000,000 bytes over
 					// 5,000,000 ticks gives 2,000,000 bytes/s.
 					ulong rxBytesRatePerSec = rxBytesDelta * 10000000 / (ulong)diff.Ticks;
 
-					ulong txBytesDelta = (ulong)stats.BytesSent - this._lastBytesSent;
+					ulong txBytesDelta = (ulong)stats.BytesSent >= this._lastBytesSent ? (ulong)stats.BytesSent - this._lastBytesSent : (ulong)stats.BytesSent;
 					ulong txBytesRatePerSec = txBytesDelta * 10000000 / (ulong)diff.Ticks;
 
 					float bandwidth = (float)this._bandwidthBytesPC;
