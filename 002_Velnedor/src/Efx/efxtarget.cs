@@ -565,7 +565,7 @@ namespace Velnedor.Efx
         {
             if (_releasing == Releasing)
             {
-                System.Diagnostics.Debugger.Break();
+                if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                 return false;
             }
 
