@@ -38,8 +38,7 @@ namespace Velnedor.Controls
             InitBars();
             InitCaptions();
 
-            // The brush captures BackColor now, so later BackColor changes do not alter the
-            // painted background.
+            // The brush captures BackColor now, and the BackColor setter keeps it in step.
             _backgroundBrush = new SolidBrush(BackColor);
             // This is set before layout so that Paint can run once the rectangles exist.
             _initialised = true;
@@ -263,8 +262,7 @@ namespace Velnedor.Controls
                     return;
                 }
 
-                // Only a different Font instance triggers re-measuring. Measured text rectangles
-                // are not refreshed for the new font.
+                // Only a different Font instance triggers re-measuring of the text rectangles.
                 if (ReferenceEquals(value, _font))
                 {
                     return;
@@ -272,6 +270,12 @@ namespace Velnedor.Controls
 
                 _font = value;
                 GetFontHeight();
+                _maxYRect = Measure(_maxY);
+                _minYRect = Measure(_minY);
+                _captionYRect = Measure(_captionY);
+                _captionXRect = Measure(_captionX);
+                _captionRect = Measure(_caption);
+                HorizontalLabels = HorizontalLabels;
                 CalculateRects();
             }
         }
@@ -420,7 +424,7 @@ namespace Velnedor.Controls
         /// Gets or sets the background color painted in the control bounds
         /// </summary>
         [Category("Appearance")]
-        public Color BackColor { get { return _backColor; } set { if (value != _backColor) { _backColor = value; Invalidate(); } } }
+        public Color BackColor { get { return _backColor; } set { if (value != _backColor) { _backColor = value; _backgroundBrush.Color = value; Invalidate(); } } }
 
         /// <summary>
         /// Gets or sets whether to show the value as a percentage of full-scale (so that tooltip text would show "%" for example).
@@ -1060,7 +1064,8 @@ namespace Velnedor.Controls
             if (_columnLabelRect.Width > 0)
             {                
                 // With centred labels, the first label is centred under the first bar, which is
-                // half a bar width in.
+                // half a bar width in. The bars are laid out first so their width is current.
+                SetupBars();
                 var top = _graphBounds.X + (_columnLabelsLeft ? 0 : _bars[0].Bounds.Width/2);
                 var left = _graphBounds.Y + _graphBounds.Height + _axisSize.Height;
                 _columnLabelRect.Location = new Point(top, left);
