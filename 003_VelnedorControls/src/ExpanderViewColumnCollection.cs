@@ -137,6 +137,13 @@ namespace Velnedor.Controls
 
 			ExpanderViewColumn col = _list[index];
 			_list.RemoveAt(index);
+
+			col.OnOriginChanged -= new ExpanderViewColumn.OriginChangedHandler(ColumnOriginChangedHandler);
+			col.OnWidthChanged -= new ExpanderViewColumn.WidthChangedHandler(ColumnWidthChangedHandler);
+
+			LayoutColumns();
+
+			_owner.ColumnRemoved(col);
 		}
 
 		public int Count
@@ -155,7 +162,16 @@ namespace Velnedor.Controls
 			}
 			set
 			{
+				ExpanderViewColumn old = _list[index];
+				old.OnOriginChanged -= new ExpanderViewColumn.OriginChangedHandler(ColumnOriginChangedHandler);
+				old.OnWidthChanged -= new ExpanderViewColumn.WidthChangedHandler(ColumnWidthChangedHandler);
+
 				_list[index] = value;
+
+				value.OnOriginChanged += new ExpanderViewColumn.OriginChangedHandler(ColumnOriginChangedHandler);
+				value.OnWidthChanged += new ExpanderViewColumn.WidthChangedHandler(ColumnWidthChangedHandler);
+
+				LayoutColumns();
 			}
 		}
 
