@@ -159,10 +159,7 @@ namespace Velnedor.Controls
 
                 UpdateScrollBars();
 
-                if (_nodesHeight != 0)
-                {
-                    Invalidate();
-                }
+                Invalidate();
             }
         }
 
