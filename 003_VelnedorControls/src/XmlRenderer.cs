@@ -43,6 +43,7 @@ namespace Velnedor.Controls
 
         // Configuration of Generic parameters which define the default.
         private Font _font;       // GDI font has to be IDisposable.
+        private bool _ownsFont;   // true while _font is the renderer's own copy.
         private Font _fontItalic;
         private Font _fontBold;
         private Font _fontUnderline;
@@ -105,6 +106,7 @@ namespace Velnedor.Controls
         private List<int> _tabstops;
         private int _width;
         private int _leading;
+        private bool _measureOnly;
 
         /// <summary>
         /// Construct a renderer using the default system font.
@@ -118,6 +120,10 @@ namespace Velnedor.Controls
             // The renderer owns this copy and disposes it; the bold, italic and underline variants
             // are derived from _font on first use.
             _font = new Font(SystemFonts.DefaultFont, FontStyle.Regular);
+            _ownsFont = true;
+
+            _foreground = SystemColors.WindowText;
+            _background = Color.Transparent;
 
             Reset();
         }
@@ -127,7 +133,7 @@ namespace Velnedor.Controls
         /// </summary>
         public void Dispose()
         {
-            if (_font != null)
+            if (_font != null && _ownsFont)
             {
                 _font.Dispose();
                 _font = null;
@@ -158,8 +164,6 @@ namespace Velnedor.Controls
             // The stack is emptied and rebuilt with the base state on every render, so a push left
             // unbalanced by one document cannot affect the next one.
             _currentFont.Clear();
-            _foreground = SystemColors.WindowText;
-            _background = Color.Transparent;
             // The stack must never be empty, because every stack accessor calls Peek; this base
             // entry is never popped by HandleNodes.
             Push(new StateData(_font, _foreground, _background));
@@ -298,10 +302,16 @@ namespace Velnedor.Controls
         public Font Font
         {
             get { return _font; }
-            // Only the reference is replaced here. Dispose later disposes whatever font this
-            // holds, and bold, italic or underline variants already built from the previous font
-            // are not rebuilt.
-            set { if (value == null) { _font = SystemFonts.DefaultFont; } else { _font = value; } }
+            // Only the reference is kept here; a font passed in is not disposed by the renderer,
+            // and bold, italic or underline variants are rebuilt from the new font on next use.
+            set
+            {
+                if (_fontBold != null) { _fontBold.Dispose(); _fontBold = null; }
+                if (_fontItalic != null) { _fontItalic.Dispose(); _fontItalic = null; }
+                if (_fontUnderline != null) { _fontUnderline.Dispose(); _fontUnderline = null; }
+                _ownsFont = false;
+                if (value == null) { _font = SystemFonts.DefaultFont; } else { _font = value; }
+            }
         }
 
         /// <summary>
@@ -753,6 +763,8 @@ namespace Velnedor.Controls
             // Work with rect.Width updated to reflect available display columns.
             Rectangle r = displayRect;
 
+            _measureOnly = measureOnly;
+
             // Iterate through entire document.
             HandleNodes(graphics, _doc.ChildNodes, ref displayRect, ref height, displayRect.Width, _leading);
             // The width runs from the display rectangle's left edge. Height is the first row plus
@@ -1056,7 +1068,7 @@ namespace Velnedor.Controls
                 {
                     // Rows below the available height are still walked for layout and size, but
                     // nothing is drawn for them.
-                    DoText(graphics, node.Value, ref r, (heightLeft < CurrentFontHeight));
+                    DoText(graphics, node.Value, ref r, _measureOnly || (heightLeft < CurrentFontHeight));
                 }
                 else
                 {
