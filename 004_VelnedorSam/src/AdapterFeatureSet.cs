@@ -347,6 +347,7 @@ namespace Velnedor.Sam
             DeviceSleepOnDisconnect = EFX_NetworkAdapter.DeviceSleepOnDisconnectNdis6Default;
             Rss = EFX_NetworkAdapter.RSSNdis6Default;
             RssMode = EFX_NetworkAdapter.IRQBalanceNdis6Default;
+            RssAlgorithm = EFX_NetworkAdapter.RssAlgorithmNdis6Default;
             _adaptiveModeration = EFX_NetworkAdapter.AdaptiveInterruptModerationNdis6Default;
             InterruptModeration = EFX_NetworkAdapter.InterruptModerationNdis6Default;
             ModerationTime = (ushort)EFX_NetworkAdapter.InterruptModerationTimeNdis6Default;
@@ -672,15 +673,15 @@ namespace Velnedor.Sam
         }
 
         /// <summary>
-        /// Compares only two bits of the mode word: bit 16384 and bit 8. Because the two tests are
-        /// joined with OR, the modes count as equal when either bit matches. For example, 16392 and
-        /// 16384 share bit 16384, so they are equal even though bit 8 differs. No other bit of
+        /// Compares only two bits of the mode word: bit 16384 and bit 8. Both bits must match for
+        /// the modes to count as equal. For example, 16392 and 16384 share bit 16384 but differ in
+        /// bit 8, so they are not equal. No other bit of
         /// RssMode is ever looked at here.
         /// </summary>
         public bool RssModeEqual(AdapterFeatureSet af)
         {
             return ((af.RssMode & 16384u) ==
-                    (RssMode & 16384u)) ||
+                    (RssMode & 16384u)) &&
                    ((af.RssMode & 8u) ==
                     (RssMode & 8u));
         }
