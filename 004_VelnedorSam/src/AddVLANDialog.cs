@@ -354,12 +354,14 @@ namespace Velnedor.Sam
             {
                 vlanTagBox.Focus();
                 string tag = vlanTagBox.Text.Trim();
-                if (!ushort.TryParse(tag, out _VLANTag))
+                ushort t;
+                if (!ushort.TryParse(tag, out t) || !IsValidTag(t))
                 {
                     vlanTagBox.ForceError = true;
                 }
                 else
                 {
+                    _VLANTag = t;
                     vlanTagBox.ForceError = false;
                 }
                 CheckControlStates();
