@@ -135,7 +135,9 @@ namespace Velnedor.Sam
             grContext = BufferedGraphicsManager.Current;
             // The back buffer matches the size at construction; BarGraph_Resize allocates a new
             // one whenever the control changes size.
-            buffer = grContext.Allocate(this.CreateGraphics(), this.DisplayRectangle);
+            using (Graphics g = this.CreateGraphics()) {
+                buffer = grContext.Allocate(g, this.DisplayRectangle);
+            }
             // Set up various other objects
             Init();
         }
@@ -828,8 +830,12 @@ namespace Velnedor.Sam
                 }
                 bd.val = value;
                 bd.prevVal = bd.val;
+                CalcPC(bd);
                 CalcMinMax(bd);
                 Invalidate(bd.bar, false);              // Only refresh the bar region
+                if (showText) {
+                    Invalidate(bd.text, false);         // and the value text beneath it
+                }
             }
         }
         #endregion  // Indexer
@@ -1144,6 +1150,7 @@ namespace Velnedor.Sam
             if (!initialised || !canUpdate) {
                 return;
             }
+            buffer.Graphics.Clear(BackColor);
             // The border is drawn into the buffer on every paint, before the bars, so the bars
             // draw over it.
             if (hasBorder) {
@@ -1165,7 +1172,7 @@ namespace Velnedor.Sam
 
         /// <summary>
         /// The filled part (min to val) and the background part (val to max) together cover the
-        /// whole bar. Because of this the buffer needs no clearing, given the suppressed
+        /// whole bar. The space around the bars is cleared in OnPaint, given the suppressed
         /// OnPaintBackground.
         /// </summary>
         private void RenderBarIntoBuffer(BarData bd) {
@@ -1210,7 +1217,12 @@ namespace Velnedor.Sam
         private void BarGraph_Resize(object sender, EventArgs e) {
             // A new buffer for the new size must exist before SetupBars invalidates and the next
             // paint renders into it.
-            buffer = grContext.Allocate(this.CreateGraphics(), this.DisplayRectangle);
+            if (buffer != null) {
+                buffer.Dispose();
+            }
+            using (Graphics g = this.CreateGraphics()) {
+                buffer = grContext.Allocate(g, this.DisplayRectangle);
+            }
             SetupBars();            // Forces a full screen re-draw
             MakeGradientBrushes();
         }
