@@ -146,7 +146,7 @@ namespace Velnedor.Sam
 
             // DoWork copies its argument into Result. True means the OK button started the apply,
             // so the dialog closes. Apply leaves it open with Close enabled.
-            bool isOk = (bool) e.Result;
+            bool isOk = e.Error == null && (bool) e.Result;
             if (!isOk)
             {
                 SetButtons();
@@ -294,8 +294,11 @@ namespace Velnedor.Sam
             if (Wgpxe.gpxe_mpio_priority_supported(_ctxt) != 0)            
                 icc = Wgpxe.gpxe_mpio_priority_set(ctxt, iRank);
             else icc = 1;
+            if (icc == 0 && Wgpxe.sfgpxe_get_expcfg(ctxt, mpioArray, mpioArray.Length) != 0)
+                icc = 1;
 
-            // The context is released before the write. mpioArray is what gets written back.
+            // The rank is exported into mpioArray, then the context is released before the write.
+            // mpioArray is what gets written back.
             Wgpxe.sfgpxe_fini_sam(ctxt);
             HandleCC(icc, "Failed to update the MPIO rank of " + port.Name);
             if (icc != 0)
