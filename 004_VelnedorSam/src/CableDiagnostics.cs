@@ -166,6 +166,7 @@ namespace Velnedor.Sam
 			// The offline test needs quiescence support; when it is missing, a note is shown
 			// instead.
 			offlineTest.Enabled = port.QuiescenceSupported;
+			_noOffline = !port.QuiescenceSupported;
 			noOffline.Visible = !port.QuiescenceSupported;
 
 			this.Text = String.Format("Cable Diagnostics for {0} ({1})",
@@ -320,7 +321,7 @@ namespace Velnedor.Sam
                                 return;
                         }
 
-                        PhyWrapper.CableDiagsCompletionCode rc = (PhyWrapper.CableDiagsCompletionCode)e.Result;
+                        PhyWrapper.CableDiagsCompletionCode rc = (e.Error == null) ? (PhyWrapper.CableDiagsCompletionCode)e.Result : PhyWrapper.CableDiagsCompletionCode.WmiError;
                         if (rc == PhyWrapper.CableDiagsCompletionCode.Ok)
                         {
                                 // refresh display
@@ -332,6 +333,7 @@ namespace Velnedor.Sam
                         }
                         else
                         {
+                                _noOffline = true;
                                 pressAButton.Text += "\r\nNote: offline tests are not available for this adapter.";
                         }
 
@@ -350,7 +352,10 @@ namespace Velnedor.Sam
                                 // The test result is stored before the port is woken; the wake-up
                                 // and its polling then run on this same worker thread.
                                 e.Result = port.PhyOfflineCableDiagnosticsImmediate();
-                                this.WaitForAwakeAndRefresh(port);
+                                if (!this.WaitForAwakeAndRefresh(port))
+                                {
+                                        e.Result = PhyWrapper.CableDiagsCompletionCode.CannotComplete;
+                                }
                         }
                         else
                         {
@@ -382,7 +387,8 @@ namespace Velnedor.Sam
                         // early.
                         _refreshSignalled = false;
                         port.RefreshNow();
-                        while (!_refreshSignalled)
+                        DateTime refreshDeadline = DateTime.Now.AddMilliseconds(REFRESH_TIMEOUT);
+                        while (!_refreshSignalled && DateTime.Now < refreshDeadline)
                         {
                                 System.Threading.Thread.Sleep(250);
                         }

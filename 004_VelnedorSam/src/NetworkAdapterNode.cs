@@ -796,7 +796,7 @@ namespace Velnedor.Sam
         /// </summary>
         private void worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            bool deleted = (bool)e.Result;
+            bool deleted = e.Error == null && (bool)e.Result;
 
             if (!deleted)
             {
