@@ -187,7 +187,7 @@ namespace Velnedor.Sam
             else
             {
                 // show by topic, name is the spec
-                Help.ShowHelp(view, file, HelpNavigator.Topic, HelpFileName + SpecSep + topic);
+                Help.ShowHelp(view, file, HelpNavigator.Topic, topic);
             }
         }
 
