@@ -40,6 +40,19 @@ namespace Velnedor.Sam.Controls
             SetStyle(ControlStyles.AllPaintingInWmPaint, true);
         }
 
+        protected override void WndProc(ref Message m)
+        {
+            base.WndProc(ref m);
+            if (m.Msg == 0x000F) // WM_PAINT
+            {
+                using (Graphics g = CreateGraphics())
+                using (PaintEventArgs pe = new PaintEventArgs(g, ClientRectangle))
+                {
+                    OnPaint(pe);
+                }
+            }
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
