@@ -228,7 +228,11 @@ namespace Velnedor.Controls
 
         private void page_EnableNextChanged(WizardPage sender, bool oldState)
         {
-            next.Enabled = sender.EnableNext;
+            if (_currentPage == InvalidPage || sender != _items[_currentPage])
+            {
+                return;
+            }
+            next.Enabled = Step(_currentPage, 1) != InvalidPage && sender.EnableNext;
         }
 
         #endregion
@@ -425,8 +429,10 @@ namespace Velnedor.Controls
             if (!currentPage.OnBeginFinish(this))
             {
                 // A refused finish restores previous, next and finish from the current position
-                // and the page flags.
+                // and the page flags, and re-enables cancel and the step list.
                 HandleButtons();
+                cancel.Enabled = true;
+                actionList.Enabled = true;
                 return;
             }
             currentPage.OnEndFinish(this);
