@@ -43,16 +43,18 @@ namespace Velnedor.Sam
 			{
 				ObjectBase.AddressData[] list = vlan.IPAddress;
 				string[] results = new string[list.Length];
-				// j counts matches only, so the result keeps list.Length slots; unmatched slots at
-				// the end stay null. Example: two IPv4 and one IPv6 entry, asking for IPv6, gives
-				// one address then two nulls.
-				for(int i = 0, j = 0; i < list.Length; ++i)
+				// j counts matches only, and the result is trimmed to j entries. Example: two IPv4
+				// and one IPv6 entry, asking for IPv6, gives
+				// one address.
+				int j = 0;
+				for(int i = 0; i < list.Length; ++i)
 				{
 					if(list[i].IP6 == ip6)
 					{
 						results[j++] = list[i].Address;
 					}
 				}
+				Array.Resize(ref results, j);
 				return results;
 			}
 			else
