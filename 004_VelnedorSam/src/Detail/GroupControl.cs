@@ -371,6 +371,7 @@ namespace Velnedor.Sam.Detail
 			// Undo for a retry.
 			if (EFX.IsError(cc))
 			{
+				_waitForJumboRefresh = false;
 				RestorePage();
 				return;
 			}
@@ -461,7 +462,7 @@ namespace Velnedor.Sam.Detail
 					_needJumboChange.Add(v);
 			}
 			_applyCount = _needJumboChange.Count;
-			_waitForJumboRefresh = false; // might have been left over from a failure previously
+			_waitForJumboRefresh = false;
 			StartProgress();
 			// None matches no finished step, so this call only starts the first pending change.
 			ApplyCompletionHandler(0u,AlteredValues.None);
