@@ -26,7 +26,7 @@ namespace Velnedor.Sam.Detail
 		private bool syncVis, errorVis, snrVis, temperatureVis, firmwareVis, signalVis;
 
         private InterfaceStats       _stats;
-        private int                  _lastBarColour;
+        private int                  _lastBarColour = -1;
 
 		public PhyAnalysis(InterfaceStats.PhyType phyType)
 		{
@@ -156,7 +156,7 @@ namespace Velnedor.Sam.Detail
 
             snr.BeginUpdate();
             // Bar colours are only reassigned when the state changes. _lastBarColour starts at
-            // _colorBad, while the designer starts the bars green.
+            // -1, so the first update always assigns them.
             if (oldColour != _lastBarColour)
             {
                 Color c1 = barColour1[_lastBarColour], c2 = barColour2[_lastBarColour];
@@ -280,7 +280,7 @@ namespace Velnedor.Sam.Detail
 				{
 					rb.RowSpan("Pair " + (indx+1).ToString());
 					rb.Indent++;
-                    rb.TupleLine("Current", snr.Value[indx]);
+                    rb.TupleLine("Current", snr.Value[snr.BarCount - 1 - indx]);
                     rb.TupleLine("Maximum", snrMax[indx]);
                     rb.TupleLine("Minimum", snrMin[indx]);
 					rb.Indent--;
