@@ -525,7 +525,7 @@ namespace Velnedor.Sam
 
         /// <summary>
         /// Re-reads each job, then counts jobs that are Waiting, and jobs that are neither Waiting
-        /// nor Complete. Once no job is busy, the port is brought back online.
+        /// nor Complete. Once no job is busy or waiting, the port is brought back online.
         /// </summary>
         private void RunningOrWaiting()
         {
@@ -554,7 +554,7 @@ namespace Velnedor.Sam
                 WaitForUser();
                 return;
             }
-            if (busy == 0)
+            if (busy == 0 && waiting == 0)
             {
                 AwakenPort(DiagState.Awakening);
             }
@@ -802,6 +802,10 @@ namespace Velnedor.Sam
             _resume.Enabled = false;
             _resumeColorTimer.Enabled = false;
             _resume.ForeColor = _resumeOrig;
+            if (_diagState == DiagState.WaitingJob)
+            {
+                _diagState = DiagState.RunningJob;
+            }
             ResumeWaitingJob();
             if (_tests.SelectedItems.Count == 1)
             {

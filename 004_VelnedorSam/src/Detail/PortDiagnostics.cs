@@ -219,9 +219,9 @@ namespace Velnedor.Sam.Detail
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            List<ListViewItem> tests = e.Result as List<ListViewItem>;
+            List<ListViewItem> tests = (e.Error == null) ? e.Result as List<ListViewItem> : null;
             ((BackgroundWorker)sender).Dispose();
-            foreach (ListViewItem lvi in tests)
+            foreach (ListViewItem lvi in tests ?? new List<ListViewItem>())
             {
                 this.tests.Items.Add(lvi);
             }
@@ -615,8 +615,8 @@ namespace Velnedor.Sam.Detail
                 WaitForUser();
                 return;
             }
-            // Once no job is busy, the port is brought back online and Awakening finishes the run.
-            if (busy == 0)
+            // Once no job is busy or waiting, the port is brought back online and Awakening finishes the run.
+            if (busy == 0 && waiting == 0)
             {
                 AwakenPort(DiagState.Awakening);
             }
@@ -704,11 +704,11 @@ namespace Velnedor.Sam.Detail
             foreach (ListViewItem lvi in tests.Items)
             {
                 rb.StartTable(lvi.SubItems[0].Text);
-                rb.TupleLine("Completed tests", lvi.SubItems[1].Text);
-                rb.TupleLine("Failed tests", lvi.SubItems[2].Text);
-                if (lvi.SubItems[3].Text.Length > 0)
+                rb.TupleLine("Completed tests", lvi.SubItems[2].Text);
+                rb.TupleLine("Failed tests", lvi.SubItems[3].Text);
+                if (lvi.SubItems[4].Text.Length > 0)
                 {
-                    rb.TupleLine("Reason", lvi.SubItems[3].Text);
+                    rb.TupleLine("Reason", lvi.SubItems[4].Text);
                 }
                 rb.EndTable();
             }
@@ -982,6 +982,10 @@ namespace Velnedor.Sam.Detail
             resume.Enabled = false;
             resumeColorTimer.Enabled = false;
             resume.ForeColor = resumeOrig;
+            if (_diagState == DiagState.WaitingJob)
+            {
+                _diagState = DiagState.RunningJob;
+            }
             ResumeWaitingJob();
             if (tests.SelectedItems.Count == 1)
             {
