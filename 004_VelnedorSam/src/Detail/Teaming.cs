@@ -685,6 +685,7 @@ namespace Velnedor.Sam.Detail
             if (++_nextPortIdx == portList.Rows.Count)
             {
                 _testing = false;
+                RestoreButtons(true);
                 if (inError)
                 {
                     testMsg.AppendText("Test failed.");
@@ -693,7 +694,6 @@ namespace Velnedor.Sam.Detail
                 {
                     testMsg.AppendText("Test passed.");
                 }
-                RestoreButtons(true);
                 return false;
             }
             return true;
@@ -903,9 +903,9 @@ namespace Velnedor.Sam.Detail
             {
                 return;
             }
-            // One better than the best other port, for example 2 when the others are 3 and 5. If
+            // One better than the best port, for example 2 when the ranks are 3 and 5. If
             // another port is at 1, this port ties with it.
-            UInt32 rank = GetTopRank(pp);
+            UInt32 rank = GetTopRank(null);
             if (rank == 1)
             {
                 SetRank(pp, rank);
@@ -923,9 +923,9 @@ namespace Velnedor.Sam.Detail
             {
                 return;
             }
-            // One worse than the worst other port, or a tie at MaxValue when another port is
+            // One worse than the worst port, or a tie at MaxValue when another port is
             // already there.
-            UInt32 rank = GetBottomRank(pp);
+            UInt32 rank = GetBottomRank(null);
             if (rank == 0xFFFFFFFF)
             {
                 SetRank(pp, rank);
