@@ -152,6 +152,7 @@ namespace Velnedor.Sam
 			this.toolStrip.MouseClick += new System.Windows.Forms.MouseEventHandler(this.toolStrip_MouseClick);
 			this.toolStrip.DragLeave += new System.EventHandler(this.toolStrip_DragLeave);
 			this.toolStrip.DragEnter += new System.Windows.Forms.DragEventHandler(this.toolStrip_DragEnter);
+			this.toolStrip.DragDrop += new System.Windows.Forms.DragEventHandler(this.toolStrip_DragDrop);
 			// 
 			// TypeIcon
 			// 
@@ -1099,7 +1100,7 @@ namespace Velnedor.Sam
 		{
 			for (int i = 0; i < listView.Items.Count; i++)
 			{
-				if (object.Equals(listView.Items[i].Tag, ob))
+				if (object.Equals(((ObjectWrapper)listView.Items[i].Tag).Item, ob))
 				{
 					RemoveItem(listView.Items[i]);
 					return;
@@ -1308,11 +1309,11 @@ namespace Velnedor.Sam
 
 			if ((this as Expando) is AdapterExpando)
 			{
-				((PhysicalPort)li.Tag).Group = null;
+				((PhysicalPort)((ObjectWrapper)li.Tag).Item).Group = null;
 			}
 			else
 			{
-				AddItem((ObjectBase)li.Tag);
+				AddItem(((ObjectWrapper)li.Tag).Item);
 			}
 
 			listView.Focus();
@@ -1432,7 +1433,7 @@ namespace Velnedor.Sam
 			expandTimer.Stop();
 
 			// Can move physical ports to other containers - but not other types of belonging.
-			if (lvi.Tag is PhysicalPort && (!((PhysicalPort)lvi.Tag).ThirdParty))
+			if (lvi.Tag is ObjectWrapper && ((ObjectWrapper)lvi.Tag).Item is PhysicalPort && (!((PhysicalPort)((ObjectWrapper)lvi.Tag).Item).ThirdParty))
 			{
 				if (GetType() != typeof(AdapterExpando))
 				{
@@ -1440,7 +1441,7 @@ namespace Velnedor.Sam
 				}
 				else
 				{
-					if (!((PhysicalPort)lvi.Tag).Group.IsTeam)
+					if (!((PhysicalPort)((ObjectWrapper)lvi.Tag).Item).Group.IsTeam)
 					{
 						allowed = DragDropEffects.Copy;
 					}
