@@ -165,7 +165,7 @@ namespace Velnedor.Sam {
             }
             UInt32 value = 0;
             UInt32 i;
-            for (int x = 3; x >= 0; --x) {
+            for (int x = 0; x < 4; ++x) {
                 if (!UInt32.TryParse(bits[x], out i) || 255 < i) {
                     throw new ArgumentOutOfRangeException("dotted", dotted, "Must be of the form \"n.n.n.n\" where \"n\" is a decimal value in the range 0 to 255 inclusive");
                 }
