@@ -1502,45 +1502,50 @@ namespace Velnedor.Sam
             Group group = e.Argument as Group;
 
             Target.SuspendBackground(Int32.MaxValue);
-
-            uint errorId;
-
-            // We must read the underlying instances, and
-            // delete using devcon after deleting the group...
-            List<string> win32Devices = new List<string>();
-
-            // Device ids must be read before DeleteImmediate, because the group's adapters are
-            // gone afterwards; only collected for a local host.
-            if (Target.IsLocal)
+            try
             {
-                foreach (NetworkAdapter na in group.Adapters)
+                uint errorId;
+
+                // We must read the underlying instances, and
+                // delete using devcon after deleting the group...
+                List<string> win32Devices = new List<string>();
+
+                // Device ids must be read before DeleteImmediate, because the group's adapters are
+                // gone afterwards; only collected for a local host.
+                if (Target.IsLocal)
                 {
-                    win32Devices.Add(na.Win32DeviceId);
+                    foreach (NetworkAdapter na in group.Adapters)
+                    {
+                        win32Devices.Add(na.Win32DeviceId);
+                    }
                 }
-            }
 
-            group.DeleteImmediate(out errorId);
+                group.DeleteImmediate(out errorId);
 
-            if (EFX.IsError(errorId))
-            {
-                MessageBox.Show("Unable to delete this team - could it have been removed by another user?",
-                    "Missing Team",
-                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                _deleting = false;
-            }
-            else
-            {
-                // Use DEVCON to delete lingering adapter info.
-                foreach (string id in win32Devices)
+                if (EFX.IsError(errorId))
                 {
-                    Velnedor.Win32.Devcon.RemoveAll(id);
+                    MessageBox.Show("Unable to delete this team - could it have been removed by another user?",
+                        "Missing Team",
+                        MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    _deleting = false;
                 }
-            }
+                else
+                {
+                    // Use DEVCON to delete lingering adapter info.
+                    foreach (string id in win32Devices)
+                    {
+                        Velnedor.Win32.Devcon.RemoveAll(id);
+                    }
+                }
 
-            // Refresh the group whether or not the delete failed so the cached group reflects the
-            // host.
-            Target.RefreshGroupBlocking(group, true);
-            Target.ResumeBackground();
+                // Refresh the group whether or not the delete failed so the cached group reflects the
+                // host.
+                Target.RefreshGroupBlocking(group, true);
+            }
+            finally
+            {
+                Target.ResumeBackground();
+            }
             Target.ForceWin32NetworkAdapterRefresh();
         }
 

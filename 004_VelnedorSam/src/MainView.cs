@@ -678,30 +678,42 @@ namespace Velnedor.Sam
             UseWaitCursor = false;
             TopControl.Target.Busy = false;
             TopControl.Refresh();
+            if (e.Error != null)
+            {
+                MessageBox.Show(this, "It has not been possible to delete all Teams and VLANs." + "\n" +
+                                e.Error.Message, "Unable to delete all Teams and VLANs",
+                                MessageBoxButtons.OK, MessageBoxIcon.Stop);
+            }
         }
         void resetWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             // Background activity on the target is suspended for the longest period an int allows,
-            // and is resumed explicitly once the groups are reset.
+            // and is resumed explicitly once the reset ends, whether or not it succeeded.
             TopControl.Target.SuspendBackground(Int32.MaxValue);
-            if (TopControl.Target.IsLocal)
+            try
             {
-                // Collect the PnP ids while we can, for the Win32 remove all that comes afterwards
-                List<string> pnpDeviceIds = new List<string>();
-                GatherPnpIds(pnpDeviceIds, Nodes);
-
-                TopControl.Target.ResetGroups();
-                // Remove all the network adapters from devman
-                foreach (string pnpId in pnpDeviceIds)
+                if (TopControl.Target.IsLocal)
                 {
-                    Devcon.RemoveAll(pnpId);
+                    // Collect the PnP ids while we can, for the Win32 remove all that comes afterwards
+                    List<string> pnpDeviceIds = new List<string>();
+                    GatherPnpIds(pnpDeviceIds, Nodes);
+
+                    TopControl.Target.ResetGroups();
+                    // Remove all the network adapters from devman
+                    foreach (string pnpId in pnpDeviceIds)
+                    {
+                        Devcon.RemoveAll(pnpId);
+                    }
+                }
+                else
+                {
+                    TopControl.Target.ResetGroups();
                 }
             }
-            else
+            finally
             {
-                TopControl.Target.ResetGroups();
+                TopControl.Target.ResumeBackground();
             }
-            TopControl.Target.ResumeBackground();
         }
         /// <summary>
         /// Walks the whole node tree depth-first and adds one id per NetworkAdapterNode; duplicate
@@ -1636,7 +1648,22 @@ namespace Velnedor.Sam
         /// </summary>
         private void proc_Exited(object sender, EventArgs e)
         {
-            TidyUpSfupdgui();
+            if (InvokeRequired)
+            {
+                // With no handle, for example once the view is gone, the exit is dropped.
+                try
+                {
+                    BeginInvoke(new EventHandler(proc_Exited), sender, e);
+                }
+                catch (InvalidOperationException)
+                {
+                }
+                return;
+            }
+            if (sender == _sfupdgui)
+            {
+                TidyUpSfupdgui();
+            }
         }
 
         private bool _blockFirmwareUpdate = false;
