@@ -326,7 +326,10 @@ namespace Velnedor.Sam
 
             // Goes into ModeActionsPaneItems, unlike every other item, which goes to the main
             // pane.
-            HandleMenuItem( _formView.ModeActionsPaneItems, SpecificMenuIndex.ShowHideColumns, _generic.SupportShowHideColumns, false );
+            if ( generic != null )
+            {
+                HandleMenuItem( _formView.ModeActionsPaneItems, SpecificMenuIndex.ShowHideColumns, _generic.SupportShowHideColumns, false );
+            }
 
             // A null provider leaves only the generic items in the menu.
             if ( provider != null )
