@@ -187,9 +187,10 @@ namespace Velnedor.Sam
 				}
 				else
 				{
-					// val is printed as it is, with no rounding, so a value such as 123.456 keeps
-					// all its decimals here.
-					str = string.Format("{0}{1}", val, numberUnits[divisionCount]);
+					// val is rounded to a whole number here, so a value such as 123.456 is
+					// shown as 123.
+					str = string.Format("{0}{1}",
+						(num / dividend).ToString("F0"), numberUnits[divisionCount]);
 				}
 			}
 			catch (IndexOutOfRangeException)
