@@ -465,9 +465,8 @@ namespace Velnedor.Sam
       // The id is dropped from the local set before the WMI delete is queued. If the delete then
       // fails, this port no longer tracks the job anyway.
       jobIds.Remove(jobId);
-      // The delete is queued without the caller's callback, so the callback only fires when the
-      // job is refused.
-      PushAction(_DeleteDiagnosticJob, jobId);
+      // The delete is queued with the caller's callback, which fires when the delete completes.
+      PushAction(_DeleteDiagnosticJob, jobId, callback, userData);
     }
 
     /// <summary>
