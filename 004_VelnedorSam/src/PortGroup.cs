@@ -397,7 +397,7 @@ namespace Velnedor.Sam
                 _activePorts.Add( wpg.ActivePortIds[i] );
             }
             _standbyPorts.Clear();
-            for (uint i = 0; i < wpg.NumActivePortIds; ++i)
+            for (uint i = 0; i < wpg.NumStandbyPortIds; ++i)
             {
                 _standbyPorts.Add( wpg.StandbyPortIds[i] );
             }
