@@ -333,7 +333,7 @@ namespace Velnedor.Sam
                     sb.AppendLine(new string(' ', indent * IndentStep) + "*  " + text);
                     break;
                 case ReportFormat.HTML:
-                    sb.AppendLine("<IL " + BGColourAttribute() + ">" + text + "</IL>");
+                    sb.AppendLine("<LI" + BGColourAttribute() + ">" + text + "</LI>");
                     break;
             }
         }
@@ -356,9 +356,8 @@ namespace Velnedor.Sam
         /// <param name="text">The text</param>
         internal void Write(string text)
         {
-            // The text is used as the format string of AppendFormat, so '{' or '}' in it is parsed
-            // as a placeholder.
-            sb.AppendFormat(new string(' ', indent * IndentStep) + text);
+            // The text is appended as-is after the indent.
+            sb.Append(new string(' ', indent * IndentStep) + text);
         }
 
         /// <summary>
@@ -371,9 +370,9 @@ namespace Velnedor.Sam
         /// </remarks>
         internal void Line(string text)
         {
-            // The text goes through AppendFormat as the format string, like Write. Only the line
+            // The text is appended as-is, like Write. Only the line
             // ending differs by format.
-            sb.AppendFormat(new string(' ', indent * IndentStep) + text);
+            sb.Append(new string(' ', indent * IndentStep) + text);
             switch (format) {
                 case ReportFormat.Text:
                     sb.AppendLine();
