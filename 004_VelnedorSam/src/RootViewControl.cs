@@ -249,7 +249,7 @@ namespace Velnedor.Sam
             {
                 // If the named mutex can be opened at all, another instance owns it, and this one
                 // must not run.
-                _mutex = Mutex.OpenExisting(name);
+                Mutex.OpenExisting(name).Close();
                 return false;   // someone else has the mutex
             }
             catch (WaitHandleCannotBeOpenedException)
@@ -279,8 +279,13 @@ namespace Velnedor.Sam
                 mutexSecurity.AddAccessRule(rule);
 
                 // The mutex is created owned, so createdNew is false when another instance raced
-                // us to it; that result is returned as "cannot run".
+                // us to it; this instance then does not own it, so it is closed and "cannot run" returned.
                 _mutex = new Mutex(true, name, out createdNew, mutexSecurity);
+                if (!createdNew)
+                {
+                    _mutex.Close();
+                    _mutex = null;
+                }
 
                 return createdNew;
             }
@@ -326,7 +331,7 @@ namespace Velnedor.Sam
 
             // MachineName may have been set before load; the connection that was put off then is
             // started here.
-            if (_deferredSetName && _formView != null)
+            if (_deferredSetName)
             {
                 _target.StartConnection(_machineName);
             }
@@ -572,7 +577,8 @@ namespace Velnedor.Sam
             {
                 // Without a form view the local context menu is used; it only exists after
                 // ClearContextMenu has run once.
-                _contextMenu.Show(pt.X, pt.Y);
+                if (_contextMenu != null)
+                    _contextMenu.Show(pt.X, pt.Y);
             }
         }
 
@@ -1799,7 +1805,10 @@ namespace Velnedor.Sam
 
             oldPg.Dispose();
 
-            newPg.Add(pp, false);
+            if (!newPg.Add(pp, false))
+            {
+                return false;
+            }
 
             _eventLog.Log(EventLog.LogLevel.Info, string.Format(Properties.Resources.strCreatedTeam, newPg.Name));
 
