@@ -566,8 +566,12 @@ namespace Velnedor.Sam
 		{
 			if (ob == null) throw new ArgumentNullException("ob");
 
-			// Find does the thread marshalling, but setting Selected afterwards runs on the
-			// calling thread.
+			// Only read/write the state on the UI thread
+			if (this.InvokeRequired)
+			{
+				return (bool)this.Invoke(new RemoveItemHandler(this.Select), new object[] { ob });
+			}
+
 			ListViewItem lvi = this.Find(ob);
 			if (lvi != null)
 			{
