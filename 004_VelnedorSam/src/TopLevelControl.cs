@@ -181,7 +181,7 @@ namespace Velnedor.Sam {
         private delegate bool UTCreateTeamHandler();
         private delegate bool UTDeleteCurrentTeamHandler();
         private delegate UInt64 UTGetGroupIdHandler(string name, ref uint groupType);
-        private delegate Int32 UTGetSelectedNodeChildCountHandler();
+        private delegate Int32 UTGetSelectedNodeChildCountHandler(ChildCountType type);
         private delegate String UTGetSelectedNodeNameHandler();
         private delegate bool UTSelectFirstAdapterHandler(string groupName);
         private delegate bool UTSelectFirstVlanHandler(string groupName);
@@ -1559,9 +1559,11 @@ namespace Velnedor.Sam {
 
         public bool UTSelectionTest(out string result) {
             if (InvokeRequired) {
-                result = string.Empty;
                 var utsth = new UTSelectionTestHandler(UTSelectionTest);
-                return (Boolean)Invoke(utsth, result);
+                var args = new object[] { string.Empty };
+                var passed = (Boolean)Invoke(utsth, args);
+                result = (string)args[0];
+                return passed;
             }
             var res = new StringBuilder();
             // All selections are cleared first; the test fails at once if anything is still
@@ -1790,6 +1792,9 @@ namespace Velnedor.Sam {
             }
 
             var node = Nodes.GetSelectedNode() as NodeBase;
+            if (node == null) {
+                return false;
+            }
             ((IMenuCallback)node).ManageTeam();
             return true;
         }
@@ -1809,7 +1814,7 @@ namespace Velnedor.Sam {
 
             var node = Nodes.GetSelectedNode() as NodeBase;
             // Returns false without deleting when the selected node does not offer DeleteTeam.
-            if (((IMenuCallback)node).SupportDeleteTeam != MenuItemState.Show) {
+            if (node == null || ((IMenuCallback)node).SupportDeleteTeam != MenuItemState.Show) {
                 return false;
             }
             ((IMenuCallback)node).DeleteTeam();
@@ -1971,7 +1976,10 @@ namespace Velnedor.Sam {
         public UInt64 UTGetGroupId(string name, ref uint groupType) {
             if (InvokeRequired) {
                 var ugiah = new UTGetGroupIdHandler(UTGetGroupId);
-                return (UInt64)Invoke(ugiah, name, groupType);
+                var args = new object[] { name, groupType };
+                var id = (UInt64)Invoke(ugiah, args);
+                groupType = (uint)args[1];
+                return id;
             }
             // Client code don't need to mess directly with nodes and invoke...
             var data = new UTSelectData(name, false);
@@ -2146,7 +2154,7 @@ namespace Velnedor.Sam {
         private Int32 UTGetSelectedNodeChildCount(ChildCountType type) {
             if (InvokeRequired) {
                 var gsnccObj = new UTGetSelectedNodeChildCountHandler(UTGetSelectedNodeChildCount);
-                return (Int32)Invoke(gsnccObj);
+                return (Int32)Invoke(gsnccObj, type);
             } else {
                 var rSelNode = Nodes.GetSelectedNode();
                 if (rSelNode == null) {
