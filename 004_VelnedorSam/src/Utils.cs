@@ -78,7 +78,7 @@ namespace Velnedor.Sam
 
             try
             {
-                ret = (long)val;
+                ret = checked((long)val);
             }
             catch (System.ArithmeticException)
             {
@@ -94,7 +94,7 @@ namespace Velnedor.Sam
 
             try
             {
-                ret = (ulong)val;
+                ret = checked((ulong)val);
             }
             catch (System.ArithmeticException)
             {
@@ -110,7 +110,7 @@ namespace Velnedor.Sam
 
             try
             {
-                ret = (ulong)val;
+                ret = checked((ulong)val);
             }
             catch (System.ArithmeticException)
             {
