@@ -261,7 +261,7 @@ namespace Velnedor.Sam {
 			if (System.Int32.TryParse(Text.Trim(), out id)) {
                 // The default ID is accepted even when it is already in the list or out of range.
                 // For example, with DefaultID 5 and 5 added, the text "5" is still good.
-                if (this.IsValidId(id) || (id == _defaultId))
+                if (this.IsValidId(id) || (_defaultId != -1 && id == _defaultId))
                 {
 					this._inError = false;
 				} else {
