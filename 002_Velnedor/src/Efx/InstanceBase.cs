@@ -532,7 +532,7 @@ namespace Velnedor.Efx
 
             // whatever the problem, I've seen this crap fail first time then work next time
             // so always do this
-            if (e == 0)
+            if (e == 0 || e == 1)
             {
                 if (gateway != null && metric != null)
                 {

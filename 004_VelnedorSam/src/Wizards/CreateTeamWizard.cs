@@ -392,7 +392,9 @@ namespace Velnedor.Sam.Wizards
         void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Runs when the worker finishes, whatever the outcome, and completes the wizard.
-            Complete(true);
+            if (e.Error != null)
+                _finishPage.CompleteLine(Sam.Properties.Resources.strCompletedWithErrors, e.Error.Message);
+            Complete(e.Error == null);
         }
 
         /// <summary>
@@ -557,7 +559,11 @@ namespace Velnedor.Sam.Wizards
 				}
 
 				// Delete any vlans first
-				bool vlansOk = DeleteVlans( pg ) && CreateVlans( pg, ref errs );
+				bool vlansOk = DeleteVlans( pg );
+				if ( !vlansOk )
+					errs++;
+				else
+					vlansOk = CreateVlans( pg, ref errs );
 				_target.ResumeBackground();
 				// ResumeBackground has already been called here, so clearing ok stops the finally
 				// block from resuming a second time. Any earlier return still resumes in finally.
@@ -837,7 +843,7 @@ namespace Velnedor.Sam.Wizards
                     }
 
                     uint rc1 = SetIPAddress(na, vlan);
-				    if ( rc1 != 0 )
+				    if ( rc1 > 1 )
 				    {
 					    myErr = true;
 					    errs++;
