@@ -393,9 +393,9 @@ namespace Velnedor.Sam.Wizards {
         private void gateway_Validating(object sender, System.ComponentModel.CancelEventArgs e) {
             // gateway can be empty
             if (gateway.Blank)
-                return;
-
-            ValidateAddress(gateway, false);
+                ResetError(gateway);
+            else
+                ValidateAddress(gateway, false);
 
             SetValidity();
         }
