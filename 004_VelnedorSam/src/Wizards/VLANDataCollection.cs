@@ -210,11 +210,14 @@ namespace Velnedor.Sam.Wizards
         /// </summary>
         internal void Clear()
         {
-            // Each item goes through Remove so that sortedTags is updated along with list.
+            // Each item's tag leaves sortedTags as the item leaves list, so the two stay in step.
             while (this.list.Count > 0)
             {
-                Remove(list[0]);
+                this.sortedTags.Remove(this.list[0].Tag);
+                this.list.RemoveAt(0);
             }
+
+            this._currentSelection = -1;
 
             this._collectionCleared = true;
         }
