@@ -406,7 +406,11 @@ namespace Velnedor.Sam
                     // Drain the EFX queue if there is anything to process
                     while (this._efxQ.Count > 0)
                     {
-                        EfxAction efxItem = this._efxQ.Dequeue();
+                        EfxAction efxItem;
+                        lock (qLock)
+                        {
+                            efxItem = this._efxQ.Dequeue();
+                        }
                         efxItem.Execute();
                     }
                     if (this._groupsUpdate != null)
@@ -545,6 +549,11 @@ namespace Velnedor.Sam
                     {
                         wake = RequeueNoLock(selected, ob);
                     }
+                    else
+                    {
+                        _displayItem = null;
+                        SetObjectState(ob, ObjectBase.DataQueueStates.NotQueued);
+                    }
                 }
             }
             return wake;
@@ -618,6 +627,7 @@ namespace Velnedor.Sam
             {
                 this._efxQ.Enqueue(new EfxAction(handler, ob, data));
             }
+            WakeWorker();
         }
 
         internal void Start()
@@ -655,6 +665,8 @@ namespace Velnedor.Sam
                             _pendingForDisplayItem = ob;
                             waitForDisplay = true;
                         }
+                        if (!waitForWorker && !waitForDisplay)
+                            rc = true;
 
                     }
                 }
@@ -756,14 +768,17 @@ namespace Velnedor.Sam
                     try
                     {
                         ObjectToForeground(ob);
-                        if (ReleaseDisplayItem(ob.IsSelectedItem, ob))
-                            WakeWorker();
 
                     }
                     catch (InvalidOperationException)
                     {
                         // An InvalidOperationException raised while updating the item
                         // in the foreground is deliberately ignored.
+                    }
+                    finally
+                    {
+                        if (ReleaseDisplayItem(ob.IsSelectedItem, ob))
+                            WakeWorker();
                     }
                 }
             }
