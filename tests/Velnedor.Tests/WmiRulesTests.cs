@@ -41,6 +41,7 @@ namespace Velnedor.Tests
 		public void Escape_DoublesEachBackslash()
 		{
 			Assert.That(EFX.EscapeForWmiQuery(@"PCI\VEN_1924&DEV_0803\4&1"), Is.EqualTo(@"PCI\\VEN_1924&DEV_0803\\4&1"));
+			Assert.That(EFX.EscapeForWmiQuery(@"\\SIMHOST\root"), Is.EqualTo(@"\\\\SIMHOST\\root"));
 		}
 
 		[Test]

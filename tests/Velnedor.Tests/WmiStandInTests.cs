@@ -60,6 +60,7 @@ namespace Velnedor.Tests
 			Assert.That(win, Is.Not.Null, "no Windows adapter for " + na.PnpDeviceId);
 			Assert.That(Utilities.GetNetworkAdapterConfig(_efx.cimScope, win.DeviceID, null).DHCPEnabled, Is.True);
 
+			_efx.DeleteNetworkAdapter(team.Id, _efx.CreateNetworkAdapter(team, false, 0).Id);
 			_efx.DeletePortGroup(team.Id);
 			Assert.That(DirectGroupOf(first), Is.Not.Null);
 			Assert.That(DirectGroupOf(second), Is.Not.Null);
@@ -135,6 +136,8 @@ namespace Velnedor.Tests
 				Is.EqualTo(Utilities.AccessType.None));
 			Assert.That(Utilities.HaveAdministrativeAccess(new ManagementScope(@"\\localhost\root\cimv2"), false),
 				Is.EqualTo(Utilities.AccessType.Administrative));
+			Assert.That(Utilities.HaveAdministrativeAccess(new ManagementScope(@"\\localhost\root\nosuch"), false),
+				Is.EqualTo(Utilities.AccessType.AccessDenied));
 		}
 	}
 }
