@@ -101,6 +101,49 @@ namespace Velnedor.Tests
             }
         }
 
+        [Test]
+        public void AnMpioRankChangedAndAppliedReadsBackAfterAReopen()
+        {
+            // Ports 1 and 2 boot from iSCSI, so both are listed for MPIO, each at the stored rank 2.
+            foreach (ulong id in new ulong[] { 1, 2 })
+            {
+                BootRomOptions w = OpenBootRom(id);
+                Field<SfRadioButton>(w, "bootIscsi").Checked = true;
+                Apply(w);
+                w.Close();
+            }
+            BootRomOptions window = OpenBootRom(1);
+            try
+            {
+                ListView list = Field<ListView>(window, "mpioList");
+                Assert.That(list.Items.Count, Is.EqualTo(2));
+                var second = (Velnedor.Efx.Port)list.Items[1].Tag;
+                Control page = list;
+                while (!(page is TabPage)) page = page.Parent;
+                ((TabControl)page.Parent).SelectedTab = (TabPage)page;
+                ControlsTests.Shown(window);
+                list.Items[1].Selected = true;
+                ControlsTests.Raise(window, "rankTop_Click", window, EventArgs.Empty);
+                Apply(window);
+                window.Close();
+
+                window = OpenBootRom(1);
+                Assert.That(((Velnedor.Efx.Port)Field<ListView>(window, "mpioList").Items[0].Tag).Id, Is.EqualTo(second.Id),
+                            "the port moved to the top comes first after a reopen");
+            }
+            finally
+            {
+                window.Close();
+                foreach (ulong id in new ulong[] { 1, 2 })
+                {
+                    BootRomOptions w = OpenBootRom(id);
+                    Field<SfRadioButton>(w, "bootPxe").Checked = true;
+                    Apply(w);
+                    w.Close();
+                }
+            }
+        }
+
         /// <summary>
         /// The port's "Cable diagnostics" menu item, then its online test; the four pairs' condition
         /// and description labels.
@@ -142,6 +185,26 @@ namespace Velnedor.Tests
         {
             // Port 4 has no cable: every pair is open, its condition the resource string "Error".
             Assert.That(RunCableDiagnostics(4), Is.EqualTo(Enumerable.Repeat("Error: Pair is open circuit", 4).ToArray()));
+        }
+
+        [Test]
+        public void AnOfflineTestThatThrowsLeavesTheButtonsUsable()
+        {
+            SelectPort(1);
+            Assert.That(_top.UTCallCurrentSelectionMenuItem(TopLevelControl.UTCableDiagnosticMenuItem));
+            CableDiagnostics window = Application.OpenForms.OfType<CableDiagnostics>().Single();
+            try
+            {
+                ControlsTests.Shown(window);
+                ControlsTests.Raise(window, "offlineWorker_RunWorkerCompleted", window,
+                    new System.ComponentModel.RunWorkerCompletedEventArgs(null, new InvalidOperationException("lost"), false));
+                Assert.That(Field<Button>(window, "close").Enabled, "Close is usable again");
+                Assert.That(window.UseWaitCursor, Is.False);
+            }
+            finally
+            {
+                window.Close();
+            }
         }
     }
 }

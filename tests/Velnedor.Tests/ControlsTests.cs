@@ -82,6 +82,33 @@ namespace Velnedor.Tests
 			Assert.That(n.IsDefault && n.IsDirty, Is.True);
 		}
 
+		// BarGraphRenderer
+
+		[Test]
+		public void BarGraphRenderer_TextIsMeasuredInItsFontAndLabelsSitUnderTheirBars()
+		{
+			using (Form owner = new Form())
+			{
+				owner.Show();
+				BarGraphRenderer graph = new BarGraphRenderer(owner);
+				graph.Caption = "Load";
+				graph.BarCount = 2;
+				graph.HorizontalLabels = new[] { "Tx", "Rx" };
+				graph.Font = new Font(FontFamily.GenericSansSerif, 20f);
+				graph.Size = new Size(200, 150);
+
+				Size caption = Field<Rectangle>(graph, "_captionRect").Size;
+				Assert.That(caption.Height, Is.GreaterThan(20), "the caption is measured in the 20 pt font");
+				List<BarGraphRenderer.BarData> bars = Field<List<BarGraphRenderer.BarData>>(graph, "_bars");
+				List<Rectangle> labels = Field<List<Rectangle>>(graph, "_columnLabelRects");
+				for (int i = 0; i < 2; i++)
+				{
+					int barCentre = bars[i].Bounds.Left + bars[i].Bounds.Width / 2;
+					Assert.That(labels[i].Left + labels[i].Width / 2, Is.EqualTo(barCentre).Within(1), "label " + i);
+				}
+			}
+		}
+
 		// Ip4Address
 
 		[Test]
