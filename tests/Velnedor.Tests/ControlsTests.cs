@@ -170,6 +170,25 @@ namespace Velnedor.Tests
 			}
 		}
 
+		class RefusingPage : WizardPage
+		{
+			public override bool OnBeginFinish(Wizard parent) { return false; }
+		}
+
+		[Test]
+		public void Wizard_RefusedFinishKeepsCancelAndStepList()
+		{
+			using (Wizard wizard = new Wizard())
+			{
+				wizard.Items = new List<WizardPage> { new RefusingPage() };
+				wizard.Show();
+				Application.DoEvents();
+				Raise(wizard, "finished_Click", wizard, EventArgs.Empty);
+				Assert.That(Field<Button>(wizard, typeof(Wizard), "cancel").Enabled, "Cancel");
+				Assert.That(Field<ListBox>(wizard, typeof(Wizard), "actionList").Enabled, "the step list");
+			}
+		}
+
 		[Test]
 		public void Wizard_StepsOverSkippedPagesAndStopsWhenNextPreHookRefuses()
 		{
@@ -190,6 +209,15 @@ namespace Velnedor.Tests
 				Raise(wizard, "next_Click", wizard, EventArgs.Empty);
 				Assert.That(p1.Visible && !p3.Visible, Is.True, "a refusing hook keeps the page");
 				Assert.That(wizard.Hooked, Is.EqualTo(new[] { p1, p1 }));
+
+				wizard.Allow = true;
+				Raise(wizard, "next_Click", wizard, EventArgs.Empty);
+				foreach (WizardPage p in new[] { p1, p3 })
+				{
+					p.EnableNext = false;
+					p.EnableNext = true;
+				}
+				Assert.That(Field<Button>(wizard, typeof(Wizard), "next").Enabled, Is.False, "no Next on the last step");
 			}
 		}
 	}
