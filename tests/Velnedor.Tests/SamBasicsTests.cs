@@ -10,8 +10,9 @@ namespace Velnedor.Tests
 {
     /// <summary>
     /// Part 004's small classes with rules: the saved view state (SerialWrite, SerialRead), the
-    /// "don't ask again" box of YesNoDialog, and the Sam-side Utilities' IPv4 and MAC rules. Their
-    /// members are internal; they are called through reflection as the other 004 tests do.
+    /// "don't ask again" box of YesNoDialog, the Sam-side Utilities' IPv4 and MAC rules, NodeBase's
+    /// number format and ReportBuilder's text. Their members are internal; they are called through
+    /// reflection as the other 004 tests do.
     /// </summary>
     [TestFixture]
     public class SamBasicsTests
@@ -187,6 +188,24 @@ namespace Velnedor.Tests
             Assert.That(compare(low, (byte[])low.Clone()), Is.EqualTo(0), "equal addresses");
             Assert.That(compare(new byte[] { 0x7f }, new byte[] { 0x80 }), Is.LessThan(0), "bytes are unsigned");
             Assert.That(compare(new byte[] { 0x00, 0x0f }, low), Is.LessThan(0), "the shorter first when the rest is equal");
+        }
+
+        [Test]
+        public void FormatNumberAlwaysKeepsAboutThreeSignificantDigits()
+        {
+            Type node = Sam.GetType("Velnedor.Sam.NodeBase");
+            Assert.That(Call(null, node, "FormatNumberAlways", 123456789.0), Is.EqualTo("123M"));
+        }
+
+        [Test]
+        public void ReportBuilderWritesBracesAsTextAndBulletsAsListItems()
+        {
+            ReportBuilder text = new ReportBuilder("t", ReportBuilder.ReportFormat.Text);
+            Call(text, typeof(ReportBuilder), "Line", "VLAN {5}");
+            Assert.That(text.ToString(), Does.StartWith("VLAN {5}"));
+            ReportBuilder html = new ReportBuilder("t", ReportBuilder.ReportFormat.HTML);
+            Call(html, typeof(ReportBuilder), "Bullet", "Port 1");
+            Assert.That(html.ToString(), Does.StartWith("<LI>Port 1</LI>"));
         }
     }
 }
