@@ -178,6 +178,16 @@ namespace Velnedor.Tests
                     ControlsTests.Raise(address, field + "_Validating", box, new System.ComponentModel.CancelEventArgs());
                 }
 
+                // A mistyped gateway blocks Next; cleared (a gateway is optional) it no longer does.
+                Ip4Address gateway = Field<Ip4Address>(address, "gateway");
+                foreach (string text in new[] { "192.168..1", "", "192.168.10.1" })
+                {
+                    gateway.Text = text;
+                    ControlsTests.Raise(address, "gateway_Leave", gateway, EventArgs.Empty);
+                    ControlsTests.Raise(address, "gateway_Validating", gateway, new System.ComponentModel.CancelEventArgs());
+                    Assert.That(Field<Button>(wizard, typeof(Wizard), "next").Enabled, Is.EqualTo(text != "192.168..1"), "gateway " + text);
+                }
+
                 CreateTeamFinishPage finish = (CreateTeamFinishPage)Next(wizard);
                 string report = Finish(wizard, finish);
                 Assert.That(report.TrimEnd(), Does.EndWith(Strings.GetString("strCompletedSuccessfully")), report);
