@@ -213,5 +213,37 @@ namespace Velnedor.Tests
             na.SetVmqImmediate(vmq, out rc);
             na.ApplyChangesImmediate(out rc);
         }
+
+        /// <summary>
+        /// A refresh that reloads the port while a holder (a firmware worker) keeps its instance.
+        /// </summary>
+        [Test]
+        public void AReloadingRefreshLeavesAHeldPortInstanceInPlace()
+        {
+            Port port = _target.KnownGroups[0].Ports[0];
+            Assert.That(port.GetPortInstance(false));
+            port.Reload = true;
+            try
+            {
+                Assert.DoesNotThrow(() => port.Refresh());
+            }
+            finally
+            {
+                port.Reload = false;
+                port.ReleasePortInstance();
+            }
+        }
+
+        /// <summary>
+        /// Reading the boot ROM image of a port after a normal refresh, with no reference held.
+        /// </summary>
+        [Test]
+        public void ReadingTheBootRomReportsItsCompletion()
+        {
+            Port port = _target.KnownGroups[1].Ports[0];
+            bool done = false;
+            port.ReadBoot(image => { }, null, (message, success) => done = true);
+            Assert.That(ControlsTests.WaitFor(() => done, 30), "completion never reported");
+        }
     }
 }
