@@ -1,5 +1,5 @@
 /*
- * Stands in for setupapi.dll: the calls Velnedor.Win32.Devcon (002_Velnedor/src/Win32/Devcon.cs)
+ * Stands in for setupapi.dll: the calls Velnedor.Win32.Devcon (Velnedor/src/Win32/Devcon.cs)
  * makes. This machine has no Windows device tree, so a device information set holds no device:
  * enumerating it ends at once and no device of it can be named, so Devcon finds nothing to
  * restart or remove. Windows error numbers are left in errno, where Mono reads the last error.

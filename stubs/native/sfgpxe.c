@@ -1,6 +1,6 @@
 /*
  * Stands in for sfgpxe.dll, the boot ROM configuration library that Velnedor.Sam.Wgpxe
- * (002_Velnedor/src/Sam/Wgpxe.cs) wraps: only the functions that Port.cs and 004's
+ * (Velnedor/src/Sam/Wgpxe.cs) wraps: only the functions that Port.cs and VelnedorSam's
  * BootRomOptions*.cs call.
  *
  * sfgpxe_init_sam_with_subtype reads the expansion ROM configuration (EFX_Bootrom's

@@ -1,6 +1,6 @@
 // Stands in for the firmware updater (sfupdgui.exe) that the snap-in's "Manage firmware" starts with
 // "/noprompt [/pm <shared memory>] [/computer "<host>"]". It reads the shared memory the snap-in made
-// (002 Velnedor.Efx.SharedMemory: a file-backed map holding the user name, a NUL, the password and a
+// (Velnedor.Efx.SharedMemory: a file-backed map holding the user name, a NUL, the password and a
 // NUL, UTF-16LE), prints what it got and exits 0. It updates no firmware.
 using System;
 using System.IO;

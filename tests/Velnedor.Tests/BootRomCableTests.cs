@@ -10,7 +10,7 @@ using static Velnedor.Tests.ControlsTests;
 namespace Velnedor.Tests
 {
     /// <summary>
-    /// Part 004's boot ROM and cable diagnostics windows under Xvfb, opened from a port's menu
+    /// VelnedorSam's boot ROM and cable diagnostics windows under Xvfb, opened from a port's menu
     /// through TopLevelControl's own UT members on the simulated machine, and driven through
     /// their own controls and handlers.
     /// </summary>

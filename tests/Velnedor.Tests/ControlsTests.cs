@@ -9,7 +9,7 @@ using Velnedor.Controls;
 namespace Velnedor.Tests
 {
 	/// <summary>
-	/// Part 003 under Xvfb: the Sf* state controls, Ip4Address and the Wizard's Skip and
+	/// VelnedorControls under Xvfb: the Sf* state controls, Ip4Address and the Wizard's Skip and
 	/// NextPreHook.
 	/// </summary>
 	[TestFixture]

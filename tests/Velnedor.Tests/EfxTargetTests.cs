@@ -8,7 +8,7 @@ using Velnedor.WMI.EFX;
 namespace Velnedor.Tests
 {
     /// <summary>
-    /// 002's object model on the simulated machine (two boards of two ports, each port in its own
+    /// Velnedor's object model on the simulated machine (two boards of two ports, each port in its own
     /// direct group), driven as the snap-in drives it: connect, wait for the first rebuild, then
     /// teams and VLANs through Group's Immediate operations as CreateTeamWizard and GroupNode do.
     /// </summary>

@@ -12,7 +12,7 @@ using static Velnedor.Tests.ControlsTests;
 namespace Velnedor.Tests
 {
     /// <summary>
-    /// Part 004's offload settings window (AdapterFeatures) and statistics window
+    /// VelnedorSam's offload settings window (AdapterFeatures) and statistics window
     /// (GeneralStatistics) under Xvfb with TopLevelControl's target on the simulated machine: the
     /// statistics window opened from a port's menu through TopLevelControl's own UT members, the
     /// settings window built as its callers build it; both driven through their own controls and

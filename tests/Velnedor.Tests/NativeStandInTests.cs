@@ -9,7 +9,7 @@ using Velnedor.WMI.EFX;
 namespace Velnedor.Tests
 {
     /// <summary>
-    /// The native stand-ins (stubs/native) as 002 reaches them on the simulated machine: the
+    /// The native stand-ins (stubs/native) as Velnedor reaches them on the simulated machine: the
     /// device lock DeviceLock takes through kernel32 CreateFile, and the boot ROM configuration
     /// read and written through sfgpxe and EFX_Bootrom.
     /// </summary>

@@ -11,7 +11,7 @@ using static Velnedor.Tests.ControlsTests;
 namespace Velnedor.Tests
 {
     /// <summary>
-    /// Part 004's PortDiagnostics window under Xvfb, built and shown as PortNode.DriverDiags builds
+    /// VelnedorSam's PortDiagnostics window under Xvfb, built and shown as PortNode.DriverDiags builds
     /// it, with the real EfxTarget on the simulated machine; its own handlers are driven as the
     /// user would, and the WinForms message loop is pumped while its timer and workers run.
     /// </summary>

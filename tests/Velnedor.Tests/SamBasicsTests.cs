@@ -9,10 +9,10 @@ using static Velnedor.Tests.ControlsTests;
 namespace Velnedor.Tests
 {
     /// <summary>
-    /// Part 004's small classes with rules: the saved view state (SerialWrite, SerialRead), the
+    /// VelnedorSam's small classes with rules: the saved view state (SerialWrite, SerialRead), the
     /// "don't ask again" box of YesNoDialog, the Sam-side Utilities' IPv4 and MAC rules, NodeBase's
     /// number format and ReportBuilder's text. Their members are internal; they are called through
-    /// reflection as the other 004 tests do.
+    /// reflection as the other VelnedorSam tests do.
     /// </summary>
     [TestFixture]
     public class SamBasicsTests

@@ -20,7 +20,7 @@ using static Velnedor.Tests.ControlsTests;
 namespace Velnedor.Tests
 {
     /// <summary>
-    /// The snap-in (004) started as the MMC stand-in's console starts it, on the simulated machine,
+    /// The snap-in (VelnedorSam) started as the MMC stand-in's console starts it, on the simulated machine,
     /// and driven through TopLevelControl's own UT members: the first screen, a team made through
     /// "Create a Team", "Delete this Team", "Delete all teams and VLANs", Refresh, and an unknown host.
     /// </summary>

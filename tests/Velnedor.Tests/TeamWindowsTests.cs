@@ -12,7 +12,7 @@ using static Velnedor.Tests.ControlsTests;
 namespace Velnedor.Tests
 {
     /// <summary>
-    /// Part 004's team and port windows (TeamManagement, PortManager, LedFlash) under Xvfb, each
+    /// VelnedorSam's team and port windows (TeamManagement, PortManager, LedFlash) under Xvfb, each
     /// built and shown as GroupNode and PortNode build them, with the real EfxTarget on the
     /// simulated machine; their own handlers are driven as the user would.
     /// </summary>

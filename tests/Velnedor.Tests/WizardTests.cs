@@ -16,7 +16,7 @@ using static Velnedor.Tests.ControlsTests;
 namespace Velnedor.Tests
 {
     /// <summary>
-    /// Part 004's team/VLAN wizard (CreateTeamWizard and its pages) under Xvfb, opened from the
+    /// VelnedorSam's team/VLAN wizard (CreateTeamWizard and its pages) under Xvfb, opened from the
     /// menus through TopLevelControl's own UT members on the simulated machine and driven page by
     /// page through the wizard's own Next and Finish handlers.
     /// </summary>

@@ -6,7 +6,7 @@ using Velnedor.WMI.EFX;
 namespace Velnedor.Tests
 {
 	/// <summary>
-	/// The rules of part 001 that need no WMI: completion codes, WQL string escaping and the
+	/// The rules of VelnedorWMI that need no WMI: completion codes, WQL string escaping and the
 	/// driver version checks.
 	/// </summary>
 	[TestFixture]

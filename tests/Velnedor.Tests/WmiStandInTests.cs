@@ -9,7 +9,7 @@ using Velnedor.WMI.EFX;
 namespace Velnedor.Tests
 {
 	/// <summary>
-	/// Part 001's wrappers, and the first commit's own Facade helper, on the simulated machine of
+	/// VelnedorWMI's wrappers, and the first commit's own Facade helper, on the simulated machine of
 	/// the WMI stand-in: two boards of two ports, each port alone in its Direct group.
 	/// </summary>
 	[TestFixture]
