@@ -1,6 +1,6 @@
 /*
  * Stands in for kernel32.dll's CreateFile and CloseHandle as the Velnedor assembly's DeviceLock
- * (Velnedor/src/Efx/efxtarget.cs) uses them: it opens the teaming driver (\\?\EFX_SINGLETON)
+ * (Velnedor/src/Efx/DeviceLock.cs) uses them: it opens the teaming driver (\\?\EFX_SINGLETON)
  * and each port's device interface path with share mode 0, so that on Windows a second open of
  * the same device fails while the first handle is held.
  *
