@@ -63,13 +63,13 @@ namespace Velnedor.WMI.EFX {
                     }
                 }
                 return rc;
-            } catch (Exception exx) {
+            } catch (Exception ex) {
                 // With no handler the exception is swallowed silently. The caller only sees a
                 // shorter or empty list.
                 if (exHandler != null) {
                     // The reported query text is rebuilt here from the filter. It matches what was
                     // sent only as long as the class name above stays the same in both places.
-                    DoException(exHandler, exx,
+                    DoException(exHandler, ex,
                       "SELECT * FROM EFX_MonitorSfc90x0 WHERE " + filter,
                       "from {0}", scope.Path.Path);
                 }
@@ -142,10 +142,10 @@ namespace Velnedor.WMI.EFX {
                     return new EFX_MonitorSfc90x0(mo);
                 }
                 return null;
-            } catch (Exception exx) {
+            } catch (Exception ex) {
                 // With no handler the exception is dropped and null is returned.
                 if (exHandler != null) {
-                    DoException(exHandler, exx,
+                    DoException(exHandler, ex,
                       "SELECT * FROM EFX_MonitorSfc90x0 WHERE DummyInstance = false AND PortId = " + PortId,
                       " from " + scope.Path.Path);
                 }
@@ -180,9 +180,9 @@ namespace Velnedor.WMI.EFX {
                     return new EFX_MonitorSfc90x0(mo);
                 }
                 return null;
-            } catch (Exception exx) {
+            } catch (Exception ex) {
                 if (exHandler != null) {
-                    DoException(exHandler, exx,
+                    DoException(exHandler, ex,
                       "SELECT * FROM EFX_MonitorSfc90x0 WHERE DummyInstance = false AND PortId = " + PortId,
                       " from " + scope.Path.Path);
                 }

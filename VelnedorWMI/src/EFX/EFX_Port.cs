@@ -890,7 +890,7 @@ namespace Velnedor.WMI.EFX
         {
             // err starts empty so every early return leaves it defined.
             err = string.Empty;
-            System.Text.StringBuilder _sb = new System.Text.StringBuilder();
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
             // The snapshot is fetched with this instance's Id and without the dummy instances.
             // Finding nothing or several matches fails the check before any property is compared.
             var list = EFX_Port.GetCollection(scope,
@@ -908,12 +908,12 @@ namespace Velnedor.WMI.EFX
             if (dict == null) dict = new Dictionary<string, bool>(); // use a blank map if passed in null
 
             // Each check appends a line and continues, so err collects every scalar mismatch.
-            if (!dict.ContainsKey("Id") && this.Id.CompareTo(list[0].Id) != 0) _sb.AppendFormat("Expected Id={0}, got {1}" + Environment.NewLine, this.Id, list[0].Id);
-            if (!dict.ContainsKey("PnpDeviceName") && String.Compare(this.PnpDeviceName, list[0].PnpDeviceName) != 0) _sb.AppendFormat("Expected PnpDeviceName={0}, got {1}" + Environment.NewLine, this.PnpDeviceName, list[0].PnpDeviceName);
-            if (!dict.ContainsKey("Name") && String.Compare(this.Name, list[0].Name) != 0) _sb.AppendFormat("Expected Name={0}, got {1}" + Environment.NewLine, this.Name, list[0].Name);
-            if (!dict.ContainsKey("BoardType") && this.BoardType.CompareTo(list[0].BoardType) != 0) _sb.AppendFormat("Expected BoardType={0}, got {1}" + Environment.NewLine, this.BoardType, list[0].BoardType);
+            if (!dict.ContainsKey("Id") && this.Id.CompareTo(list[0].Id) != 0) sb.AppendFormat("Expected Id={0}, got {1}" + Environment.NewLine, this.Id, list[0].Id);
+            if (!dict.ContainsKey("PnpDeviceName") && String.Compare(this.PnpDeviceName, list[0].PnpDeviceName) != 0) sb.AppendFormat("Expected PnpDeviceName={0}, got {1}" + Environment.NewLine, this.PnpDeviceName, list[0].PnpDeviceName);
+            if (!dict.ContainsKey("Name") && String.Compare(this.Name, list[0].Name) != 0) sb.AppendFormat("Expected Name={0}, got {1}" + Environment.NewLine, this.Name, list[0].Name);
+            if (!dict.ContainsKey("BoardType") && this.BoardType.CompareTo(list[0].BoardType) != 0) sb.AppendFormat("Expected BoardType={0}, got {1}" + Environment.NewLine, this.BoardType, list[0].BoardType);
             // A length difference returns at once with only that message, dropping mismatches
-            // already collected in _sb.
+            // already collected in sb.
             if (!dict.ContainsKey("CurrentMacAddress"))
             {
                 if (list[0].CurrentMacAddress.Length != this.CurrentMacAddress.Length)
@@ -926,7 +926,7 @@ namespace Velnedor.WMI.EFX
                 for (int i = 0; i < this.CurrentMacAddress.Length; ++i)
                 {
                     if (this.CurrentMacAddress[i] != list[0].CurrentMacAddress[i])
-                        _sb.AppendFormat("Expected CurrentMacAddress={0}, got {1}" + Environment.NewLine, this.CurrentMacAddress, list[0].CurrentMacAddress);
+                        sb.AppendFormat("Expected CurrentMacAddress={0}, got {1}" + Environment.NewLine, this.CurrentMacAddress, list[0].CurrentMacAddress);
 
                 }
             }
@@ -940,61 +940,61 @@ namespace Velnedor.WMI.EFX
                 for (int i = 0; i < this.PermanentMacAddress.Length; ++i)
                 {
                     if (this.PermanentMacAddress[i] != list[0].PermanentMacAddress[i])
-                        _sb.AppendFormat("Expected PermanentMacAddress={0}, got {1}" + Environment.NewLine, this.PermanentMacAddress, list[0].PermanentMacAddress);
+                        sb.AppendFormat("Expected PermanentMacAddress={0}, got {1}" + Environment.NewLine, this.PermanentMacAddress, list[0].PermanentMacAddress);
 
                 }
             }
             // LinkUp, Memo, InstanceName, Active, the traffic counters, LastUpdate, TimeNow and
             // LinkTransitionCount are not compared, because they are expected to change. Anything
             // else that changes must be skipped through dict.
-            if (!dict.ContainsKey("FrameSize") && this.FrameSize.CompareTo(list[0].FrameSize) != 0) _sb.AppendFormat("Expected FrameSize={0}, got {1}" + Environment.NewLine, this.FrameSize, list[0].FrameSize);
-            if (!dict.ContainsKey("LinkDuplex") && this.LinkDuplex.CompareTo(list[0].LinkDuplex) != 0) _sb.AppendFormat("Expected LinkDuplex={0}, got {1}" + Environment.NewLine, this.LinkDuplex, list[0].LinkDuplex);
-            if (!dict.ContainsKey("LinkCurrentSpeed") && this.LinkCurrentSpeed.CompareTo(list[0].LinkCurrentSpeed) != 0) _sb.AppendFormat("Expected LinkCurrentSpeed={0}, got {1}" + Environment.NewLine, this.LinkCurrentSpeed, list[0].LinkCurrentSpeed);
-            if (!dict.ContainsKey("LinkMaximumSpeed") && this.LinkMaximumSpeed.CompareTo(list[0].LinkMaximumSpeed) != 0) _sb.AppendFormat("Expected LinkMaximumSpeed={0}, got {1}" + Environment.NewLine, this.LinkMaximumSpeed, list[0].LinkMaximumSpeed);
-            if (!dict.ContainsKey("Promiscuous") && this.Promiscuous.CompareTo(list[0].Promiscuous) != 0) _sb.AppendFormat("Expected Promiscuous={0}, got {1}" + Environment.NewLine, this.Promiscuous, list[0].Promiscuous);
-            if (!dict.ContainsKey("FlowControl") && this.FlowControl.CompareTo(list[0].FlowControl) != 0) _sb.AppendFormat("Expected FlowControl={0}, got {1}" + Environment.NewLine, this.FlowControl, list[0].FlowControl);
-            if (!dict.ContainsKey("FlowControlAutoNegotiation") && this.FlowControlAutoNegotiation.CompareTo(list[0].FlowControlAutoNegotiation) != 0) _sb.AppendFormat("Expected FlowControlAutoNegotiation={0}, got {1}" + Environment.NewLine, this.FlowControlAutoNegotiation, list[0].FlowControlAutoNegotiation);
-            if (!dict.ContainsKey("CurrentFlowControl") && this.CurrentFlowControl.CompareTo(list[0].CurrentFlowControl) != 0) _sb.AppendFormat("Expected CurrentFlowControl={0}, got {1}" + Environment.NewLine, this.CurrentFlowControl, list[0].CurrentFlowControl);
-            if (!dict.ContainsKey("LastCleared") && this.LastCleared.CompareTo(list[0].LastCleared) != 0) _sb.AppendFormat("Expected LastCleared={0}, got {1}" + Environment.NewLine, this.LastCleared, list[0].LastCleared);
-            if (!dict.ContainsKey("Rank") && this.Rank.CompareTo(list[0].Rank) != 0) _sb.AppendFormat("Expected Rank={0}, got {1}" + Environment.NewLine, this.Rank, list[0].Rank);
-            if (!dict.ContainsKey("DeviceState") && this.DeviceState.CompareTo(list[0].DeviceState) != 0) _sb.AppendFormat("Expected DeviceState={0}, got {1}" + Environment.NewLine, this.DeviceState, list[0].DeviceState);
-            if (!dict.ContainsKey("Quiescent") && this.Quiescent.CompareTo(list[0].Quiescent) != 0) _sb.AppendFormat("Expected Quiescent={0}, got {1}" + Environment.NewLine, this.Quiescent, list[0].Quiescent);
-            if (!dict.ContainsKey("RssSupported") && this.RssSupported.CompareTo(list[0].RssSupported) != 0) _sb.AppendFormat("Expected RssSupported={0}, got {1}" + Environment.NewLine, this.RssSupported, list[0].RssSupported);
-            if (!dict.ContainsKey("Moderation") && this.Moderation.CompareTo(list[0].Moderation) != 0) _sb.AppendFormat("Expected Moderation={0}, got {1}" + Environment.NewLine, this.Moderation, list[0].Moderation);
-            if (!dict.ContainsKey("AdaptiveModeration") && this.AdaptiveModeration.CompareTo(list[0].AdaptiveModeration) != 0) _sb.AppendFormat("Expected AdaptiveModeration={0}, got {1}" + Environment.NewLine, this.AdaptiveModeration, list[0].AdaptiveModeration);
-            if (!dict.ContainsKey("TcpConnectionOffloadSupported") && this.TcpConnectionOffloadSupported.CompareTo(list[0].TcpConnectionOffloadSupported) != 0) _sb.AppendFormat("Expected TcpConnectionOffloadSupported={0}, got {1}" + Environment.NewLine, this.TcpConnectionOffloadSupported, list[0].TcpConnectionOffloadSupported);
-            if (!dict.ContainsKey("DeviceInterfaceFilePath") && String.Compare(this.DeviceInterfaceFilePath, list[0].DeviceInterfaceFilePath) != 0) _sb.AppendFormat("Expected DeviceInterfaceFilePath={0}, got {1}" + Environment.NewLine, this.DeviceInterfaceFilePath, list[0].DeviceInterfaceFilePath);
-            if (!dict.ContainsKey("VmqSupported") && this.VmqSupported.CompareTo(list[0].VmqSupported) != 0) _sb.AppendFormat("Expected VmqSupported={0}, got {1}" + Environment.NewLine, this.VmqSupported, list[0].VmqSupported);
-            if (!dict.ContainsKey("FirmwareProgress") && this.FirmwareProgress.CompareTo(list[0].FirmwareProgress) != 0) _sb.AppendFormat("Expected FirmwareProgress={0}, got {1}" + Environment.NewLine, this.FirmwareProgress, list[0].FirmwareProgress);
-            if (!dict.ContainsKey("FirmwareStatus") && this.FirmwareStatus.CompareTo(list[0].FirmwareStatus) != 0) _sb.AppendFormat("Expected FirmwareStatus={0}, got {1}" + Environment.NewLine, this.FirmwareStatus, list[0].FirmwareStatus);
-            if (!dict.ContainsKey("FirmwareVerifyResult") && this.FirmwareVerifyResult.CompareTo(list[0].FirmwareVerifyResult) != 0) _sb.AppendFormat("Expected FirmwareVerifyResult={0}, got {1}" + Environment.NewLine, this.FirmwareVerifyResult, list[0].FirmwareVerifyResult);
-            if (!dict.ContainsKey("LedFlashSupported") && this.LedFlashSupported.CompareTo(list[0].LedFlashSupported) != 0) _sb.AppendFormat("Expected LedFlashSupported={0}, got {1}" + Environment.NewLine, this.LedFlashSupported, list[0].LedFlashSupported);
-            if (!dict.ContainsKey("InUseBySystemSpecialFile") && this.InUseBySystemSpecialFile.CompareTo(list[0].InUseBySystemSpecialFile) != 0) _sb.AppendFormat("Expected InUseBySystemSpecialFile={0}, got {1}" + Environment.NewLine, this.InUseBySystemSpecialFile, list[0].InUseBySystemSpecialFile);
-            if (!dict.ContainsKey("QuiescenceSupported") && this.QuiescenceSupported.CompareTo(list[0].QuiescenceSupported) != 0) _sb.AppendFormat("Expected QuiescenceSupported={0}, got {1}" + Environment.NewLine, this.QuiescenceSupported, list[0].QuiescenceSupported);
-            if (!dict.ContainsKey("FirmwareUpdateSupported") && this.FirmwareUpdateSupported.CompareTo(list[0].FirmwareUpdateSupported) != 0) _sb.AppendFormat("Expected FirmwareUpdateSupported={0}, got {1}" + Environment.NewLine, this.FirmwareUpdateSupported, list[0].FirmwareUpdateSupported);
-            if (!dict.ContainsKey("TeamingSupported") && this.TeamingSupported.CompareTo(list[0].TeamingSupported) != 0) _sb.AppendFormat("Expected TeamingSupported={0}, got {1}" + Environment.NewLine, this.TeamingSupported, list[0].TeamingSupported);
-            if (!dict.ContainsKey("IPv6OffloadsSupported") && this.IPv6OffloadsSupported.CompareTo(list[0].IPv6OffloadsSupported) != 0) _sb.AppendFormat("Expected IPv6OffloadsSupported={0}, got {1}" + Environment.NewLine, this.IPv6OffloadsSupported, list[0].IPv6OffloadsSupported);
-            if (!dict.ContainsKey("WakeOnSupported") && this.WakeOnSupported.CompareTo(list[0].WakeOnSupported) != 0) _sb.AppendFormat("Expected WakeOnSupported={0}, got {1}" + Environment.NewLine, this.WakeOnSupported, list[0].WakeOnSupported);
-            if (!dict.ContainsKey("LocalSpeedDuplexCapability") && this.LocalSpeedDuplexCapability.CompareTo(list[0].LocalSpeedDuplexCapability) != 0) _sb.AppendFormat("Expected LocalSpeedDuplexCapability={0}, got {1}" + Environment.NewLine, this.LocalSpeedDuplexCapability, list[0].LocalSpeedDuplexCapability);
-            if (!dict.ContainsKey("PartnerSpeedDuplexCapability") && this.PartnerSpeedDuplexCapability.CompareTo(list[0].PartnerSpeedDuplexCapability) != 0) _sb.AppendFormat("Expected PartnerSpeedDuplexCapability={0}, got {1}" + Environment.NewLine, this.PartnerSpeedDuplexCapability, list[0].PartnerSpeedDuplexCapability);
-            if (!dict.ContainsKey("McfwVersion") && String.Compare(this.McfwVersion, list[0].McfwVersion) != 0) _sb.AppendFormat("Expected McfwVersion={0}, got {1}" + Environment.NewLine, this.McfwVersion, list[0].McfwVersion);
-            if (!dict.ContainsKey("McfwBootStatus") && this.McfwBootStatus.CompareTo(list[0].McfwBootStatus) != 0) _sb.AppendFormat("Expected McfwBootStatus={0}, got {1}" + Environment.NewLine, this.McfwBootStatus, list[0].McfwBootStatus);
-            if (!dict.ContainsKey("DefaultEventQueue") && this.DefaultEventQueue.CompareTo(list[0].DefaultEventQueue) != 0) _sb.AppendFormat("Expected DefaultEventQueue={0}, got {1}" + Environment.NewLine, this.DefaultEventQueue, list[0].DefaultEventQueue);
-            if (!dict.ContainsKey("DefaultTargetCpu") && this.DefaultTargetCpu.CompareTo(list[0].DefaultTargetCpu) != 0) _sb.AppendFormat("Expected DefaultTargetCpu={0}, got {1}" + Environment.NewLine, this.DefaultTargetCpu, list[0].DefaultTargetCpu);
-            if (!dict.ContainsKey("DefaultTransmitQueue") && this.DefaultTransmitQueue.CompareTo(list[0].DefaultTransmitQueue) != 0) _sb.AppendFormat("Expected DefaultTransmitQueue={0}, got {1}" + Environment.NewLine, this.DefaultTransmitQueue, list[0].DefaultTransmitQueue);
-            if (!dict.ContainsKey("RssMode") && this.RssMode.CompareTo(list[0].RssMode) != 0) _sb.AppendFormat("Expected RssMode={0}, got {1}" + Environment.NewLine, this.RssMode, list[0].RssMode);
-            if (!dict.ContainsKey("RssQueueCount") && this.RssQueueCount.CompareTo(list[0].RssQueueCount) != 0) _sb.AppendFormat("Expected RssQueueCount={0}, got {1}" + Environment.NewLine, this.RssQueueCount, list[0].RssQueueCount);
-            if (!dict.ContainsKey("RssType") && this.RssType.CompareTo(list[0].RssType) != 0) _sb.AppendFormat("Expected RssType={0}, got {1}" + Environment.NewLine, this.RssType, list[0].RssType);
-            if (!dict.ContainsKey("RssNumaNode") && this.RssNumaNode.CompareTo(list[0].RssNumaNode) != 0) _sb.AppendFormat("Expected RssNumaNode={0}, got {1}" + Environment.NewLine, this.RssNumaNode, list[0].RssNumaNode);
-            if (!dict.ContainsKey("TurboModeSupported") && this.TurboModeSupported.CompareTo(list[0].TurboModeSupported) != 0) _sb.AppendFormat("Expected TurboModeSupported={0}, got {1}" + Environment.NewLine, this.TurboModeSupported, list[0].TurboModeSupported);
-            if (!dict.ContainsKey("ClockMultiplier") && this.ClockMultiplier.CompareTo(list[0].ClockMultiplier) != 0) _sb.AppendFormat("Expected ClockMultiplier={0}, got {1}" + Environment.NewLine, this.ClockMultiplier, list[0].ClockMultiplier);
-            if (!dict.ContainsKey("PreferredNumaNode") && this.PreferredNumaNode.CompareTo(list[0].PreferredNumaNode) != 0) _sb.AppendFormat("Expected PreferredNumaNode={0}, got {1}" + Environment.NewLine, this.PreferredNumaNode, list[0].PreferredNumaNode);
-            if (!dict.ContainsKey("ExternalPort") && this.ExternalPort.CompareTo(list[0].ExternalPort) != 0) _sb.AppendFormat("Expected ExternalPort={0}, got {1}" + Environment.NewLine, this.ExternalPort, list[0].ExternalPort);
-            if (!dict.ContainsKey("BoardId") && this.BoardId.CompareTo(list[0].BoardId) != 0) _sb.AppendFormat("Expected BoardId={0}, got {1}" + Environment.NewLine, this.BoardId, list[0].BoardId);
+            if (!dict.ContainsKey("FrameSize") && this.FrameSize.CompareTo(list[0].FrameSize) != 0) sb.AppendFormat("Expected FrameSize={0}, got {1}" + Environment.NewLine, this.FrameSize, list[0].FrameSize);
+            if (!dict.ContainsKey("LinkDuplex") && this.LinkDuplex.CompareTo(list[0].LinkDuplex) != 0) sb.AppendFormat("Expected LinkDuplex={0}, got {1}" + Environment.NewLine, this.LinkDuplex, list[0].LinkDuplex);
+            if (!dict.ContainsKey("LinkCurrentSpeed") && this.LinkCurrentSpeed.CompareTo(list[0].LinkCurrentSpeed) != 0) sb.AppendFormat("Expected LinkCurrentSpeed={0}, got {1}" + Environment.NewLine, this.LinkCurrentSpeed, list[0].LinkCurrentSpeed);
+            if (!dict.ContainsKey("LinkMaximumSpeed") && this.LinkMaximumSpeed.CompareTo(list[0].LinkMaximumSpeed) != 0) sb.AppendFormat("Expected LinkMaximumSpeed={0}, got {1}" + Environment.NewLine, this.LinkMaximumSpeed, list[0].LinkMaximumSpeed);
+            if (!dict.ContainsKey("Promiscuous") && this.Promiscuous.CompareTo(list[0].Promiscuous) != 0) sb.AppendFormat("Expected Promiscuous={0}, got {1}" + Environment.NewLine, this.Promiscuous, list[0].Promiscuous);
+            if (!dict.ContainsKey("FlowControl") && this.FlowControl.CompareTo(list[0].FlowControl) != 0) sb.AppendFormat("Expected FlowControl={0}, got {1}" + Environment.NewLine, this.FlowControl, list[0].FlowControl);
+            if (!dict.ContainsKey("FlowControlAutoNegotiation") && this.FlowControlAutoNegotiation.CompareTo(list[0].FlowControlAutoNegotiation) != 0) sb.AppendFormat("Expected FlowControlAutoNegotiation={0}, got {1}" + Environment.NewLine, this.FlowControlAutoNegotiation, list[0].FlowControlAutoNegotiation);
+            if (!dict.ContainsKey("CurrentFlowControl") && this.CurrentFlowControl.CompareTo(list[0].CurrentFlowControl) != 0) sb.AppendFormat("Expected CurrentFlowControl={0}, got {1}" + Environment.NewLine, this.CurrentFlowControl, list[0].CurrentFlowControl);
+            if (!dict.ContainsKey("LastCleared") && this.LastCleared.CompareTo(list[0].LastCleared) != 0) sb.AppendFormat("Expected LastCleared={0}, got {1}" + Environment.NewLine, this.LastCleared, list[0].LastCleared);
+            if (!dict.ContainsKey("Rank") && this.Rank.CompareTo(list[0].Rank) != 0) sb.AppendFormat("Expected Rank={0}, got {1}" + Environment.NewLine, this.Rank, list[0].Rank);
+            if (!dict.ContainsKey("DeviceState") && this.DeviceState.CompareTo(list[0].DeviceState) != 0) sb.AppendFormat("Expected DeviceState={0}, got {1}" + Environment.NewLine, this.DeviceState, list[0].DeviceState);
+            if (!dict.ContainsKey("Quiescent") && this.Quiescent.CompareTo(list[0].Quiescent) != 0) sb.AppendFormat("Expected Quiescent={0}, got {1}" + Environment.NewLine, this.Quiescent, list[0].Quiescent);
+            if (!dict.ContainsKey("RssSupported") && this.RssSupported.CompareTo(list[0].RssSupported) != 0) sb.AppendFormat("Expected RssSupported={0}, got {1}" + Environment.NewLine, this.RssSupported, list[0].RssSupported);
+            if (!dict.ContainsKey("Moderation") && this.Moderation.CompareTo(list[0].Moderation) != 0) sb.AppendFormat("Expected Moderation={0}, got {1}" + Environment.NewLine, this.Moderation, list[0].Moderation);
+            if (!dict.ContainsKey("AdaptiveModeration") && this.AdaptiveModeration.CompareTo(list[0].AdaptiveModeration) != 0) sb.AppendFormat("Expected AdaptiveModeration={0}, got {1}" + Environment.NewLine, this.AdaptiveModeration, list[0].AdaptiveModeration);
+            if (!dict.ContainsKey("TcpConnectionOffloadSupported") && this.TcpConnectionOffloadSupported.CompareTo(list[0].TcpConnectionOffloadSupported) != 0) sb.AppendFormat("Expected TcpConnectionOffloadSupported={0}, got {1}" + Environment.NewLine, this.TcpConnectionOffloadSupported, list[0].TcpConnectionOffloadSupported);
+            if (!dict.ContainsKey("DeviceInterfaceFilePath") && String.Compare(this.DeviceInterfaceFilePath, list[0].DeviceInterfaceFilePath) != 0) sb.AppendFormat("Expected DeviceInterfaceFilePath={0}, got {1}" + Environment.NewLine, this.DeviceInterfaceFilePath, list[0].DeviceInterfaceFilePath);
+            if (!dict.ContainsKey("VmqSupported") && this.VmqSupported.CompareTo(list[0].VmqSupported) != 0) sb.AppendFormat("Expected VmqSupported={0}, got {1}" + Environment.NewLine, this.VmqSupported, list[0].VmqSupported);
+            if (!dict.ContainsKey("FirmwareProgress") && this.FirmwareProgress.CompareTo(list[0].FirmwareProgress) != 0) sb.AppendFormat("Expected FirmwareProgress={0}, got {1}" + Environment.NewLine, this.FirmwareProgress, list[0].FirmwareProgress);
+            if (!dict.ContainsKey("FirmwareStatus") && this.FirmwareStatus.CompareTo(list[0].FirmwareStatus) != 0) sb.AppendFormat("Expected FirmwareStatus={0}, got {1}" + Environment.NewLine, this.FirmwareStatus, list[0].FirmwareStatus);
+            if (!dict.ContainsKey("FirmwareVerifyResult") && this.FirmwareVerifyResult.CompareTo(list[0].FirmwareVerifyResult) != 0) sb.AppendFormat("Expected FirmwareVerifyResult={0}, got {1}" + Environment.NewLine, this.FirmwareVerifyResult, list[0].FirmwareVerifyResult);
+            if (!dict.ContainsKey("LedFlashSupported") && this.LedFlashSupported.CompareTo(list[0].LedFlashSupported) != 0) sb.AppendFormat("Expected LedFlashSupported={0}, got {1}" + Environment.NewLine, this.LedFlashSupported, list[0].LedFlashSupported);
+            if (!dict.ContainsKey("InUseBySystemSpecialFile") && this.InUseBySystemSpecialFile.CompareTo(list[0].InUseBySystemSpecialFile) != 0) sb.AppendFormat("Expected InUseBySystemSpecialFile={0}, got {1}" + Environment.NewLine, this.InUseBySystemSpecialFile, list[0].InUseBySystemSpecialFile);
+            if (!dict.ContainsKey("QuiescenceSupported") && this.QuiescenceSupported.CompareTo(list[0].QuiescenceSupported) != 0) sb.AppendFormat("Expected QuiescenceSupported={0}, got {1}" + Environment.NewLine, this.QuiescenceSupported, list[0].QuiescenceSupported);
+            if (!dict.ContainsKey("FirmwareUpdateSupported") && this.FirmwareUpdateSupported.CompareTo(list[0].FirmwareUpdateSupported) != 0) sb.AppendFormat("Expected FirmwareUpdateSupported={0}, got {1}" + Environment.NewLine, this.FirmwareUpdateSupported, list[0].FirmwareUpdateSupported);
+            if (!dict.ContainsKey("TeamingSupported") && this.TeamingSupported.CompareTo(list[0].TeamingSupported) != 0) sb.AppendFormat("Expected TeamingSupported={0}, got {1}" + Environment.NewLine, this.TeamingSupported, list[0].TeamingSupported);
+            if (!dict.ContainsKey("IPv6OffloadsSupported") && this.IPv6OffloadsSupported.CompareTo(list[0].IPv6OffloadsSupported) != 0) sb.AppendFormat("Expected IPv6OffloadsSupported={0}, got {1}" + Environment.NewLine, this.IPv6OffloadsSupported, list[0].IPv6OffloadsSupported);
+            if (!dict.ContainsKey("WakeOnSupported") && this.WakeOnSupported.CompareTo(list[0].WakeOnSupported) != 0) sb.AppendFormat("Expected WakeOnSupported={0}, got {1}" + Environment.NewLine, this.WakeOnSupported, list[0].WakeOnSupported);
+            if (!dict.ContainsKey("LocalSpeedDuplexCapability") && this.LocalSpeedDuplexCapability.CompareTo(list[0].LocalSpeedDuplexCapability) != 0) sb.AppendFormat("Expected LocalSpeedDuplexCapability={0}, got {1}" + Environment.NewLine, this.LocalSpeedDuplexCapability, list[0].LocalSpeedDuplexCapability);
+            if (!dict.ContainsKey("PartnerSpeedDuplexCapability") && this.PartnerSpeedDuplexCapability.CompareTo(list[0].PartnerSpeedDuplexCapability) != 0) sb.AppendFormat("Expected PartnerSpeedDuplexCapability={0}, got {1}" + Environment.NewLine, this.PartnerSpeedDuplexCapability, list[0].PartnerSpeedDuplexCapability);
+            if (!dict.ContainsKey("McfwVersion") && String.Compare(this.McfwVersion, list[0].McfwVersion) != 0) sb.AppendFormat("Expected McfwVersion={0}, got {1}" + Environment.NewLine, this.McfwVersion, list[0].McfwVersion);
+            if (!dict.ContainsKey("McfwBootStatus") && this.McfwBootStatus.CompareTo(list[0].McfwBootStatus) != 0) sb.AppendFormat("Expected McfwBootStatus={0}, got {1}" + Environment.NewLine, this.McfwBootStatus, list[0].McfwBootStatus);
+            if (!dict.ContainsKey("DefaultEventQueue") && this.DefaultEventQueue.CompareTo(list[0].DefaultEventQueue) != 0) sb.AppendFormat("Expected DefaultEventQueue={0}, got {1}" + Environment.NewLine, this.DefaultEventQueue, list[0].DefaultEventQueue);
+            if (!dict.ContainsKey("DefaultTargetCpu") && this.DefaultTargetCpu.CompareTo(list[0].DefaultTargetCpu) != 0) sb.AppendFormat("Expected DefaultTargetCpu={0}, got {1}" + Environment.NewLine, this.DefaultTargetCpu, list[0].DefaultTargetCpu);
+            if (!dict.ContainsKey("DefaultTransmitQueue") && this.DefaultTransmitQueue.CompareTo(list[0].DefaultTransmitQueue) != 0) sb.AppendFormat("Expected DefaultTransmitQueue={0}, got {1}" + Environment.NewLine, this.DefaultTransmitQueue, list[0].DefaultTransmitQueue);
+            if (!dict.ContainsKey("RssMode") && this.RssMode.CompareTo(list[0].RssMode) != 0) sb.AppendFormat("Expected RssMode={0}, got {1}" + Environment.NewLine, this.RssMode, list[0].RssMode);
+            if (!dict.ContainsKey("RssQueueCount") && this.RssQueueCount.CompareTo(list[0].RssQueueCount) != 0) sb.AppendFormat("Expected RssQueueCount={0}, got {1}" + Environment.NewLine, this.RssQueueCount, list[0].RssQueueCount);
+            if (!dict.ContainsKey("RssType") && this.RssType.CompareTo(list[0].RssType) != 0) sb.AppendFormat("Expected RssType={0}, got {1}" + Environment.NewLine, this.RssType, list[0].RssType);
+            if (!dict.ContainsKey("RssNumaNode") && this.RssNumaNode.CompareTo(list[0].RssNumaNode) != 0) sb.AppendFormat("Expected RssNumaNode={0}, got {1}" + Environment.NewLine, this.RssNumaNode, list[0].RssNumaNode);
+            if (!dict.ContainsKey("TurboModeSupported") && this.TurboModeSupported.CompareTo(list[0].TurboModeSupported) != 0) sb.AppendFormat("Expected TurboModeSupported={0}, got {1}" + Environment.NewLine, this.TurboModeSupported, list[0].TurboModeSupported);
+            if (!dict.ContainsKey("ClockMultiplier") && this.ClockMultiplier.CompareTo(list[0].ClockMultiplier) != 0) sb.AppendFormat("Expected ClockMultiplier={0}, got {1}" + Environment.NewLine, this.ClockMultiplier, list[0].ClockMultiplier);
+            if (!dict.ContainsKey("PreferredNumaNode") && this.PreferredNumaNode.CompareTo(list[0].PreferredNumaNode) != 0) sb.AppendFormat("Expected PreferredNumaNode={0}, got {1}" + Environment.NewLine, this.PreferredNumaNode, list[0].PreferredNumaNode);
+            if (!dict.ContainsKey("ExternalPort") && this.ExternalPort.CompareTo(list[0].ExternalPort) != 0) sb.AppendFormat("Expected ExternalPort={0}, got {1}" + Environment.NewLine, this.ExternalPort, list[0].ExternalPort);
+            if (!dict.ContainsKey("BoardId") && this.BoardId.CompareTo(list[0].BoardId) != 0) sb.AppendFormat("Expected BoardId={0}, got {1}" + Environment.NewLine, this.BoardId, list[0].BoardId);
 
             // The method succeeds when no mismatch text was written. Trimming ignores stray
             // whitespace.
-            err = _sb.ToString();
+            err = sb.ToString();
             return (err.Trim().Length == 0);
         }
         #endregion InvariantAPI
@@ -1007,77 +1007,77 @@ namespace Velnedor.WMI.EFX
         {
             // Lists every property, including those left out of CheckInvariants. Each getter runs
             // once, so read failures show up as their defaults.
-            System.Text.StringBuilder _sb = new System.Text.StringBuilder();
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
-            _sb.Append("EFX_Port:" + Environment.NewLine);
-            _sb.AppendFormat("  DummyInstance : {0}{1}", this.DummyInstance, Environment.NewLine);
-            _sb.AppendFormat("  Id : {0}{1}", this.Id, Environment.NewLine);
-            _sb.AppendFormat("  PnpDeviceName : {0}{1}", this.PnpDeviceName, Environment.NewLine);
-            _sb.AppendFormat("  Name : {0}{1}", this.Name, Environment.NewLine);
-            _sb.AppendFormat("  BoardType : {0}{1}", this.BoardType, Environment.NewLine);
-            _sb.AppendFormat("  Memo : {0}{1}", this.Memo, Environment.NewLine);
+            sb.Append("EFX_Port:" + Environment.NewLine);
+            sb.AppendFormat("  DummyInstance : {0}{1}", this.DummyInstance, Environment.NewLine);
+            sb.AppendFormat("  Id : {0}{1}", this.Id, Environment.NewLine);
+            sb.AppendFormat("  PnpDeviceName : {0}{1}", this.PnpDeviceName, Environment.NewLine);
+            sb.AppendFormat("  Name : {0}{1}", this.Name, Environment.NewLine);
+            sb.AppendFormat("  BoardType : {0}{1}", this.BoardType, Environment.NewLine);
+            sb.AppendFormat("  Memo : {0}{1}", this.Memo, Environment.NewLine);
             // Byte arrays print through their default ToString, which gives the type name, not the
             // address bytes.
-            _sb.AppendFormat("  CurrentMacAddress : {0}{1}", this.CurrentMacAddress, Environment.NewLine);
-            _sb.AppendFormat("  PermanentMacAddress : {0}{1}", this.PermanentMacAddress, Environment.NewLine);
-            _sb.AppendFormat("  FrameSize : {0}{1}", this.FrameSize, Environment.NewLine);
-            _sb.AppendFormat("  LinkUp : {0}{1}", this.LinkUp, Environment.NewLine);
-            _sb.AppendFormat("  LinkDuplex : {0}{1}", this.LinkDuplex, Environment.NewLine);
-            _sb.AppendFormat("  LinkCurrentSpeed : {0}{1}", this.LinkCurrentSpeed, Environment.NewLine);
-            _sb.AppendFormat("  LinkMaximumSpeed : {0}{1}", this.LinkMaximumSpeed, Environment.NewLine);
-            _sb.AppendFormat("  LinkTransitionCount : {0}{1}", this.LinkTransitionCount, Environment.NewLine);
-            _sb.AppendFormat("  LinkLastTransitionTime : {0}{1}", this.LinkLastTransitionTime, Environment.NewLine);
-            _sb.AppendFormat("  Promiscuous : {0}{1}", this.Promiscuous, Environment.NewLine);
-            _sb.AppendFormat("  FlowControl : {0}{1}", this.FlowControl, Environment.NewLine);
-            _sb.AppendFormat("  FlowControlAutoNegotiation : {0}{1}", this.FlowControlAutoNegotiation, Environment.NewLine);
-            _sb.AppendFormat("  CurrentFlowControl : {0}{1}", this.CurrentFlowControl, Environment.NewLine);
-            _sb.AppendFormat("  LastUpdate : {0}{1}", this.LastUpdate, Environment.NewLine);
-            _sb.AppendFormat("  LastCleared : {0}{1}", this.LastCleared, Environment.NewLine);
-            _sb.AppendFormat("  FramesTransmitted : {0}{1}", this.FramesTransmitted, Environment.NewLine);
-            _sb.AppendFormat("  BytesTransmitted : {0}{1}", this.BytesTransmitted, Environment.NewLine);
-            _sb.AppendFormat("  TransmitErrors : {0}{1}", this.TransmitErrors, Environment.NewLine);
-            _sb.AppendFormat("  FramesReceived : {0}{1}", this.FramesReceived, Environment.NewLine);
-            _sb.AppendFormat("  BytesReceived : {0}{1}", this.BytesReceived, Environment.NewLine);
-            _sb.AppendFormat("  ReceiveErrors : {0}{1}", this.ReceiveErrors, Environment.NewLine);
-            _sb.AppendFormat("  NoDescDropCount : {0}{1}", this.NoDescDropCount, Environment.NewLine);
-            _sb.AppendFormat("  Rank : {0}{1}", this.Rank, Environment.NewLine);
-            _sb.AppendFormat("  DeviceState : {0}{1}", this.DeviceState, Environment.NewLine);
-            _sb.AppendFormat("  Quiescent : {0}{1}", this.Quiescent, Environment.NewLine);
-            _sb.AppendFormat("  RssSupported : {0}{1}", this.RssSupported, Environment.NewLine);
-            _sb.AppendFormat("  Moderation : {0}{1}", this.Moderation, Environment.NewLine);
-            _sb.AppendFormat("  AdaptiveModeration : {0}{1}", this.AdaptiveModeration, Environment.NewLine);
-            _sb.AppendFormat("  TcpConnectionOffloadSupported : {0}{1}", this.TcpConnectionOffloadSupported, Environment.NewLine);
-            _sb.AppendFormat("  TimeNow : {0}{1}", this.TimeNow, Environment.NewLine);
-            _sb.AppendFormat("  DeviceInterfaceFilePath : {0}{1}", this.DeviceInterfaceFilePath, Environment.NewLine);
-            _sb.AppendFormat("  VmqSupported : {0}{1}", this.VmqSupported, Environment.NewLine);
-            _sb.AppendFormat("  FirmwareProgress : {0}{1}", this.FirmwareProgress, Environment.NewLine);
-            _sb.AppendFormat("  FirmwareStatus : {0}{1}", this.FirmwareStatus, Environment.NewLine);
-            _sb.AppendFormat("  FirmwareVerifyResult : {0}{1}", this.FirmwareVerifyResult, Environment.NewLine);
-            _sb.AppendFormat("  LedFlashSupported : {0}{1}", this.LedFlashSupported, Environment.NewLine);
-            _sb.AppendFormat("  InUseBySystemSpecialFile : {0}{1}", this.InUseBySystemSpecialFile, Environment.NewLine);
-            _sb.AppendFormat("  QuiescenceSupported : {0}{1}", this.QuiescenceSupported, Environment.NewLine);
-            _sb.AppendFormat("  FirmwareUpdateSupported : {0}{1}", this.FirmwareUpdateSupported, Environment.NewLine);
-            _sb.AppendFormat("  TeamingSupported : {0}{1}", this.TeamingSupported, Environment.NewLine);
-            _sb.AppendFormat("  IPv6OffloadsSupported : {0}{1}", this.IPv6OffloadsSupported, Environment.NewLine);
-            _sb.AppendFormat("  WakeOnSupported : {0}{1}", this.WakeOnSupported, Environment.NewLine);
-            _sb.AppendFormat("  LocalSpeedDuplexCapability : {0}{1}", this.LocalSpeedDuplexCapability, Environment.NewLine);
-            _sb.AppendFormat("  PartnerSpeedDuplexCapability : {0}{1}", this.PartnerSpeedDuplexCapability, Environment.NewLine);
-            _sb.AppendFormat("  McfwVersion : {0}{1}", this.McfwVersion, Environment.NewLine);
-            _sb.AppendFormat("  McfwBootStatus : {0}{1}", this.McfwBootStatus, Environment.NewLine);
-            _sb.AppendFormat("  DefaultEventQueue : {0}{1}", this.DefaultEventQueue, Environment.NewLine);
-            _sb.AppendFormat("  DefaultTargetCpu : {0}{1}", this.DefaultTargetCpu, Environment.NewLine);
-            _sb.AppendFormat("  DefaultTransmitQueue : {0}{1}", this.DefaultTransmitQueue, Environment.NewLine);
-            _sb.AppendFormat("  RssMode : {0}{1}", this.RssMode, Environment.NewLine);
-            _sb.AppendFormat("  RssQueueCount : {0}{1}", this.RssQueueCount, Environment.NewLine);
-            _sb.AppendFormat("  RssType : {0}{1}", this.RssType, Environment.NewLine);
-            _sb.AppendFormat("  RssNumaNode : {0}{1}", this.RssNumaNode, Environment.NewLine);
-            _sb.AppendFormat("  TurboModeSupported : {0}{1}", this.TurboModeSupported, Environment.NewLine);
-            _sb.AppendFormat("  ClockMultiplier : {0}{1}", this.ClockMultiplier, Environment.NewLine);
-            _sb.AppendFormat("  PreferredNumaNode : {0}{1}", this.PreferredNumaNode, Environment.NewLine);
-            _sb.AppendFormat("  ExternalPort : {0}{1}", this.ExternalPort, Environment.NewLine);
-            _sb.AppendFormat("  BoardId : {0}{1}", this.BoardId, Environment.NewLine);
+            sb.AppendFormat("  CurrentMacAddress : {0}{1}", this.CurrentMacAddress, Environment.NewLine);
+            sb.AppendFormat("  PermanentMacAddress : {0}{1}", this.PermanentMacAddress, Environment.NewLine);
+            sb.AppendFormat("  FrameSize : {0}{1}", this.FrameSize, Environment.NewLine);
+            sb.AppendFormat("  LinkUp : {0}{1}", this.LinkUp, Environment.NewLine);
+            sb.AppendFormat("  LinkDuplex : {0}{1}", this.LinkDuplex, Environment.NewLine);
+            sb.AppendFormat("  LinkCurrentSpeed : {0}{1}", this.LinkCurrentSpeed, Environment.NewLine);
+            sb.AppendFormat("  LinkMaximumSpeed : {0}{1}", this.LinkMaximumSpeed, Environment.NewLine);
+            sb.AppendFormat("  LinkTransitionCount : {0}{1}", this.LinkTransitionCount, Environment.NewLine);
+            sb.AppendFormat("  LinkLastTransitionTime : {0}{1}", this.LinkLastTransitionTime, Environment.NewLine);
+            sb.AppendFormat("  Promiscuous : {0}{1}", this.Promiscuous, Environment.NewLine);
+            sb.AppendFormat("  FlowControl : {0}{1}", this.FlowControl, Environment.NewLine);
+            sb.AppendFormat("  FlowControlAutoNegotiation : {0}{1}", this.FlowControlAutoNegotiation, Environment.NewLine);
+            sb.AppendFormat("  CurrentFlowControl : {0}{1}", this.CurrentFlowControl, Environment.NewLine);
+            sb.AppendFormat("  LastUpdate : {0}{1}", this.LastUpdate, Environment.NewLine);
+            sb.AppendFormat("  LastCleared : {0}{1}", this.LastCleared, Environment.NewLine);
+            sb.AppendFormat("  FramesTransmitted : {0}{1}", this.FramesTransmitted, Environment.NewLine);
+            sb.AppendFormat("  BytesTransmitted : {0}{1}", this.BytesTransmitted, Environment.NewLine);
+            sb.AppendFormat("  TransmitErrors : {0}{1}", this.TransmitErrors, Environment.NewLine);
+            sb.AppendFormat("  FramesReceived : {0}{1}", this.FramesReceived, Environment.NewLine);
+            sb.AppendFormat("  BytesReceived : {0}{1}", this.BytesReceived, Environment.NewLine);
+            sb.AppendFormat("  ReceiveErrors : {0}{1}", this.ReceiveErrors, Environment.NewLine);
+            sb.AppendFormat("  NoDescDropCount : {0}{1}", this.NoDescDropCount, Environment.NewLine);
+            sb.AppendFormat("  Rank : {0}{1}", this.Rank, Environment.NewLine);
+            sb.AppendFormat("  DeviceState : {0}{1}", this.DeviceState, Environment.NewLine);
+            sb.AppendFormat("  Quiescent : {0}{1}", this.Quiescent, Environment.NewLine);
+            sb.AppendFormat("  RssSupported : {0}{1}", this.RssSupported, Environment.NewLine);
+            sb.AppendFormat("  Moderation : {0}{1}", this.Moderation, Environment.NewLine);
+            sb.AppendFormat("  AdaptiveModeration : {0}{1}", this.AdaptiveModeration, Environment.NewLine);
+            sb.AppendFormat("  TcpConnectionOffloadSupported : {0}{1}", this.TcpConnectionOffloadSupported, Environment.NewLine);
+            sb.AppendFormat("  TimeNow : {0}{1}", this.TimeNow, Environment.NewLine);
+            sb.AppendFormat("  DeviceInterfaceFilePath : {0}{1}", this.DeviceInterfaceFilePath, Environment.NewLine);
+            sb.AppendFormat("  VmqSupported : {0}{1}", this.VmqSupported, Environment.NewLine);
+            sb.AppendFormat("  FirmwareProgress : {0}{1}", this.FirmwareProgress, Environment.NewLine);
+            sb.AppendFormat("  FirmwareStatus : {0}{1}", this.FirmwareStatus, Environment.NewLine);
+            sb.AppendFormat("  FirmwareVerifyResult : {0}{1}", this.FirmwareVerifyResult, Environment.NewLine);
+            sb.AppendFormat("  LedFlashSupported : {0}{1}", this.LedFlashSupported, Environment.NewLine);
+            sb.AppendFormat("  InUseBySystemSpecialFile : {0}{1}", this.InUseBySystemSpecialFile, Environment.NewLine);
+            sb.AppendFormat("  QuiescenceSupported : {0}{1}", this.QuiescenceSupported, Environment.NewLine);
+            sb.AppendFormat("  FirmwareUpdateSupported : {0}{1}", this.FirmwareUpdateSupported, Environment.NewLine);
+            sb.AppendFormat("  TeamingSupported : {0}{1}", this.TeamingSupported, Environment.NewLine);
+            sb.AppendFormat("  IPv6OffloadsSupported : {0}{1}", this.IPv6OffloadsSupported, Environment.NewLine);
+            sb.AppendFormat("  WakeOnSupported : {0}{1}", this.WakeOnSupported, Environment.NewLine);
+            sb.AppendFormat("  LocalSpeedDuplexCapability : {0}{1}", this.LocalSpeedDuplexCapability, Environment.NewLine);
+            sb.AppendFormat("  PartnerSpeedDuplexCapability : {0}{1}", this.PartnerSpeedDuplexCapability, Environment.NewLine);
+            sb.AppendFormat("  McfwVersion : {0}{1}", this.McfwVersion, Environment.NewLine);
+            sb.AppendFormat("  McfwBootStatus : {0}{1}", this.McfwBootStatus, Environment.NewLine);
+            sb.AppendFormat("  DefaultEventQueue : {0}{1}", this.DefaultEventQueue, Environment.NewLine);
+            sb.AppendFormat("  DefaultTargetCpu : {0}{1}", this.DefaultTargetCpu, Environment.NewLine);
+            sb.AppendFormat("  DefaultTransmitQueue : {0}{1}", this.DefaultTransmitQueue, Environment.NewLine);
+            sb.AppendFormat("  RssMode : {0}{1}", this.RssMode, Environment.NewLine);
+            sb.AppendFormat("  RssQueueCount : {0}{1}", this.RssQueueCount, Environment.NewLine);
+            sb.AppendFormat("  RssType : {0}{1}", this.RssType, Environment.NewLine);
+            sb.AppendFormat("  RssNumaNode : {0}{1}", this.RssNumaNode, Environment.NewLine);
+            sb.AppendFormat("  TurboModeSupported : {0}{1}", this.TurboModeSupported, Environment.NewLine);
+            sb.AppendFormat("  ClockMultiplier : {0}{1}", this.ClockMultiplier, Environment.NewLine);
+            sb.AppendFormat("  PreferredNumaNode : {0}{1}", this.PreferredNumaNode, Environment.NewLine);
+            sb.AppendFormat("  ExternalPort : {0}{1}", this.ExternalPort, Environment.NewLine);
+            sb.AppendFormat("  BoardId : {0}{1}", this.BoardId, Environment.NewLine);
 
-            return _sb.ToString();
+            return sb.ToString();
         }
     }
 }
