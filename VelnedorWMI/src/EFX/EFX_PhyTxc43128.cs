@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Collections;
 using Velnedor.WMI.EFX;
-using PhyTxc43128List = System.Collections.Generic.List<Velnedor.WMI.EFX.EFX_PhyTxc43128>;
 
 namespace Velnedor.WMI.EFX
 {
