@@ -227,7 +227,7 @@ namespace Velnedor.WMI.EFX
 		{
 			ManagementBaseObject inParams = null;
 			inParams = wmiObj.GetMethodParameters("EFX_Debug_ReadFromBarToCache");
-			inParams["BarOffset"] = (System.UInt32) BarOffset; 
+			inParams["BarOffset"] = BarOffset; 
 			ManagementBaseObject outParams = wmiObj.InvokeMethod("EFX_Debug_ReadFromBarToCache", inParams, null);
 			CompletionCode = (UInt32)outParams["CompletionCode"];
 		}
@@ -235,7 +235,7 @@ namespace Velnedor.WMI.EFX
 		{
 			ManagementBaseObject inParams = null;
 			inParams = wmiObj.GetMethodParameters("EFX_Debug_WriteFromCacheToBar");
-			inParams["BarOffset"] = (System.UInt32) BarOffset; 
+			inParams["BarOffset"] = BarOffset; 
 			ManagementBaseObject outParams = wmiObj.InvokeMethod("EFX_Debug_WriteFromCacheToBar", inParams, null);
 			CompletionCode = (UInt32)outParams["CompletionCode"];
 		}
@@ -247,8 +247,8 @@ namespace Velnedor.WMI.EFX
 		{
 			ManagementBaseObject inParams = null;
 			inParams = wmiObj.GetMethodParameters("EFX_Debug_SetCacheByte");
-			inParams["CacheByteOffset"] = (System.UInt32) CacheByteOffset; 
-			inParams["Data"] = (System.Byte) Data; 
+			inParams["CacheByteOffset"] = CacheByteOffset; 
+			inParams["Data"] = Data; 
 			ManagementBaseObject outParams = wmiObj.InvokeMethod("EFX_Debug_SetCacheByte", inParams, null);
 			CompletionCode = (UInt32)outParams["CompletionCode"];
 		}
@@ -256,8 +256,8 @@ namespace Velnedor.WMI.EFX
 		{
 			ManagementBaseObject inParams = null;
 			inParams = wmiObj.GetMethodParameters("EFX_Debug_SetCacheWord");
-			inParams["CacheWordOffset"] = (System.UInt32) CacheWordOffset; 
-			inParams["Data"] = (System.UInt16) Data; 
+			inParams["CacheWordOffset"] = CacheWordOffset; 
+			inParams["Data"] = Data; 
 			ManagementBaseObject outParams = wmiObj.InvokeMethod("EFX_Debug_SetCacheWord", inParams, null);
 			CompletionCode = (UInt32)outParams["CompletionCode"];
 		}
@@ -265,8 +265,8 @@ namespace Velnedor.WMI.EFX
 		{
 			ManagementBaseObject inParams = null;
 			inParams = wmiObj.GetMethodParameters("EFX_Debug_SetCacheDWord");
-			inParams["CacheDWordOffset"] = (System.UInt32) CacheDWordOffset; 
-			inParams["Data"] = (System.UInt32) Data; 
+			inParams["CacheDWordOffset"] = CacheDWordOffset; 
+			inParams["Data"] = Data; 
 			ManagementBaseObject outParams = wmiObj.InvokeMethod("EFX_Debug_SetCacheDWord", inParams, null);
 			CompletionCode = (UInt32)outParams["CompletionCode"];
 		}
@@ -274,8 +274,8 @@ namespace Velnedor.WMI.EFX
 		{
 			ManagementBaseObject inParams = null;
 			inParams = wmiObj.GetMethodParameters("EFX_Debug_SetCacheQWord");
-			inParams["CacheQWordOffset"] = (System.UInt32) CacheQWordOffset; 
-			inParams["Data"] = (System.UInt64) Data; 
+			inParams["CacheQWordOffset"] = CacheQWordOffset; 
+			inParams["Data"] = Data; 
 			ManagementBaseObject outParams = wmiObj.InvokeMethod("EFX_Debug_SetCacheQWord", inParams, null);
 			CompletionCode = (UInt32)outParams["CompletionCode"];
 		}

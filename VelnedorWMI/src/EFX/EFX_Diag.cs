@@ -251,7 +251,7 @@ namespace Velnedor.WMI.EFX
 		{
 			ManagementBaseObject inParams = null;
 			inParams = wmiObj.GetMethodParameters("EFX_ConfigurationParams_SetIterations");
-			inParams["iterations"] = (System.UInt32) iterations; 
+			inParams["iterations"] = iterations; 
 			ManagementBaseObject outParams = wmiObj.InvokeMethod("EFX_ConfigurationParams_SetIterations", inParams, null);
 			CompletionCode = (UInt32)outParams["CompletionCode"];
 		}

@@ -96,7 +96,7 @@ namespace Velnedor.WMI.EFX
 
 			if (coll != null)
 				foreach (ManagementObject obj in coll)
-					list.Add((object)new EFX_DiagnosticTest(obj));
+					list.Add(new EFX_DiagnosticTest(obj));
 
 		  return list;
 		}

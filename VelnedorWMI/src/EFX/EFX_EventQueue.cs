@@ -99,7 +99,7 @@ public class EFX_EventQueue : EFX
 		{
 			foreach (ManagementObject mo in wmiCollection)
 			{
-				retArray.Add( (object) new EFX_EventQueue (mo));
+				retArray.Add( new EFX_EventQueue (mo));
 			}
 		}
 			
@@ -220,7 +220,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (bool) wmiObj["Active"]; }
-			catch(ManagementException)	{ return (bool) default(bool); }
+			catch(ManagementException)	{ return default(bool); }
 		}
 	}
 
@@ -244,7 +244,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (bool) wmiObj["DummyInstance"]; }
-			catch(ManagementException)	{ return (bool) default(bool); }
+			catch(ManagementException)	{ return default(bool); }
 		}
 	}
 
@@ -256,7 +256,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["PortId"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -268,7 +268,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (uint) wmiObj["Index"]; }
-			catch(ManagementException)	{ return (uint) default(uint); }
+			catch(ManagementException)	{ return default(uint); }
 		}
 	}
 
@@ -280,7 +280,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ushort) wmiObj["TargetProcGroup"]; }
-			catch(ManagementException)	{ return (ushort) default(ushort); }
+			catch(ManagementException)	{ return default(ushort); }
 		}
 	}
 
@@ -292,7 +292,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (byte) wmiObj["TargetProcNumber"]; }
-			catch(ManagementException)	{ return (byte) default(byte); }
+			catch(ManagementException)	{ return default(byte); }
 		}
 	}
 
@@ -304,7 +304,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (uint) wmiObj["Size"]; }
-			catch(ManagementException)	{ return (uint) default(uint); }
+			catch(ManagementException)	{ return default(uint); }
 		}
 	}
 
@@ -316,7 +316,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (uint) wmiObj["Moderation"]; }
-			catch(ManagementException)	{ return (uint) default(uint); }
+			catch(ManagementException)	{ return default(uint); }
 		}
 	}
 
@@ -328,7 +328,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["PhysicalAddress"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -340,7 +340,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["LastUpdate"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -352,7 +352,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["All"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -364,7 +364,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["Rx"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -376,7 +376,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxOk"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -388,7 +388,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxFrmTrunc"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -400,7 +400,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxTobeDisc"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -412,7 +412,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxPauseFrmErr"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -424,7 +424,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxBufOwnerIdErr"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -436,7 +436,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxIpv4HdrChksumErr"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -448,7 +448,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxTcpUdpChksumErr"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -460,7 +460,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxEthCrcErr"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -472,7 +472,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxIpFragErr"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -484,7 +484,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxMcastPkt"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -496,7 +496,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxMcastHashMatch"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -508,7 +508,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxTcpIpv4"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -520,7 +520,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxTcpIpv6"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -532,7 +532,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxUdpIpv4"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -544,7 +544,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxUdpIpv6"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -556,7 +556,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxOtherIpv4"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -568,7 +568,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxOtherIpv6"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -580,7 +580,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxNonIp"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -592,7 +592,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["RxBatch"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -604,7 +604,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["Tx"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -616,7 +616,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["TxWqFfFull"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -628,7 +628,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["TxPktErr"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -640,7 +640,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["TxPktTooBig"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -652,7 +652,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["TxUnexpected"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -664,7 +664,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["Global"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -676,7 +676,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["GlobalMnt"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -688,7 +688,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["Driver"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -700,7 +700,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["DriverSrmUpdDone"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -712,7 +712,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["DriverTxDescqFlsDone"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -724,7 +724,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["DriverRxDescqFlsDone"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -736,7 +736,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["DriverRxDescqFlsFailed"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -748,7 +748,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["DriverRxDscError"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -760,7 +760,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["DriverTxDscError"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -772,7 +772,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["DrvGen"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -784,7 +784,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["McdiResponse"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 
@@ -796,7 +796,7 @@ public class EFX_EventQueue : EFX
 		get
 		{
 			try { return (ulong) wmiObj["TimeNow"]; }
-			catch(ManagementException)	{ return (ulong) default(ulong); }
+			catch(ManagementException)	{ return default(ulong); }
 		}
 	}
 

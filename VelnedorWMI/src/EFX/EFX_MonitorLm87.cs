@@ -261,7 +261,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (bool)false;
+					return false;
 				}
 			}
 		}
@@ -276,7 +276,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (string)"";
+					return "";
 				}
 			}
 		}
@@ -291,7 +291,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (bool)false;
+					return false;
 				}
 			}
 		}
@@ -306,7 +306,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -321,7 +321,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (uint)0;
+					return 0;
 				}
 			}
 		}
@@ -336,7 +336,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -351,7 +351,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -366,7 +366,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -381,7 +381,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -396,7 +396,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -411,7 +411,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -426,7 +426,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -441,7 +441,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -456,7 +456,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -471,7 +471,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -486,7 +486,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -501,7 +501,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}

@@ -250,7 +250,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (bool)false;
+					return false;
 				}
 			}
 		}
@@ -265,7 +265,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (string)"";
+					return "";
 				}
 			}
 		}
@@ -280,7 +280,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (bool)false;
+					return false;
 				}
 			}
 		}
@@ -295,7 +295,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -310,7 +310,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (uint)0;
+					return 0;
 				}
 			}
 		}
@@ -325,7 +325,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -340,7 +340,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -355,7 +355,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}
@@ -370,7 +370,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (ulong)0;
+					return 0;
 				}
 			}
 		}

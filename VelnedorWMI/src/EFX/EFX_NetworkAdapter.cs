@@ -2351,7 +2351,7 @@ namespace Velnedor.WMI.EFX
             // The wait is converted to ticks of 100 nanoseconds, so 1 ms is 10000 ticks. For
             // example, waitMs = 2500 gives 25,000,000 ticks, and the deadline lands 2.5 seconds
             // after now.
-            DateTime expireTime = System.DateTime.Now.Add(new System.TimeSpan((System.Int64)(((Int64)waitMs) * 10000)));
+            DateTime expireTime = System.DateTime.Now.Add(new System.TimeSpan(waitMs * 10000));
 
             // This is a do-while loop, so the adapter is queried at least once even when waitMs is
             // zero or negative. A zero wait still reports true if the state already matches.

@@ -1149,7 +1149,7 @@ namespace Velnedor.WMI.EFX
 
 			// A true value asks firmware to drop the link while the test runs, so traffic on the
 			// port stops for the duration.
-			inParams["BreakLink"] = (bool)BreakLink;
+			inParams["BreakLink"] = BreakLink;
 
             ManagementBaseObject outParams = this.wmiObj.InvokeMethod("EFX_PhySfc91x0_Cable_Diagnostics_Run", inParams, null);
 

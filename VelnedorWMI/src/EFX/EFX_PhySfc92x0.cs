@@ -1325,7 +1325,7 @@ namespace Velnedor.WMI.EFX
 				{
 					// Read failure reports _Ok, the same as a healthy pair, so check
 					// CableDiagnosticsSupported and LastCableDiagnostics before trusting this.
-					return (CableStatus_AEnum)CableStatus_AEnum._Ok;
+					return CableStatus_AEnum._Ok;
 				}
 			}
 		}
@@ -1355,7 +1355,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (CableStatus_BEnum)CableStatus_BEnum._Ok;
+					return CableStatus_BEnum._Ok;
 				}
 			}
 		}
@@ -1385,7 +1385,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (CableStatus_CEnum)CableStatus_CEnum._Ok;
+					return CableStatus_CEnum._Ok;
 				}
 			}
 		}
@@ -1415,7 +1415,7 @@ namespace Velnedor.WMI.EFX
 				}
 				catch(ManagementException)
 				{
-					return (CableStatus_DEnum)CableStatus_DEnum._Ok;
+					return CableStatus_DEnum._Ok;
 				}
 			}
 		}

@@ -240,7 +240,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -275,7 +275,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -294,7 +294,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -311,7 +311,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ushort)default(ushort);
+          return default(ushort);
         }
       }
     }
@@ -347,7 +347,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ushort)default(ushort);
+          return default(ushort);
         }
       }
     }
@@ -364,7 +364,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ushort)default(ushort);
+          return default(ushort);
         }
       }
     }
@@ -382,7 +382,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (EFX_PortLacp.ActorSelectedEnum)default(EFX_PortLacp.ActorSelectedEnum);
+          return default(EFX_PortLacp.ActorSelectedEnum);
         }
       }
     }
@@ -399,7 +399,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -416,7 +416,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ushort)default(ushort);
+          return default(ushort);
         }
       }
     }
@@ -433,7 +433,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (EFX_PortLacp.ActorStateLacpActivityEnum)default(EFX_PortLacp.ActorStateLacpActivityEnum);
+          return default(EFX_PortLacp.ActorStateLacpActivityEnum);
         }
       }
     }
@@ -450,7 +450,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (EFX_PortLacp.ActorStateLacpTimeoutEnum)default(EFX_PortLacp.ActorStateLacpTimeoutEnum);
+          return default(EFX_PortLacp.ActorStateLacpTimeoutEnum);
         }
       }
     }
@@ -467,7 +467,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -484,7 +484,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -501,7 +501,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -518,7 +518,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -535,7 +535,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -552,7 +552,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -569,7 +569,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ushort)default(ushort);
+          return default(ushort);
         }
       }
     }
@@ -604,7 +604,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ushort)default(ushort);
+          return default(ushort);
         }
       }
     }
@@ -621,7 +621,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ushort)default(ushort);
+          return default(ushort);
         }
       }
     }
@@ -638,7 +638,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ushort)default(ushort);
+          return default(ushort);
         }
       }
     }
@@ -655,7 +655,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (EFX_PortLacp.PartnerStateLacpActivityEnum)default(EFX_PortLacp.PartnerStateLacpActivityEnum);
+          return default(EFX_PortLacp.PartnerStateLacpActivityEnum);
         }
       }
     }
@@ -672,7 +672,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (EFX_PortLacp.PartnerStateLacpTimeoutEnum)default(EFX_PortLacp.PartnerStateLacpTimeoutEnum);
+          return default(EFX_PortLacp.PartnerStateLacpTimeoutEnum);
         }
       }
     }
@@ -689,7 +689,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -706,7 +706,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -723,7 +723,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -740,7 +740,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -757,7 +757,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -774,7 +774,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (bool)default(bool);
+          return default(bool);
         }
       }
     }
@@ -793,7 +793,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -810,7 +810,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -827,7 +827,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -844,7 +844,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -861,7 +861,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -878,7 +878,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -895,7 +895,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -912,7 +912,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -929,7 +929,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -946,7 +946,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -963,7 +963,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -981,7 +981,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -998,7 +998,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }
@@ -1015,7 +1015,7 @@ namespace Velnedor.WMI.EFX
         }
         catch (ManagementException )
         { //Property not found
-          return (ulong)default(ulong);
+          return default(ulong);
         }
       }
     }

@@ -268,12 +268,12 @@ namespace Velnedor.WMI.EFX
         ManagementBaseObject inParams = null;
         // The parameter object comes from the object's own method definition. Assigning a name
         // that the definition lacks throws a ManagementException.
-        inParams = ((ManagementObject)wmiObj).GetMethodParameters("EFX_Root_CreatePortGroup");
+        inParams = wmiObj.GetMethodParameters("EFX_Root_CreatePortGroup");
         // PortGroupType is sent as a byte, matching the Byte parameter of this method.
         inParams["PortGroupType"] = PortGroupType ;
         // Execute the method and obtain the return values.
         ManagementBaseObject outParams =
-            ((ManagementObject)wmiObj).InvokeMethod("EFX_Root_CreatePortGroup", inParams, null);
+            wmiObj.InvokeMethod("EFX_Root_CreatePortGroup", inParams, null);
         // Unboxing a null out value throws. If the method returns without setting PortGroupId, the
         // call fails here rather than returning 0.
         PortGroupId = (System.UInt64) outParams["PortGroupId"];
@@ -290,7 +290,7 @@ namespace Velnedor.WMI.EFX
         ManagementBaseObject inParams = null;
         // Execute the method and obtain the return values.
         ManagementBaseObject outParams =
-            ((ManagementObject)wmiObj).InvokeMethod("EFX_Root_ResetPortGroupState", inParams, null);
+            wmiObj.InvokeMethod("EFX_Root_ResetPortGroupState", inParams, null);
         // A missing CompletionCode in the result makes this unboxing throw.
         CompletionCode = (System.UInt32) outParams["CompletionCode"];
     }
@@ -309,14 +309,14 @@ namespace Velnedor.WMI.EFX
         ManagementBaseObject inParams = null;
         // ForceSetString and LockString are both sent on every call. What the provider does with
         // them is not decided here.
-        inParams = ((ManagementObject)wmiObj).GetMethodParameters("EFX_Root_SetLockString");
+        inParams = wmiObj.GetMethodParameters("EFX_Root_SetLockString");
         inParams["ForceSetString"] = ForceSetString ;
         // A null LockString is passed on as it stands. LockString_MaxLength is 127, while the
         // other limits are 256.
         inParams["LockString"] = LockString ;
         // Execute the method and obtain the return values.
         ManagementBaseObject outParams =
-            ((ManagementObject)wmiObj).InvokeMethod("EFX_Root_SetLockString", inParams, null);
+            wmiObj.InvokeMethod("EFX_Root_SetLockString", inParams, null);
         // Success and CompletionCode are both required in the result. A null for either makes its
         // cast throw.
         Success = (System.Boolean) outParams["Success"];
@@ -356,7 +356,7 @@ namespace Velnedor.WMI.EFX
                     return (UInt64)wmiObj["LockTimeStamp"];
                 } catch (ManagementException) {
                     // this signifies the probable nonexistence of the property
-                    return (UInt64) 0;
+                    return 0;
                 }
             }
         }
@@ -371,7 +371,7 @@ namespace Velnedor.WMI.EFX
                     return (UInt64)wmiObj["LockTimeoutPeriod"];
                 } catch (ManagementException) {
                     // this signifies the probable nonexistence of the property
-                    return (UInt64) 0;
+                    return 0;
                 }
             }
         }
@@ -383,7 +383,7 @@ namespace Velnedor.WMI.EFX
                     return (UInt64)wmiObj["CurrentTimeStamp"];
                 } catch (ManagementException) {
                     // this signifies the probable nonexistence of the property
-                    return (UInt64) 0;
+                    return 0;
                 }
             }
         }
@@ -397,7 +397,7 @@ namespace Velnedor.WMI.EFX
                     return (UInt32)wmiObj["NumCapabilities"];
                 } catch (ManagementException) {
                     // this signifies the probable nonexistence of the property
-                    return (UInt32) 0;
+                    return 0;
                 }
             }
         }
@@ -413,11 +413,11 @@ namespace Velnedor.WMI.EFX
         ManagementBaseObject inParams = null;
         // The same index is sent to both capability methods, so a name and its value line up by
         // index.
-        inParams = ((ManagementObject)wmiObj).GetMethodParameters("EFX_Root_GetCapability");
+        inParams = wmiObj.GetMethodParameters("EFX_Root_GetCapability");
         inParams["CapabilityIndex"] = CapabilityIndex ;
         // Execute the method and obtain the return values.
         ManagementBaseObject outParams =
-            ((ManagementObject)wmiObj).InvokeMethod("EFX_Root_GetCapability", inParams, null);
+            wmiObj.InvokeMethod("EFX_Root_GetCapability", inParams, null);
         // The string cast accepts null, so a missing capability name comes back as null without an
         // exception.
         CapabilityName = (System.String) outParams["CapabilityName"];
@@ -429,11 +429,11 @@ namespace Velnedor.WMI.EFX
                 /* in */ System.UInt32 CapabilityIndex ,
                 /* out */ out System.String CapabilityVal ) {
         ManagementBaseObject inParams = null;
-        inParams = ((ManagementObject)wmiObj).GetMethodParameters("EFX_Root_GetCapabilityVal");
+        inParams = wmiObj.GetMethodParameters("EFX_Root_GetCapabilityVal");
         inParams["CapabilityIndex"] = CapabilityIndex ;
         // Execute the method and obtain the return values.
         ManagementBaseObject outParams =
-            ((ManagementObject)wmiObj).InvokeMethod("EFX_Root_GetCapabilityVal", inParams, null);
+            wmiObj.InvokeMethod("EFX_Root_GetCapabilityVal", inParams, null);
         // As with the name, a null value passes through the cast as null.
         CapabilityVal = (System.String) outParams["CapabilityVal"];
     }

@@ -1705,13 +1705,13 @@ namespace Velnedor.WMI.EFX
             resultSb.AppendFormat("  CableDiagnosticsSupported : {0}{1}", this.CableDiagnosticsSupported, System.Environment.NewLine);
             // The cast is already the property's own type, so the enum's member name is printed,
             // or the number if the value has no name.
-            resultSb.AppendFormat("  CableStatus_A : {0}{1}", (EFX_PhySfc90x0.CableStatus_AEnum)this.CableStatus_A, System.Environment.NewLine);
+            resultSb.AppendFormat("  CableStatus_A : {0}{1}", this.CableStatus_A, System.Environment.NewLine);
             resultSb.AppendFormat("  CableLengthIndication_A : {0}{1}", this.CableLengthIndication_A, System.Environment.NewLine);
-            resultSb.AppendFormat("  CableStatus_B : {0}{1}", (EFX_PhySfc90x0.CableStatus_BEnum)this.CableStatus_B, System.Environment.NewLine);
+            resultSb.AppendFormat("  CableStatus_B : {0}{1}", this.CableStatus_B, System.Environment.NewLine);
             resultSb.AppendFormat("  CableLengthIndication_B : {0}{1}", this.CableLengthIndication_B, System.Environment.NewLine);
-            resultSb.AppendFormat("  CableStatus_C : {0}{1}", (EFX_PhySfc90x0.CableStatus_CEnum)this.CableStatus_C, System.Environment.NewLine);
+            resultSb.AppendFormat("  CableStatus_C : {0}{1}", this.CableStatus_C, System.Environment.NewLine);
             resultSb.AppendFormat("  CableLengthIndication_C : {0}{1}", this.CableLengthIndication_C, System.Environment.NewLine);
-            resultSb.AppendFormat("  CableStatus_D : {0}{1}", (EFX_PhySfc90x0.CableStatus_DEnum)this.CableStatus_D, System.Environment.NewLine);
+            resultSb.AppendFormat("  CableStatus_D : {0}{1}", this.CableStatus_D, System.Environment.NewLine);
             resultSb.AppendFormat("  CableLengthIndication_D : {0}{1}", this.CableLengthIndication_D, System.Environment.NewLine);
             return resultSb.ToString();
         }
