@@ -770,8 +770,7 @@ namespace Velnedor.WMI
                 foreach (ManagementObject mo in moc)
                 {
                     PingStatus obj = new PingStatus(mo);
-                    bool success = (obj.StatusCode == PingStatus.StatusCodeValues.Success);
-                    return success;
+                    return (obj.StatusCode == PingStatus.StatusCodeValues.Success);
                 }
             }
             catch (Exception)
