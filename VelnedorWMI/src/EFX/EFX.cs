@@ -592,10 +592,6 @@ namespace Velnedor.WMI.EFX
             qs = qs.Trim();
             // A leading backslash leaves an empty first segment after the split; the loop already
             // puts the escaped pair before the next segment, so nothing goes in front of it.
-            if (qs.StartsWith("\\"))
-            {
-                prepend = String.Empty;
-            }
 
             // query requires double escapes
             foreach (String s in qs.Trim().Split('\\'))

@@ -186,14 +186,13 @@ namespace Velnedor.WMI.EFX
 			{
 				if (exHandler == null) throw;
 				// The handler gets the full query text so the failing statement can be reproduced.
-				if (exHandler != null)
-					DoException
-					(
-						exHandler,
-						ex,
-						"SELECT * FROM EFX_PortLldp WHERE " + filter,
-						"from {0}", scope.Path.Path
-					);
+				DoException
+				(
+					exHandler,
+					ex,
+					"SELECT * FROM EFX_PortLldp WHERE " + filter,
+					"from {0}", scope.Path.Path
+				);
 				return result;
 			}
 		}
