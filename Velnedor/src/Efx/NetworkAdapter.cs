@@ -738,7 +738,7 @@ namespace Velnedor.Efx
             {
                 try
                 {
-                    EFX_NetworkAdapter.NumaNodeIdEnum foo = (EFX_NetworkAdapter.NumaNodeIdEnum)baseObject["NumaNodeId"];
+                    EFX_NetworkAdapter.NumaNodeIdEnum probe = (EFX_NetworkAdapter.NumaNodeIdEnum)baseObject["NumaNodeId"];
                     _supportsNumaNodeId = true;
                 }
                 catch (ManagementException)
@@ -749,7 +749,7 @@ namespace Velnedor.Efx
 
             try
             {
-                bool foo = (bool)baseObject["AdaptiveInterruptModeration"];
+                bool probe = (bool)baseObject["AdaptiveInterruptModeration"];
                 _supportsAdaptiveModeration = true;
             }
             catch (ManagementException)
@@ -759,7 +759,7 @@ namespace Velnedor.Efx
 
             try
             {
-                bool foo = (bool)baseObject["FlowControlAutoNegotiation"];
+                bool probe = (bool)baseObject["FlowControlAutoNegotiation"];
                 _supportsFlowControlAutoNegotiation = true;
             }
             catch (ManagementException)
@@ -777,7 +777,7 @@ namespace Velnedor.Efx
                 {
                     throw new ManagementException();
                 }
-                UInt32 foo = (UInt32)baseObject["NumRSSQueues"];
+                UInt32 probe = (UInt32)baseObject["NumRSSQueues"];
                 _supportsNumRSSQueues = true;
             }
             catch (ManagementException)
@@ -793,7 +793,7 @@ namespace Velnedor.Efx
                 {
                     throw new ManagementException();
                 }
-                EFX_NetworkAdapter.RssQueueCountEnum foo = (EFX_NetworkAdapter.RssQueueCountEnum)baseObject["RssQueueCount"];
+                EFX_NetworkAdapter.RssQueueCountEnum probe = (EFX_NetworkAdapter.RssQueueCountEnum)baseObject["RssQueueCount"];
                 _supportsRssQueueCount = true;
             }
             catch (ManagementException)
@@ -803,7 +803,7 @@ namespace Velnedor.Efx
 
             try
             {
-                UInt32 foo = (UInt32)baseObject["MaxRssProcessors"];
+                UInt32 probe = (UInt32)baseObject["MaxRssProcessors"];
                 // Even when the property exists, support also requires NDIS 6.20 or a Windows 7 or
                 // later target.
                 _supportsMaxRssProcessors = RunningNdis620OrLater;
@@ -815,7 +815,7 @@ namespace Velnedor.Efx
 
             try
             {
-                UInt32 foo = (UInt32)baseObject["IrqBalance"];
+                UInt32 probe = (UInt32)baseObject["IrqBalance"];
                 _supportsRssMode = true;
             }
             catch (ManagementException)
@@ -825,7 +825,7 @@ namespace Velnedor.Efx
 
             try
             {
-                EFX_NetworkAdapter.RssAlgorithmEnum foo = (EFX_NetworkAdapter.RssAlgorithmEnum)baseObject["RssAlgorithm"];
+                EFX_NetworkAdapter.RssAlgorithmEnum probe = (EFX_NetworkAdapter.RssAlgorithmEnum)baseObject["RssAlgorithm"];
                 _supportsRssAlgorithm = true;
             }
             catch (ManagementException)
@@ -835,7 +835,7 @@ namespace Velnedor.Efx
 
             try
             {
-                EFX_NetworkAdapter.RssProfileEnum foo = (EFX_NetworkAdapter.RssProfileEnum)baseObject["RssProfile"];
+                EFX_NetworkAdapter.RssProfileEnum probe = (EFX_NetworkAdapter.RssProfileEnum)baseObject["RssProfile"];
                 _supportsRssProfile = true;
             }
             catch (ManagementException)
@@ -863,7 +863,7 @@ namespace Velnedor.Efx
 
             try
             {
-                UInt32 foo = (UInt32)baseObject["RssBaseProcGroup"];
+                UInt32 probe = (UInt32)baseObject["RssBaseProcGroup"];
                 _supportsRssBaseProcGroup = RunningNdis620OrLater;
             }
             catch (ManagementException)
@@ -880,7 +880,7 @@ namespace Velnedor.Efx
                 {
                     throw new ManagementException();
                 }
-                UInt32 foo = (UInt32)baseObject["RssBaseProcNumber"];
+                UInt32 probe = (UInt32)baseObject["RssBaseProcNumber"];
                 _supportsRssBaseProcNumber = RunningNdis620OrLater;
             }
             catch (ManagementException)
@@ -895,7 +895,7 @@ namespace Velnedor.Efx
                 {
                     throw new ManagementException();
                 }
-                UInt32 foo = (UInt32)baseObject["RssMaxProcGroup"];
+                UInt32 probe = (UInt32)baseObject["RssMaxProcGroup"];
                 _supportsRssMaxProcGroup = RunningNdis630OrLater;
             }
             catch (ManagementException)
@@ -910,7 +910,7 @@ namespace Velnedor.Efx
                 {
                     throw new ManagementException();
                 }
-                UInt32 foo = (UInt32)baseObject["RssMaxProcNumber"];
+                UInt32 probe = (UInt32)baseObject["RssMaxProcNumber"];
                 _supportsRssMaxProcNumber = RunningNdis630OrLater;
             }
             catch (ManagementException)
@@ -926,8 +926,8 @@ namespace Velnedor.Efx
                     throw new ManagementException();
                 }
                 // RSC counts as supported only when both the IPv4 and IPv6 properties exist.
-                bool foo = (bool)baseObject["RSCIPv4"];
-                foo = (bool)baseObject["RSCIPv6"];
+                bool probe = (bool)baseObject["RSCIPv4"];
+                probe = (bool)baseObject["RSCIPv6"];
                 _supportsRsc = true;
             }
             catch (ManagementException)
@@ -3254,8 +3254,8 @@ namespace Velnedor.Efx
             {
                 // GroupType is used as an index into these prefixes. For example, GroupType 1,
                 // group 3 and adapter 7 give "V3_7".
-                string[] foo = new string[] { "D", "V", "F" };
-                return String.Format("{0}{1}_{2}", foo[(int)_GroupType], _GroupId, Id);
+                string[] prefixes = new string[] { "D", "V", "F" };
+                return String.Format("{0}{1}_{2}", prefixes[(int)_GroupType], _GroupId, Id);
             }
         }
         /// <summary>
