@@ -399,7 +399,7 @@ namespace Velnedor.Efx
                 }
 
                 return ret;
-            } //HostVlanCount
+            } //HostVlansAvailable
         }
 
         /// <summary>
@@ -421,7 +421,7 @@ namespace Velnedor.Efx
                 }
 
                 return ret;
-            } //HostVlanCount
+            } //CreateableGroupsCount
         }
 
         /// <summary>
@@ -1197,7 +1197,7 @@ namespace Velnedor.Efx
             // Without a root, SupportsEFX is false and the capability properties fall back to 0 or
             // false.
             return (null != Root);
-        } //RefreshNode
+        } //RefreshRoot
 
         /// <summary>
         /// Test for a non-null _root member
@@ -1315,7 +1315,7 @@ namespace Velnedor.Efx
                         State == ConnectionState.HostNotFound ||
                         State == ConnectionState.LogonAccessDenied);
             }
-        } //IsConnectable
+        } //IsConnectableAndNotReconnecting
 
             /// <summary>
             /// Test if this host is ready to accept user requests 
@@ -1329,7 +1329,7 @@ namespace Velnedor.Efx
                             State == ConnectionState.ConnectionLost ||
                             State == ConnectionState.HostNotFound);
                 } //IsReconnectable
-            } //IsDownOrAbsent
+            } //IsReconnectable
 
             /// <summary>
             /// Overload to default host if null
@@ -1607,7 +1607,7 @@ namespace Velnedor.Efx
             public ManagementScope CIMConnection
             {
                 get { return _CIM; }
-            } //WMIConnection
+            } //CIMConnection
 
             public string HostName { get { return _hostName; } }
             public string Domain { get { return _domain; } }
@@ -1628,7 +1628,7 @@ namespace Velnedor.Efx
                         ChangeState(ConnectionState.ConnectionLost);
 
                     return ret;
-                } //IsConnected
+                } //IsFullyConnected
             } //IsFullyConnected
 
             /// <summary>
@@ -1647,7 +1647,7 @@ namespace Velnedor.Efx
             private bool CheckConnectedState(ConnectionState state)
             {
                 return (state == ConnectionState.Refreshing || state == ConnectionState.Refreshed);
-            } //IsRefreshingOrRefreshed
+            } //CheckConnectedState
 
             /// <summary>
             /// Check if the EFX system is in a consistent state
@@ -1682,7 +1682,7 @@ namespace Velnedor.Efx
                     // True from 2.3.18 on: 2.3.17 is false, while 2.3.18, 2.4.0 and 3.0.0 are
                     // true.
                     return ver[0] >= 3 || (ver[0] == 2 && ver[1] > 3) || (ver[0] == 2 && ver[1] == 3 && ver[2] >= 18);
-                } //EFXSupportsTargetLockOperations
+                } //SupportsTargetLock
 
             } //SupportsTargetLock
 
@@ -2782,7 +2782,7 @@ namespace Velnedor.Efx
                     return null;
                 }
                 return group.GetAdapterById(adapterId);
-            } //FindNetworkApdapterById
+            } //FindNetworkAdapterById
 
             /// <summary>
             /// Searches the root for a VLAN with the specified tag
@@ -2952,7 +2952,7 @@ namespace Velnedor.Efx
                     }
                     return ret;
                 } //EFXGUI-1306
-            } //HasUncommitedPorts
+            } //HasNonDirectGroups
 
             /// <summary>
             /// Construct a list of ports that are 'EF' type and are not in any team groups
@@ -3018,7 +3018,7 @@ namespace Velnedor.Efx
                     }
                 }
                 return ret;
-            } //GetUncommittedPorts
+            } //HasFirmwareUpdateablePorts
 
             /// <summary>
             /// Construct a list of 3rd party ports
@@ -3064,7 +3064,7 @@ namespace Velnedor.Efx
                 }
 
                 return ret;
-            } //GetThirdPartyAdapters
+            } //GetThirdPartyAdapterKeys
 
             /// <summary>
             /// Get a list of all groups with an SF or OE type
@@ -3749,7 +3749,7 @@ namespace Velnedor.Efx
                 {
                 }
                 return false;
-            } //GetWin32NetworkAdapterConfiguration
+            } //Win32NetworkAdapterExists
 
             /// <summary>
             /// Get a snapshot copy of the ManagementObject of a Win32_NetworkAdapterConfiguration for the specified Device Id
@@ -3827,7 +3827,7 @@ namespace Velnedor.Efx
             public void ForceWin32NetworkAdapterConfigurationRefresh()
             {
                 InitiateWin32Refresh();
-            } //ForceWin32NetworkAdapterRefresh
+            } //ForceWin32NetworkAdapterConfigurationRefresh
 
             /// <summary>
             /// Query whether the Win32_NetworkAdapter collection has been refreshed
@@ -3835,7 +3835,7 @@ namespace Velnedor.Efx
             public ulong Win32NetworkAdapterGenCounter
             {
                 get { return _wnaGenCounter; }
-            } //WinWin32NetworkAdapterGenCounter32RefreshCount
+            } //Win32NetworkAdapterGenCounter
 
             /// <summary>
             /// Query whether the Win32_NetworkAdapterConfiguration instances have been refreshed
@@ -4062,7 +4062,7 @@ namespace Velnedor.Efx
                         ret.Add(foo.Value);
                 }
                 return ret;
-            } //GetAllEthernetNetworkAdapters
+            } //GetNetworkAdapterByThirdParty
 
             private List<ManagementObject> GetAllEthernetNetworkAdapters()
             {
