@@ -1272,7 +1272,7 @@ namespace Velnedor.Efx
                 // If no adapter object is obtained, this call throws. The catch then reports
                 // EFX_ERR_FAILED, and the release is skipped because the count was already undone.
                 // The other Set*Immediate methods follow the same pattern.
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetJumboPacket((UInt16)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetJumboPacket(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1303,7 +1303,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetIPChksumOffv4((EFX_NetworkAdapter.IPChksumOffv4Enum)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetIPChksumOffv4(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1366,7 +1366,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTCPChksumOffv4((EFX_NetworkAdapter.TCPChksumOffv4Enum)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTCPChksumOffv4(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1396,7 +1396,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTCPChksumOffv6((EFX_NetworkAdapter.TCPChksumOffv6Enum)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTCPChksumOffv6(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1426,7 +1426,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetUDPChksumOffv4((EFX_NetworkAdapter.UDPChksumOffv4Enum)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetUDPChksumOffv4(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1456,7 +1456,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetUDPChksumOffv6((EFX_NetworkAdapter.UDPChksumOffv6Enum)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetUDPChksumOffv6(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1486,7 +1486,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLSOv1IPv4((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLSOv1IPv4(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1516,7 +1516,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLSOv2IPv4((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLSOv2IPv4(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1546,7 +1546,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLSOv2IPv6((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLSOv2IPv6(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1576,7 +1576,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetSpeedDuplex((EFX_NetworkAdapter.SpeedDuplexEnum)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetSpeedDuplex(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1606,7 +1606,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetFlowControl((EFX_NetworkAdapter.FlowControlEnum)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetFlowControl(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1644,7 +1644,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetFlowControlAutoNegotiation((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetFlowControlAutoNegotiation(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1680,7 +1680,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTransmitBuffers((UInt16)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTransmitBuffers(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1716,7 +1716,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetReceiveBuffers((UInt16)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetReceiveBuffers(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1752,7 +1752,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRSS((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRSS(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1788,7 +1788,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetIRQBalance((UInt16)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetIRQBalance(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1825,7 +1825,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetAdaptiveInterruptModeration((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetAdaptiveInterruptModeration(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1861,7 +1861,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetInterruptModeration((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetInterruptModeration(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1897,7 +1897,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetInterruptModerationTime((UInt16)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetInterruptModerationTime(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1933,7 +1933,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLROIPv4((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLROIPv4(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -1969,7 +1969,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLROIPv6((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetLROIPv6(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2002,7 +2002,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRSCIPv4((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRSCIPv4(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2035,7 +2035,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRSCIPv6((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRSCIPv6(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2071,7 +2071,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTCPConnectionOffloadIPv4((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetTCPConnectionOffloadIPv4(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2107,7 +2107,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetWakeOnMagicPacket((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetWakeOnMagicPacket(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2143,7 +2143,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetWakeOnPattern((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetWakeOnPattern(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2209,7 +2209,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetPMARPOffload((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetPMARPOffload(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2230,7 +2230,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetPMNSOffload((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetPMNSOffload(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2251,7 +2251,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetDeviceSleepOnDisconnect((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetDeviceSleepOnDisconnect(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2625,7 +2625,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetVMQ((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetVMQ(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2643,7 +2643,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetVMQVlanFiltering((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetVMQVlanFiltering(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2661,7 +2661,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetVMQLookaheadSplit((bool)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetVMQLookaheadSplit(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2713,7 +2713,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssProfile((EFX_NetworkAdapter.RssProfileEnum)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssProfile(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2762,7 +2762,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssAlgorithm((EFX_NetworkAdapter.RssAlgorithmEnum)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssAlgorithm(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -2811,7 +2811,7 @@ namespace Velnedor.Efx
             }
             try
             {
-                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssQueueCount((EFX_NetworkAdapter.RssQueueCountEnum)val, out cc), out CompletionCode);
+                Invoke((EFX_NetworkAdapter na, out uint cc) => na.SetRssQueueCount(val, out cc), out CompletionCode);
             }
             catch (Exception e)
             {
@@ -3400,9 +3400,9 @@ namespace Velnedor.Efx
                     // Timestamps count tps (10,000,000) ticks per second. For example, 50,000,000
                     // bytes over 5,000,000 ticks (half a second) gives 100,000,000 bytes per
                     // second.
-                    ulong bytesPerSecRx = bytesRec * (ulong)tps / timestampDiff;
+                    ulong bytesPerSecRx = bytesRec * tps / timestampDiff;
                     ulong bytesTx = Utils.WrappedDiff(_lastBytesSent, BytesTransmitted);
-                    ulong bytesPerSecTx = bytesTx * (ulong)tps / timestampDiff;
+                    ulong bytesPerSecTx = bytesTx * tps / timestampDiff;
 
 
                     // Load percentages are only computed and flagged valid when the link gives a

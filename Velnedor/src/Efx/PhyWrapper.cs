@@ -31,7 +31,7 @@ namespace Velnedor.Efx
         /// SetSnr can never equal it, and ToSnr's output (at most 20.0) never does either.
         /// </summary>
         public const short SnrInvalid = 201;
-        public const float SnrInvalidFloat = (float)SnrInvalid;
+        public const float SnrInvalidFloat = SnrInvalid;
 
         public const short SnrUpperBound = 200;
         public const short SnrLowerBound = 0 - 200;
@@ -258,9 +258,9 @@ namespace Velnedor.Efx
                 // A slot still holding SnrInvalidFloat takes the first real reading, so the first
                 // valid sample sets both minimum and maximum for that pair; later samples only
                 // widen the range.
-                if (((float) _snrMin[i]) == SnrInvalidFloat || ((float) _snrMin[i]) > ((float) _snr[i]))
+                if (_snrMin[i] == SnrInvalidFloat || _snrMin[i] > _snr[i])
                     _snrMin[i] = _snr[i];
-                if (((float) _snrMax[i]) == SnrInvalidFloat || ((float) _snrMax[i]) < ((float) _snr[i]))
+                if (_snrMax[i] == SnrInvalidFloat || _snrMax[i] < _snr[i])
                     _snrMax[i] = _snr[i];
             }
 

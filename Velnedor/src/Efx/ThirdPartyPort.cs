@@ -366,7 +366,7 @@ namespace Velnedor.Efx {
 					ulong txBytesDelta = (ulong)stats.BytesSent >= this._lastBytesSent ? (ulong)stats.BytesSent - this._lastBytesSent : (ulong)stats.BytesSent;
 					ulong txBytesRatePerSec = txBytesDelta * 10000000 / (ulong)diff.Ticks;
 
-					float bandwidth = (float)this._bandwidthBytesPC;
+					float bandwidth = this._bandwidthBytesPC;
 
 					this._rxLoadPercent = (float)rxBytesRatePerSec / (float)bandwidth;
 					this._rxLoadPercentPeak = Math.Max(this._rxLoadPercent, this._rxLoadPercentPeak);
