@@ -565,8 +565,7 @@ namespace Velnedor.Efx
             catch (Exception)
             {
             }
-            int[] nullVer = new int[4];   // Just return all 0.0.0.0
-            return nullVer;
+            return new int[4];   // Just return all 0.0.0.0
         } //EFXVersion
 
         /// <summary>
@@ -908,8 +907,7 @@ namespace Velnedor.Efx
                 // properties depend on them. Any exception returns false.
                 _wmiObj.CimOS = Utilities.GetOperatingSystem(_CIM, _exHandler);
                 _wmiObj.CimComputerSystem =  Utilities.GetComputerSystem(_CIM, _exHandler);
-                bool ret = RefreshRoot();
-                return ret;
+                return RefreshRoot();
             }
             catch
             {

@@ -671,8 +671,7 @@ namespace Velnedor.Efx
         {
             try
             {
-                ulong diff = checked(current - previous);
-                return diff;
+                return checked(current - previous);
             }
             catch (OverflowException)
             {
