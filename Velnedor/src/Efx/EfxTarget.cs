@@ -1796,7 +1796,7 @@ namespace Velnedor.Efx
                         return 0;
                     // Both timestamps are in 100 ns ticks, so dividing the difference by
                     // 10,000,000 gives seconds: 1,200,000,000 ticks is 120 s.
-                    return ((long)(Root.CurrentTimeStamp - Root.LockTimeStamp) / 10000000);  // Ticks ie 100ns intervals. (Given in weird ticks from 1900 or something like that)
+                    return ((long)(Root.CurrentTimeStamp - Root.LockTimeStamp) / Const.Tps);  // Ticks ie 100ns intervals. (Given in weird ticks from 1900 or something like that)
                 } //TargetLockTimeSeconds
             } //TargetLockTimeSeconds
 
@@ -1811,7 +1811,7 @@ namespace Velnedor.Efx
                     // zero period.
                     if ((_wmiObj == null) || !HaveRoot || !SupportsTargetLock || Root.LockTimeoutPeriod == 0 || !IsConnectedState)
                                        return 120;
-                    return (long)(Root.LockTimeoutPeriod / 10000000);  // Ticks ie 100ns intervals.
+                    return (long)(Root.LockTimeoutPeriod / Const.Tps);  // Ticks ie 100ns intervals.
                 } //LockTimeoutSeconds
             } //LockTimeoutSeconds
 

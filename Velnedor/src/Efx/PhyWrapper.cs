@@ -309,7 +309,7 @@ namespace Velnedor.Efx
                 {
                     // When the version query throws, SNR is treated as unsupported rather than
                     // letting the refresh fail.
-                    SupportsSNR = Utilities.IsBuildGreaterEqual(_target.EFXVersion(), 1010);
+                    SupportsSNR = Utilities.IsBuildGreaterEqual(_target.EFXVersion(), Const.MinimumRelativeSnrBuild);
                 }
                 catch
                 {
@@ -338,7 +338,7 @@ namespace Velnedor.Efx
             if (once == 0)
             {
                 _phyType = PhyType.Sft9001;
-                SupportsSNR = Utilities.IsBuildGreaterEqual(_target.EFXVersion(), 1010);
+                SupportsSNR = Utilities.IsBuildGreaterEqual(_target.EFXVersion(), Const.MinimumRelativeSnrBuild);
                 SupportsFaultStates = true;
                 Version = String.Format("{0}.{1}.{2}.{3}", phy.PmaPmdRevA, phy.PmaPmdRevB, phy.PmaPmdRevC, phy.PmaPmdRevD);
                 Name = "10Xpress SFT9001";

@@ -677,7 +677,7 @@ namespace Velnedor.Efx
                 if (!_bootRomTested)
                 {
                     // Make sure this method in is the schema before trying them out.
-                    if (!Utilities.IsBuildGreaterEqual(Target.EFXVersion(), 1016))
+                    if (!Utilities.IsBuildGreaterEqual(Target.EFXVersion(), Const.BootRomReadOnlyBuild))
                     {
                         _accessibleBootRom = false;
                     }
@@ -757,7 +757,7 @@ namespace Velnedor.Efx
                 if (!_nvramTested)
                 {
                     // Make sure this method in is the schema before trying them out.
-                    if (!Utilities.IsBuildGreaterEqual(Target.EFXVersion(), 1016))
+                    if (!Utilities.IsBuildGreaterEqual(Target.EFXVersion(), Const.BootRomReadOnlyBuild))
                     {
                         _accessibleNvram = false;
                     }

@@ -361,10 +361,10 @@ namespace Velnedor.Efx {
 					ulong rxBytesDelta = (ulong)stats.BytesReceived >= this._lastBytesReceived ? (ulong)stats.BytesReceived - this._lastBytesReceived : (ulong)stats.BytesReceived;
 					// There are 10,000,000 DateTime ticks in a second, so 1,000,000 bytes over
 					// 5,000,000 ticks gives 2,000,000 bytes/s.
-					ulong rxBytesRatePerSec = rxBytesDelta * 10000000 / (ulong)diff.Ticks;
+					ulong rxBytesRatePerSec = rxBytesDelta * Const.Tps / (ulong)diff.Ticks;
 
 					ulong txBytesDelta = (ulong)stats.BytesSent >= this._lastBytesSent ? (ulong)stats.BytesSent - this._lastBytesSent : (ulong)stats.BytesSent;
-					ulong txBytesRatePerSec = txBytesDelta * 10000000 / (ulong)diff.Ticks;
+					ulong txBytesRatePerSec = txBytesDelta * Const.Tps / (ulong)diff.Ticks;
 
 					float bandwidth = this._bandwidthBytesPC;
 
