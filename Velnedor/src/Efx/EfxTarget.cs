@@ -182,7 +182,7 @@ namespace Velnedor.Efx
         private DeviceLock _deviceLock;
 
         // TestRights attempts to open the target master share.  Only if this fails do we 
-        // consider we are connected with reduced rights (EFXGUI#901)
+        // consider we are connected with reduced rights
         bool _accessRights;
         bool _haveTestedRights = false;
 
@@ -463,7 +463,6 @@ namespace Velnedor.Efx
 
         /// <summary>
         /// Determine wether we can use EFX 3.00 commands on this target
-        /// (EFXGUI-903)
         /// </summary>
         private bool SupportsEFX
         {
@@ -1389,7 +1388,6 @@ namespace Velnedor.Efx
                 _sPwd = password;
 
                 // Move this out of the GUI thread because its slow.
-                // EFXGUI-915
                 System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker();
                 worker.DoWork += new System.ComponentModel.DoWorkEventHandler(worker_DoWork);
                 worker.RunWorkerAsync();
@@ -2827,7 +2825,7 @@ namespace Velnedor.Efx
                 {
                     // Don't include groups with zero ports as there is a 
                     // window where teamup has deleted the ports 
-                    // (i.e Is this a Bug in WMI Providers (see EFXGUI-1187)
+                    // (i.e Is this a Bug in WMI Providers)
                     if (group.PortIdsCount > 0)
                     {
                         ret += group.NetworkAdapterIdsCount;
@@ -2949,7 +2947,7 @@ namespace Velnedor.Efx
                         }
                     }
                     return ret;
-                } //EFXGUI-1306
+                }
             } //HasNonDirectGroups
 
             /// <summary>
@@ -3006,7 +3004,6 @@ namespace Velnedor.Efx
                         foreach (UInt64 id in ids)
                         {
                             Port port = FindPortByIdLocked(id);
-                            /* This section is enforcing EFXGUI-1548 (false positive bug EFXGUI-1640) */
                             if ((port != null) && port.TeamingSupported)
                             {
                                 ret = true;
@@ -3545,7 +3542,7 @@ namespace Velnedor.Efx
                                     {
                                         // Don't include groups with zero ports as there is a 
                                         // window where teamup has deleted the ports 
-                                        // (i.e Is this a Bug in WMI Providers (see EFXGUI-1187)
+                                        // (i.e Is this a Bug in WMI Providers)
                                         addedNetworkAdapters += newGroup.NetworkAdapterIdsCount;
                                     }
                                 }

@@ -301,7 +301,6 @@ namespace Velnedor.Efx {
 
 		public bool ShowStats {
 			get {
-				/* bug20127 */
 				return this.Target.IsWin2k3 ? this._dataSource == DataSource.Local : true;
 			}
 		}

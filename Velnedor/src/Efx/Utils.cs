@@ -95,7 +95,6 @@ namespace Velnedor.Efx {
 		///   Tested against "real world" Server 2003 64-bit counters and cannot fathom how there are
 		///   circumstances (garbage?) in which their values go down. So "main usage" will be to compare
 		///   against 32-bit unsigned values.
-		///   See bug 16011.
 		/// </remarks>
 		////////////////////////////////////////////////////////////////
 		public static ulong WrappedDiff(ulong previous, ulong current) {
