@@ -316,14 +316,14 @@ namespace Velnedor.Sam
             if (String.IsNullOrEmpty(str))
                 return false;
 
-            IPAddress tmp = new IPAddress(0) ;
-            bool isValid = IPAddress.TryParse(str, out tmp);
+            IPAddress address = new IPAddress(0) ;
+            bool isValid = IPAddress.TryParse(str, out address);
             if (isValid)
             {
                 // only IPv4 addresses are accepted
-                if (tmp.AddressFamily == AddressFamily.InterNetwork)
+                if (address.AddressFamily == AddressFamily.InterNetwork)
                 {
-                    byte[] bytes = tmp.GetAddressBytes();
+                    byte[] bytes = address.GetAddressBytes();
 
                     // the first octet must be non-zero and below the multicast range
                     isValid = (bytes[0] > 0 && bytes[0] < 224);
@@ -342,11 +342,11 @@ namespace Velnedor.Sam
                     int numDigits = 0;
                     foreach (char c in str)
                     {
-                        bool tmp2 = char.IsNumber(c);
-                        if (tmp2) ++numDigits;
+                        bool isDigit = char.IsNumber(c);
+                        if (isDigit) ++numDigits;
                         // Name characters are limited to letters, digits, '-' and '.'. The first
                         // character found outside that set ends the scan.
-                        isValid = tmp2 || char.IsLetter(c) || c == '-' || c == '.';
+                        isValid = isDigit || char.IsLetter(c) || c == '-' || c == '.';
                         if (!isValid) break;
                     }
                     // a name made of digits only is invalid
@@ -1100,9 +1100,9 @@ namespace Velnedor.Sam
         {
             if (ctrl is Velnedor.Controls.IStateControl)
             {
-                Velnedor.Controls.IStateControl tmp =
+                Velnedor.Controls.IStateControl stateControl =
                     ctrl as Velnedor.Controls.IStateControl;
-                if (!ctrl.Enabled && tmp.IsDirty)
+                if (!ctrl.Enabled && stateControl.IsDirty)
                 {
                     ++i;
                 }

@@ -1787,8 +1787,8 @@ namespace Velnedor.Sam {
                 return false;
             }
             if (InvokeRequired) {
-                var utctmh = new UTConfigureTeamHandler(UTConfigureTeam);
-                return (Boolean)Invoke(utctmh);
+                var handler = new UTConfigureTeamHandler(UTConfigureTeam);
+                return (Boolean)Invoke(handler);
             }
 
             var node = Nodes.GetSelectedNode() as NodeBase;
@@ -1975,9 +1975,9 @@ namespace Velnedor.Sam {
         // accessed by the group type.
         public UInt64 UTGetGroupId(string name, ref uint groupType) {
             if (InvokeRequired) {
-                var ugiah = new UTGetGroupIdHandler(UTGetGroupId);
+                var handler = new UTGetGroupIdHandler(UTGetGroupId);
                 var args = new object[] { name, groupType };
-                var id = (UInt64)Invoke(ugiah, args);
+                var id = (UInt64)Invoke(handler, args);
                 groupType = (uint)args[1];
                 return id;
             }
@@ -2263,20 +2263,20 @@ namespace Velnedor.Sam {
         }
 
         public Boolean UTCurrentSelectionSupportBootConfig() {
-            Velnedor.Controls.ExpanderViewNode _selected = Nodes.GetSelectedNode();
+            Velnedor.Controls.ExpanderViewNode selected = Nodes.GetSelectedNode();
             // Only ports are asked about boot configuration; any other selection reports false.
-            if ((_selected == null) || !(_selected is PortNode)) {
+            if ((selected == null) || !(selected is PortNode)) {
                 return false;
             }
-            return (((IMenuCallback)_selected).SupportBootRom == MenuItemState.Show);
+            return (((IMenuCallback)selected).SupportBootRom == MenuItemState.Show);
         }
 
         public Boolean UTCallCurrentSelectionBootConfig() {
-            Velnedor.Controls.ExpanderViewNode _selected = Nodes.GetSelectedNode();
-            if ((_selected == null) || !(_selected is PortNode) || (((IMenuCallback)_selected).SupportBootRom != MenuItemState.Show)) {
+            Velnedor.Controls.ExpanderViewNode selected = Nodes.GetSelectedNode();
+            if ((selected == null) || !(selected is PortNode) || (((IMenuCallback)selected).SupportBootRom != MenuItemState.Show)) {
                 return false;
             }
-            ((IMenuCallback)_selected).BootRom();
+            ((IMenuCallback)selected).BootRom();
             return true;
         }
 

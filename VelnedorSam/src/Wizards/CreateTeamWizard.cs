@@ -665,18 +665,18 @@ namespace Velnedor.Sam.Wizards
 		/// <returns>False if no vlans were ok</returns>
 		bool CreateVlans( Group pg, ref int errs )
 		{
-			int vlks = 0, vlos = 0;
+			int vlansAttempted = 0, vlansCreated = 0;
 
 			foreach ( var vlan in _vdc.Items )
 			{
 				NetworkAdapter na = null;
 				bool myErr = false;
 
-				// Existing VLANs are neither created nor counted in vlks.
+				// Existing VLANs are neither created nor counted in vlansAttempted.
 				if ( vlan.Existing )
 					continue;
 
-				vlks++;
+				vlansAttempted++;
 				Start( string.Format( Sam.Properties.Resources.strCreatingFormat, vlan ) );
 				ulong newAdapterId;
 				uint rc1; 
@@ -728,7 +728,7 @@ namespace Velnedor.Sam.Wizards
 				{
 					vlan.CreationComplete = true;
 					vlan.NetworkAdapter = na;
-					vlos++;
+					vlansCreated++;
 				}
 
 			    // Under stop-on-error the first failed VLAN ends the loop. VLANs after it are not
@@ -743,7 +743,7 @@ namespace Velnedor.Sam.Wizards
 			// True when there were no new VLANs, or at least one was created. Under stop-on-error
 			// there must also be no errors at all. For example, with 3 new VLANs, 1 failure and no
 			// stop-on-error, this returns true.
-			return ( vlks == 0 || vlos >0 ) && ( false == _stopOnError || 0 == errs );
+			return ( vlansAttempted == 0 || vlansCreated >0 ) && ( false == _stopOnError || 0 == errs );
 		}
 
 		/// <summary>
@@ -764,7 +764,7 @@ namespace Velnedor.Sam.Wizards
 			int sleepTime = _sleepTime;
 			// With a 500 ms sleep this is 3000/500 = 6, so ComfortStep runs about every 3 seconds
 			// while waiting.
-			int zoompf = 3000 / sleepTime;
+			int sleepsPerComfortStep = 3000 / sleepTime;
 			int counter = 0;
 			// Waits until both generation counters have changed, or until _waitTimeoutSecs (180 s)
 			// have passed.
@@ -773,7 +773,7 @@ namespace Velnedor.Sam.Wizards
 					end > DateTime.Now )
 			{
                 
-                if ( ++counter == zoompf )
+                if ( ++counter == sleepsPerComfortStep )
                 {
                     _finishPage.ComfortStep();
                     counter = 0;
