@@ -1601,7 +1601,7 @@ namespace Velnedor.Controls
             private void MakeScalar()
             {
                 // Pixels per unit of value. A 200 px bar over 0..100 gives 2.0.
-                _scalar = _bar.Height/((double) _max - _min);
+                _scalar = _bar.Height/(_max - _min);
             }
 
             private void CalcPC()
