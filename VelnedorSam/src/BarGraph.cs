@@ -512,7 +512,7 @@ namespace Velnedor.Sam
                 int n = Math.Min(value.Length, barCount);
                 for (int i = 0; i < n; ++i) {
                     BarData bd = bars[i];
-                    long v = (long)(value[i]);
+                    long v = value[i];
                     // An in-range value that differs from the current one puts both watermarks on
                     // that value and ends the setWatermarks phase, which lets RenderBarIntoBuffer
                     // draw the lines. Only out-of-range values widen the watermarks.

@@ -296,7 +296,7 @@ namespace Velnedor.Sam
                 // Design-time construction has no target, so every top-level control except the
                 // cancel button is disabled. The dialog can then only be dismissed and never reads
                 // or writes a device.
-                c.Enabled = (object)c == (object)CancelButton;
+                c.Enabled = c == CancelButton;
             }
         }
 

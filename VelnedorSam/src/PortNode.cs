@@ -590,9 +590,9 @@ namespace Velnedor.Sam
             String strMax = FormatNumber (max);
             max = Math.Max (1.0, max);
             _rxUmb.Maximum     = new Double [] {max, max, max};
-            _rxUmb.Value       = new Double [] {(Double) port.MacRxUnicastPkts,
-                                                (Double) port.MacRxMulticastPkts,
-                                                (Double) port.MacRxBroadcastPkts
+            _rxUmb.Value       = new Double [] {port.MacRxUnicastPkts,
+                                                port.MacRxMulticastPkts,
+                                                port.MacRxBroadcastPkts
                                                };
             _rxUmb.TooltipText = new String [] {FormatTootipString (Resources.strUnicastPacketsReceivedFmt,
                                                                     port.MacRxUnicastPkts,
@@ -623,9 +623,9 @@ namespace Velnedor.Sam
             strMax = FormatNumber (max);
             max = Math.Max (1.0, max);
             _txUmb.Maximum     = new Double [] {max, max, max};
-            _txUmb.Value       = new Double [] {(Double) port.MacTxUnicastPkts,
-                                                (Double) port.MacTxMulticastPkts,
-                                                (Double) port.MacTxBroadcastPkts
+            _txUmb.Value       = new Double [] {port.MacTxUnicastPkts,
+                                                port.MacTxMulticastPkts,
+                                                port.MacTxBroadcastPkts
                                                };
             _txUmb.TooltipText = new String [] {FormatTootipString (Resources.strUnicastPacketsTransmittedFmt,
                                                                     port.MacTxUnicastPkts,
@@ -672,13 +672,13 @@ namespace Velnedor.Sam
             String strMax = FormatNumber (max);
             max = Math.Max (1.0, max);
             _rxSize.Maximum     = new Double [] {max, max, max, max, max, max, max};
-            _rxSize.Value       = new Double [] {(Double) port.MacRx0To64Pkts,
-                                                 (Double) port.MacRx65To127Pkts,
-                                                 (Double) port.MacRx128To255Pkts,
-                                                 (Double) port.MacRx256To511Pkts,
-                                                 (Double) port.MacRx512To1023Pkts,
-                                                 (Double) port.MacRx1024To15xxPkts,
-                                                 (Double) port.MacRxGe15xxPkts
+            _rxSize.Value       = new Double [] {port.MacRx0To64Pkts,
+                                                 port.MacRx65To127Pkts,
+                                                 port.MacRx128To255Pkts,
+                                                 port.MacRx256To511Pkts,
+                                                 port.MacRx512To1023Pkts,
+                                                 port.MacRx1024To15xxPkts,
+                                                 port.MacRxGe15xxPkts
                                                 };
             _rxSize.TooltipText = new String [] {FormatTootipString (Resources.strPacketsContainingUpTo64BytesReceivedFmt,
                                                                      port.MacRx0To64Pkts,
@@ -733,13 +733,13 @@ namespace Velnedor.Sam
             strMax = FormatNumber (max);
             max = Math.Max (1.0, max);
             _txSize.Maximum     = new Double [] {max, max, max, max, max, max, max};
-            _txSize.Value       = new Double [] {(Double) port.MacTx0to64Pkts,
-                                                 (Double) port.MacTx65To127Pkts,
-                                                 (Double) port.MacTx128To255Pkts,
-                                                 (Double) port.MacTx256To511Pkts,
-                                                 (Double) port.MacTx512To1023Pkts,
-                                                 (Double) port.MacTx1024To15xxPkts,
-                                                 (Double) port.MacTxGe15xxPkts
+            _txSize.Value       = new Double [] {port.MacTx0to64Pkts,
+                                                 port.MacTx65To127Pkts,
+                                                 port.MacTx128To255Pkts,
+                                                 port.MacTx256To511Pkts,
+                                                 port.MacTx512To1023Pkts,
+                                                 port.MacTx1024To15xxPkts,
+                                                 port.MacTxGe15xxPkts
                                                 };
             _txSize.TooltipText = new String [] {FormatTootipString (Resources.strPacketsContainingUpTo64BytesTransmittedFmt,
                                                                      port.MacTx0to64Pkts,
@@ -1026,13 +1026,13 @@ namespace Velnedor.Sam
             Int32 slant    = 22;
             Int32 graphpad = 32;
 
-            _load        = new BarGraphRenderer ((Control)Owner);
-            _txUmb       = new BarGraphRenderer ((Control)Owner);
-            _rxUmb       = new BarGraphRenderer ((Control)Owner);
-            _txSize      = new BarGraphRenderer ((Control)Owner);
-            _rxSize      = new BarGraphRenderer ((Control)Owner);
-            _temperature = new BarGraphRenderer ((Control)Owner);
-            _pairs       = new BarGraphRenderer ((Control)Owner);
+            _load        = new BarGraphRenderer (Owner);
+            _txUmb       = new BarGraphRenderer (Owner);
+            _rxUmb       = new BarGraphRenderer (Owner);
+            _txSize      = new BarGraphRenderer (Owner);
+            _rxSize      = new BarGraphRenderer (Owner);
+            _temperature = new BarGraphRenderer (Owner);
+            _pairs       = new BarGraphRenderer (Owner);
 
             // The reader must be moved to this node's key before the GetValue calls; Key has to be
             // set by CommonInit first.

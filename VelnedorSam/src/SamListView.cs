@@ -32,14 +32,14 @@ namespace Velnedor.Sam
 		private uint LoWord(IntPtr v)
 		{
 			// The mask keeps the low 16 bits, so 0x00C80064 gives 0x64 (100).
-			return (uint)((uint)(v.ToInt32() & 0x0000FFFF));
+			return (uint)(v.ToInt32() & 0x0000FFFF);
 		}
 
 		private uint HiWord(IntPtr v)
 		{
 			// The mask keeps the high 16 bits and the shift brings them down, so 0x00C80064 gives
 			// 0xC8 (200).
-			return (uint)(((uint)(v.ToInt32() & 0xFFFF0000)) >> 16);
+			return ((uint)(v.ToInt32() & 0xFFFF0000)) >> 16;
 		}
 
 		#endregion Native helpers

@@ -150,9 +150,8 @@ namespace Velnedor.Sam
         /// <returns>Group object or null</returns>
         private Velnedor.Efx.Group GetGroup()
         {
-            // The lookup result is cast without a check, and callers must handle null.
-            Velnedor.Efx.Group grp = (Velnedor.Efx.Group)_target.FindGroupById(_groupType, _groupId);
-            return grp;
+            // The lookup result is returned without a check, and callers must handle null.
+            return _target.FindGroupById(_groupType, _groupId);
         }
 
         /// <summary>
@@ -161,8 +160,7 @@ namespace Velnedor.Sam
         /// <returns>Port object or null</returns>
         private Velnedor.Efx.Port GetPort()
         {
-            Velnedor.Efx.Port port = (Velnedor.Efx.Port)_target.FindPortById(_portId);
-            return port;
+            return _target.FindPortById(_portId);
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace Velnedor.Sam
         /// </summary>
         public static ulong WrappedDiff(ulong previous, ulong current)
         {
-            ulong res = (ulong) 0;
+            ulong res = 0;
             if (current < previous)
             {
                 if (previous < 4294967296)

@@ -134,7 +134,7 @@ namespace Velnedor.Sam.Wizards {
             StringBuilder text = new StringBuilder();
 
             if(vlanList.Items.Count == 1) {
-                if(((VLANDataCollection.VLANData)_items.Items[0]).IsDefault) {
+                if(_items.Items[0].IsDefault) {
                     text.Append("The team may");
                     details.Text = "Team IP address settings";
                 }
