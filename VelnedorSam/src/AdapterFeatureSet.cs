@@ -338,9 +338,8 @@ namespace Velnedor.Sam
             Lsov2Ipv6 = EFX_NetworkAdapter.LSOv2IPv6Ndis6Default;
             _flowControlAutoNegotiation = EFX_NetworkAdapter.FlowControlAutoNegotiationNdis6Default;
             FlowControl = EFX_NetworkAdapter.FlowControlNdis6Default;
-            // 1518 is the same literal that IsNdis6Default compares FrameLength against. Change
-            // both together.
-            FrameLength = 1518;
+            // IsNdis6Default compares FrameLength against the same JumboPacketNdis6Default.
+            FrameLength = (ushort)EFX_NetworkAdapter.JumboPacketNdis6Default;
             SpeedDuplex = EFX_NetworkAdapter.SpeedDuplexNdis6Default;
             WakeOnMagicPacket = EFX_NetworkAdapter.WakeOnMagicPacketNdis6Default;
             WakeOnPattern = EFX_NetworkAdapter.WakeOnPatternNdis6Default;
@@ -401,7 +400,7 @@ namespace Velnedor.Sam
             bool ret;
 
             // These settings are checked whatever features are present. Frame length must be
-            // exactly 1518, the same literal that SetNdis6Default writes.
+            // exactly JumboPacketNdis6Default (1518), the value that SetNdis6Default writes.
             ret = (Ipv4Offload == EFX_NetworkAdapter.IPChksumOffv4Ndis6Default) &&
                 (Tcpv4Offload == EFX_NetworkAdapter.TCPChksumOffv4Ndis6Default) &&
                 (Udpv4Offload == EFX_NetworkAdapter.UDPChksumOffv4Ndis6Default) &&
@@ -410,7 +409,7 @@ namespace Velnedor.Sam
                 (Lsov2Ipv4 == EFX_NetworkAdapter.LSOv2IPv4Ndis6Default) &&
                 (Lsov2Ipv6 == EFX_NetworkAdapter.LSOv2IPv6Ndis6Default) &&
                 (FlowControl == EFX_NetworkAdapter.FlowControlNdis6Default) &&
-                (FrameLength == 1518) &&
+                (FrameLength == EFX_NetworkAdapter.JumboPacketNdis6Default) &&
                 (SpeedDuplex == EFX_NetworkAdapter.SpeedDuplexNdis6Default) &&
                 (InterruptModeration == EFX_NetworkAdapter.InterruptModerationNdis6Default) &&
                 (ModerationTime == EFX_NetworkAdapter.InterruptModerationTimeNdis6Default);

@@ -113,7 +113,7 @@ namespace Velnedor.Sam
                 // through to 4.
                 ushort lasttag = 1;
                 int i = 0;
-                _VLANTag = 4096;
+                _VLANTag = Const.InvalidTag;
                 foreach(KeyValuePair<ushort, ushort> o in _existingTags)
                 {
                     if (i > 0)
@@ -128,7 +128,7 @@ namespace Velnedor.Sam
                     {
                         list.Append(o.Key);
                     }
-                    if ((_VLANTag == 4096) && ((o.Key - lasttag) > 1))
+                    if ((_VLANTag == Const.InvalidTag) && ((o.Key - lasttag) > 1))
                     {
                         _VLANTag = (ushort)(lasttag+1);
                     }
@@ -137,7 +137,7 @@ namespace Velnedor.Sam
                 }
 
                 // No gap was found, so use one past the highest tag.
-                if (_VLANTag == 4096)
+                if (_VLANTag == Const.InvalidTag)
                 {
                     _VLANTag = (ushort)(lasttag+1);
                 }
@@ -383,7 +383,7 @@ namespace Velnedor.Sam
         bool IsValidTag(ushort id)
         {
             // Tags must be in the range 1..4094
-            if ((id < 1) || (id > 4094)) return false;
+            if ((id < Const.MinTag) || (id > Const.MaxTag)) return false;
 
             // The tag must not already be in use
             if (_existingTags != null)

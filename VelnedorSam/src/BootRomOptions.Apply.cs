@@ -554,7 +554,7 @@ namespace Velnedor.Sam
 
                 // The initiator name DHCP setting is only written when the target's EFX build
                 // passes the 1055 check, even if the control is dirty.
-                if (WMI.Utilities.IsBuildGreaterEqual(_target.EFXVersion(), 1055) && initiatorNameDhcp.IsDirty)
+                if (WMI.Utilities.IsBuildGreaterEqual(_target.EFXVersion(), Const.MinimumBuildForComplete2319BootConfig) && initiatorNameDhcp.IsDirty)
                 {
                     ProgressInc();
                     if (Wgpxe.gpxe_initiator_iqn_dhcp_supported(_ctxt) != 0) {

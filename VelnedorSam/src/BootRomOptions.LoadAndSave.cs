@@ -1168,7 +1168,7 @@ namespace Velnedor.Sam
 
             // Older version of EFX do not support 
             // DHCP when the target is manually supplied
-            if (!Velnedor.WMI.Utilities.IsBuildGreaterEqual(_target.EFXVersion(), 1055))
+            if (!Velnedor.WMI.Utilities.IsBuildGreaterEqual(_target.EFXVersion(), Const.MinimumBuildForComplete2319BootConfig))
             {
                 initiatorNameDhcp.Enabled = false;
             }
@@ -1327,7 +1327,7 @@ namespace Velnedor.Sam
 
             // Below build 1055 the initiator name follows the address DHCP setting. From that
             // build on it follows its own name-DHCP checkbox.
-            if (!Velnedor.WMI.Utilities.IsBuildGreaterEqual(_target.EFXVersion(), 1055))
+            if (!Velnedor.WMI.Utilities.IsBuildGreaterEqual(_target.EFXVersion(), Const.MinimumBuildForComplete2319BootConfig))
             {
                 initiatorName.Enabled = !dhcpInitiator.Checked;
             }

@@ -64,7 +64,7 @@ namespace Velnedor.Sam
             NetworkAdapter untagged = null;
             foreach (NetworkAdapter na in group.Adapters)
             {
-                bool isUntagged = na.VLANTag == 4095;
+                bool isUntagged = na.VLANTag == Const.TaggingDisabled;
                 new AdapterPage(target, node, _tabs,
                                 isUntagged ? Properties.Resources.strUntagged : String.Format(Properties.Resources.strVLANTag, na.VLANTag),
                                 na);

@@ -313,10 +313,10 @@ namespace Velnedor.Sam
 					UInt64 bytesInc	= Utils.WrappedDiff(lastBytesReceived, rxBytes);
 					// LastUpdate is taken to count in 100 ns units, so 10,000,000 ticks make one
 					// second; 2,000,000 bytes over 2,000,000 ticks gives 10,000,000 bytes/s.
-					UInt64 br	= bytesInc * 10000000 / diff;
+					UInt64 br	= bytesInc * Const.tps / diff;
 	
 					UInt64 bytesIncS = Utils.WrappedDiff(lastBytesSent, txBytes);
-					UInt64 bs = bytesIncS * 10000000 / diff;
+					UInt64 bs = bytesIncS * Const.tps / diff;
 
 					if (BytesPer10ms != 0)
 					{
@@ -365,10 +365,10 @@ namespace Velnedor.Sam
 				if (diff != 0)
 				{
 					UInt64 bytesInc	= Utils.WrappedDiff(lastBytesReceived, rxBytes);
-					UInt64 br = bytesInc * 10000000 / diff;
+					UInt64 br = bytesInc * Const.tps / diff;
 	
 					UInt64 bytesIncS = Utils.WrappedDiff(lastBytesSent, txBytes);
-					UInt64 bs = bytesIncS * 10000000 / diff;
+					UInt64 bs = bytesIncS * Const.tps / diff;
 
 					if (BytesPer10ms != 0)
 					{
@@ -413,10 +413,10 @@ namespace Velnedor.Sam
 				if (diff != 0)
 				{
 					UInt64 bytesInc	= Utils.WrappedDiff(lastBytesReceived, rxBytes);
-					UInt64 br = bytesInc * 10000000 / diff;
+					UInt64 br = bytesInc * Const.tps / diff;
 	
 					UInt64 bytesIncS = Utils.WrappedDiff(lastBytesSent, txBytes);
-					UInt64 bs = bytesIncS * 10000000 / diff;
+					UInt64 bs = bytesIncS * Const.tps / diff;
 
 					if (BytesPer10ms != 0)
 					{
@@ -461,10 +461,10 @@ namespace Velnedor.Sam
 				if (diff != 0)
 				{
 					UInt64 bytesInc	= Utils.WrappedDiff(lastBytesReceived, rxBytes);
-					UInt64 br	= bytesInc * 10000000 / diff;
+					UInt64 br	= bytesInc * Const.tps / diff;
 	
 					UInt64 bytesIncS = Utils.WrappedDiff(lastBytesSent, txBytes);
-					UInt64 bs = bytesIncS * 10000000 / diff;
+					UInt64 bs = bytesIncS * Const.tps / diff;
 
 					// This test always passes because Support.Load was set at the top of this
 					// method.

@@ -94,7 +94,7 @@ namespace Velnedor.Sam
         /// <summary>
         /// 4095 is treated as the wildcard VLAN tag.
         /// </summary>
-        internal bool IsWildCardVlan { get { return VlanId == 4095; } }
+        internal bool IsWildCardVlan { get { return VlanId == Const.TaggingDisabled; } }
 
         internal bool Priority { get { return _priority; } }
 

@@ -161,7 +161,7 @@ namespace Velnedor.Sam
             Efx.NetworkAdapter na = group.GetAdapterById (this._adapterId);
             // A VLAN tag of 4095 is the value this code uses for an adapter that is not on a VLAN;
             // any other tag returns null.
-            if ((na == null) || (na.VLANTag != 4095))
+            if ((na == null) || (na.VLANTag != Const.TaggingDisabled))
                 return null;        // Team of more than 1 adapter, or port is part of a VLAN
             return na;
         } /* AssociatedAdapter */
@@ -390,7 +390,7 @@ namespace Velnedor.Sam
                 {
                     foreach (Efx.NetworkAdapter adapter in group.Adapters)
                     {
-                        if (adapter.VLANTag != 4095)
+                        if (adapter.VLANTag != Const.TaggingDisabled)
                         {
                             hasAllVlans = false;
                             break;
@@ -2378,7 +2378,7 @@ namespace Velnedor.Sam
         void IMenuCallback.Statistics ()
         {
             Efx.Group group = Target.FindGroupById(_groupType, _groupId);
-            if ((group != null) && (group.Adapters.Count == 1) && (group.Adapters [0].VLANTag == 4095))
+            if ((group != null) && (group.Adapters.Count == 1) && (group.Adapters [0].VLANTag == Const.TaggingDisabled))
             {
                 _statsWin = new GeneralStatistics (Target, this, _portId, _groupType, _groupId);
             }

@@ -684,7 +684,7 @@ namespace Velnedor.Sam.Wizards
 				if (_target.EFXRoot.SupportsEfxPortgroupCreatenetworkadapterex)
 				{
 					// Tag 4095 takes the team's name, any other the name given to the VLAN
-				    string vnicName = vlan.Tag == 4095 ? _namePage.TeamName.Trim() : vlan.Name;
+				    string vnicName = vlan.Tag == VLANDataCollection.VLANData.Default ? _namePage.TeamName.Trim() : vlan.Name;
 				    pg.CreateNetworkAdapterExImmediate(vlan.Priority, vlan.Tag, vnicName, out newAdapterId, out rc1);
 				}
 				else
