@@ -306,7 +306,7 @@ namespace Velnedor.Sam
                     {
                         _defaultVlan = iface;
 
-                        // ** SAM-390 ** may have already photographed this one:- explicitly hide it.
+                        // May have already photographed this one:- explicitly hide it.
                         iface.Hidden = true;
                     }
                 }

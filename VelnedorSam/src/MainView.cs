@@ -248,7 +248,7 @@ namespace Velnedor.Sam
                     this.TopControl.MmcMenu.UpdateMenuItems(this, provider, !(node is ThirdPartyNode));
                 }
             }
-            catch (AccessViolationException) { /* Work around for SFAPP-129 */ }
+            catch (AccessViolationException) { /* Work around for MMC crashes on exit. */ }
         }
         /// <summary>
         /// Same as the node overload, but a null provider also turns off the view's own items.
@@ -269,7 +269,7 @@ namespace Velnedor.Sam
                     }
                 }
             }
-            catch (AccessViolationException) { /* Work around for SFAPP-129 MMC crashes on exit. */ }
+            catch (AccessViolationException) { /* Work around for MMC crashes on exit. */ }
         }
         internal void SetHelpTopic(string topicName)
         {

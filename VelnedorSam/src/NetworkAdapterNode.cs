@@ -395,7 +395,7 @@ namespace Velnedor.Sam
             _displayRect = ExpanderViewNodeDetail.WorldTransform(graphics, displayRect);
             _visible = visible;
 
-            // #237 This happens when the details pane is being resized
+            // This happens when the details pane is being resized
             if (displayRect.Width < 1 || displayRect.Height < 1)
                 return;
 

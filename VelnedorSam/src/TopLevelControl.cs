@@ -371,7 +371,7 @@ namespace Velnedor.Sam {
                     } catch (Exception) {
                     }
                 } else {
-                    //Lock ... if bug 6368 pops up again, fix it this way.
+                    //Lock ... if the race with shutdown pops up again, fix it this way.
                     lock (_shutdownLock) {
                         // Re-checked under the lock Shutdown takes, so this refresh cannot overlap
                         // the start of shutdown.
