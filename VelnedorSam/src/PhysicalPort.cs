@@ -849,12 +849,12 @@ namespace Velnedor.Sam
     /// <returns>Job info or null</returns>
     internal EFX_DiagnosticJob JobById(ulong id)
     {
-      foreach (EFX_DiagnosticJob rty in jobs)
+      foreach (EFX_DiagnosticJob job in jobs)
       {
-        if (rty.Id == id)
+        if (job.Id == id)
         {
           // Make a copy to avoid locking the local copy
-          return new EFX_DiagnosticJob(rty.BaseObject);
+          return new EFX_DiagnosticJob(job.BaseObject);
         }
       }
       return null;

@@ -1984,14 +1984,14 @@ namespace Velnedor.Sam
 
             // When the VLAN delete fails, or the last VLAN of a non-team group takes its group
             // with it, a full rescan is done instead of a local update.
-            bool dodgy = ! pg.DeleteVLAN(vl);
+            bool needsRescan = ! pg.DeleteVLAN(vl);
 
-            if (!dodgy && !pg.IsTeam && pg.VLANCount==0) {
+            if (!needsRescan && !pg.IsTeam && pg.VLANCount==0) {
                 pg.DeleteGroup();
-                dodgy = true;
+                needsRescan = true;
             }
 
-            if ( dodgy )
+            if ( needsRescan )
             {
                 EnumerateObjects(true);
             }

@@ -149,24 +149,24 @@ namespace Velnedor.Sam.Detail
             _obj = ob;
             InitializeComponent();
 
-            SettingsManager _manager = new SettingsManager();
-            Velnedor.Sam.Properties.Settings _setts = _manager.GetCurrentSettings();
-            colDetailName.Width = _setts.Detail_Name_Width;
-            colDetailValue.Width = _setts.Detail_Value_Width;
+            SettingsManager manager = new SettingsManager();
+            Velnedor.Sam.Properties.Settings settings = manager.GetCurrentSettings();
+            colDetailName.Width = settings.Detail_Name_Width;
+            colDetailValue.Width = settings.Detail_Value_Width;
 
             // The control hosts itself in a new tab page, and Page returns that parent.
-            TabPage _page = new TabPage(title);
+            TabPage page = new TabPage(title);
             Dock = DockStyle.Fill;
-            _page.Controls.Add(this);
+            page.Controls.Add(this);
         }
 
         private void SaveSettings()
         {
-            SettingsManager _manager = new SettingsManager();
-            Velnedor.Sam.Properties.Settings _setts = _manager.BeginSaveSettings();
-            _setts.Detail_Name_Width = colDetailName.Width;
-            _setts.Detail_Value_Width = colDetailValue.Width;
-            _manager.EndSaveSettings();
+            SettingsManager manager = new SettingsManager();
+            Velnedor.Sam.Properties.Settings settings = manager.BeginSaveSettings();
+            settings.Detail_Name_Width = colDetailName.Width;
+            settings.Detail_Value_Width = colDetailValue.Width;
+            manager.EndSaveSettings();
         }
 
         private Color RowColour

@@ -362,8 +362,8 @@ namespace Velnedor.Sam.Detail
 			{
 				// Async completions may arrive off the UI thread; everything below touches
 				// controls, so re-enter on the control's thread.
-				ObjectBase.DataAction.MethodCompleteNotification cheeseLady = ApplyCompletionHandler;
-				Invoke(cheeseLady,new object[2]{cc,userData});
+				ObjectBase.DataAction.MethodCompleteNotification completionHandler = ApplyCompletionHandler;
+				Invoke(completionHandler,new object[2]{cc,userData});
 				return;
 			}
 
