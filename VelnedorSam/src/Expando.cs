@@ -1307,7 +1307,7 @@ namespace Velnedor.Sam
 
 			ListViewItem li = ((ListViewItem)e.Data.GetData(typeof(ListViewItem)));
 
-			if ((this as Expando) is AdapterExpando)
+			if (this is AdapterExpando)
 			{
 				((PhysicalPort)((ObjectWrapper)li.Tag).Item).Group = null;
 			}
@@ -1336,7 +1336,7 @@ namespace Velnedor.Sam
 			ObjectWrapper ow = lvi.Tag as ObjectWrapper;
 			ObjectBase ob = ow.Item;
 
-			if ((this as Expando) is AdapterExpando)
+			if (this is AdapterExpando)
 			{
 				if (ob is PhysicalPort)
 				{
@@ -1355,7 +1355,7 @@ namespace Velnedor.Sam
 					e.Effect = DragDropEffects.None;
 				}
 			}
-			else if ((this as Expando) is VlanExpando)
+			else if (this is VlanExpando)
 			{
 				e.Effect = DragDropEffects.None;
 			}
@@ -1457,7 +1457,7 @@ namespace Velnedor.Sam
 			}
 			else
 			{
-				if ((this as Expando) is AdapterExpando)
+				if (this is AdapterExpando)
 				{
 					return;
 				}

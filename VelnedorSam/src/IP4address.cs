@@ -33,7 +33,7 @@ namespace Velnedor.Sam {
                     flag = false;
                 }
             }
-            address = flag ? partial : (UInt32)0;
+            address = flag ? partial : 0;
             return flag;
         }
 

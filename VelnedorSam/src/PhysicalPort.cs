@@ -1745,7 +1745,7 @@ namespace Velnedor.Sam
         this[Index.IP6Address] = Resources.strNotAvailable;
         return;
       }
-      PortGroup pg = (PortGroup)Group;
+      PortGroup pg = Group;
       foreach(Vlan vlan in pg.VLANs)
       {
         foreach (AddressData addr in vlan.IPAddress)

@@ -749,7 +749,7 @@ namespace Velnedor.Sam
                 }
                 return;
             }
-            PushAction( _SetKeyPort, (object)pp, callback, userData );
+            PushAction( _SetKeyPort, pp, callback, userData );
         }
 
         public override string ToString()

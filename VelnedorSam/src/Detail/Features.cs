@@ -1681,7 +1681,7 @@ namespace Velnedor.Sam.Detail
                 _vl.SetFlowControl(
                     ((TxRxInfo)flowControl.SelectedItem).FlowValue,
                                     new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.FlowControl);
+                    AlteredFeatures.FlowControl);
                 ProgressStep("Flow control : " + ((TxRxInfo)flowControl.SelectedItem).ToString());
                 _vl.ForceRefresh();
             }
@@ -1690,7 +1690,7 @@ namespace Velnedor.Sam.Detail
                 _vl.SetJumboPacket(
                                 GetFrameLengthValue(),
                                 new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.FrameLength, false);
+                    AlteredFeatures.FrameLength, false);
                 ProgressStep("Frame length : " + GetFrameLengthValue().ToString() + " bytes");
                 _vl.ForceRefresh();
             }
@@ -1699,7 +1699,7 @@ namespace Velnedor.Sam.Detail
                 _pp.SetInterruptModeration(
                                 (uint)interruptModeration.Value,
                                  new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.IntModeration);
+                    AlteredFeatures.IntModeration);
                 ProgressStep(
                     "Interrupt moderation : "
                                     + interruptModeration.Value.ToString() + " microseconds");
@@ -1710,7 +1710,7 @@ namespace Velnedor.Sam.Detail
                 _vl.SetIpChecksumOffloadv4(
                     ((TxRxInfo)ipSum.SelectedItem).IPValue,
                                     new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.IPOffload);
+                    AlteredFeatures.IPOffload);
                 ProgressStep("IP offload : " + ((TxRxInfo)ipSum.SelectedItem).ToString());
                 _vl.ForceRefresh();
             }
@@ -1719,7 +1719,7 @@ namespace Velnedor.Sam.Detail
                 _vl.SetLROIPv4(
                     lro.Checked,
                                  new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.LRO);
+                    AlteredFeatures.LRO);
                 ProgressStep("LRO : " + (lro.Checked ? "enabled" : "disabled"));
                 _vl.ForceRefresh();
             }
@@ -1728,7 +1728,7 @@ namespace Velnedor.Sam.Detail
                 _vl.SetLSOv1IPv4(
                     lso.Checked,
                                  new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.LSOv1);
+                    AlteredFeatures.LSOv1);
                 ProgressStep("LSO v1 : " + (lso.Checked ? "enabled" : "disabled"));
                 _vl.ForceRefresh();
             }
@@ -1737,7 +1737,7 @@ namespace Velnedor.Sam.Detail
                 _vl.SetLSOv2IPv4(
                     lso.Checked,
                                  new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.LSOv2);
+                    AlteredFeatures.LSOv2);
                 ProgressStep("LSO v2 : " + (lso.Checked ? "enabled" : "disabled"));
                 _vl.ForceRefresh();
             }
@@ -1746,7 +1746,7 @@ namespace Velnedor.Sam.Detail
                 _vl.SetRSS(
                     rss.Checked,
                                  new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.RSS);
+                    AlteredFeatures.RSS);
                 ProgressStep("RSS : " + (rss.Checked ? "enabled" : "disabled"));
                 _vl.ForceRefresh();
             }
@@ -1755,7 +1755,7 @@ namespace Velnedor.Sam.Detail
                 _vl.SetIRQBalance(
                     ((RssModeInfo)rssMode.SelectedItem).Mode,
                                  new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.RssMode);
+                    AlteredFeatures.RssMode);
                 ProgressStep(
                                 "RSS mode : " + ((RssModeInfo)rssMode.SelectedItem).ToString());
                 _vl.ForceRefresh();
@@ -1765,7 +1765,7 @@ namespace Velnedor.Sam.Detail
                 _vl.SetTCPChksumOffv4(
                     ((TxRxInfo)tcpSum.SelectedItem).TCPValue,
                                  new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.TCPOffload);
+                    AlteredFeatures.TCPOffload);
                 ProgressStep("TCP offload : " + ((TxRxInfo)tcpSum.SelectedItem).ToString());
                 _vl.ForceRefresh();
             }
@@ -1774,14 +1774,14 @@ namespace Velnedor.Sam.Detail
                 _vl.SetUDPChksumOffv4(
                     ((TxRxInfo)udpSum.SelectedItem).UDPValue,
                                  new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.UDPOffload);
+                    AlteredFeatures.UDPOffload);
                 ProgressStep("UDP offload : " + ((TxRxInfo)udpSum.SelectedItem).ToString());
                 _vl.ForceRefresh();
             }
             else if (IsSet(AlteredFeatures.Apply))
             {
                 _vl.Apply(new ObjectBase.DataAction.MethodCompleteNotification(ApplyCompletionHandler),
-                    (object)AlteredFeatures.Apply);
+                    AlteredFeatures.Apply);
                 ProgressStep("Apply changes to running configuration");
                 _vl.ForceRefresh();
             }

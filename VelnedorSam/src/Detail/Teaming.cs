@@ -1012,7 +1012,7 @@ namespace Velnedor.Sam.Detail
                         if (pp.Rank != rank)
                         {
                             // Skip to next
-                            pp.SetRank(rank, new DataAction.MethodCompleteNotification(EqualRankCompletionHandler), (object)rank);
+                            pp.SetRank(rank, new DataAction.MethodCompleteNotification(EqualRankCompletionHandler), rank);
                             return;
                         }
                         // Rows already at the target rank are redrawn each time a scan passes
@@ -1041,7 +1041,7 @@ namespace Velnedor.Sam.Detail
             // handler then moves on to the next one.
             uint rank = (uint)portList.Rows.Count;
             DisableButtonsAndWait();
-            pp.SetRank(rank, new DataAction.MethodCompleteNotification(EqualRankCompletionHandler), (object)rank);
+            pp.SetRank(rank, new DataAction.MethodCompleteNotification(EqualRankCompletionHandler), rank);
         }
 
         #endregion
