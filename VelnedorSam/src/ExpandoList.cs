@@ -496,8 +496,7 @@ namespace Velnedor.Sam
             {
                 // Assumes the adapter and VLAN panels are both present. After Clear this returns
                 // -2.
-                int nPortGroups = Controls.Count - 2;
-                return nPortGroups;
+                return Controls.Count - 2;
             }
         }
 

@@ -64,8 +64,7 @@ namespace Velnedor.Sam
             // The first query runs off the UI thread so construction does not wait on a possibly
             // remote host. Enqueue runs in the finally block, so the object joins the update cycle
             // even when the lookup fails or throws.
-            System.Threading.Thread tmpThr = new System.Threading.Thread(this.ThreadProc);
-            tmpThr.Start();
+            new System.Threading.Thread(this.ThreadProc).Start();
         }
 
         private void ThreadProc ()
