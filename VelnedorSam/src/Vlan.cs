@@ -233,7 +233,7 @@ namespace Velnedor.Sam
                     {
                         SetProperty(ObjectBase.Index.VLANTag, Sam.Properties.Resources.strZeroUntagged);
                     }
-                    else if (_wmiObj.NetAdapter.VLANTag == 4095)
+                    else if (_wmiObj.NetAdapter.VLANTag == Const.TaggingDisabled)
                     {
                         SetProperty(ObjectBase.Index.VLANTag, Sam.Properties.Resources.strDefault);
                     }
@@ -395,7 +395,7 @@ namespace Velnedor.Sam
                 }
                 else
                 {
-                    return (_wmiObj.NetAdapter.VLANTag != 4095);
+                    return (_wmiObj.NetAdapter.VLANTag != Const.TaggingDisabled);
                 }
             }
         }
@@ -752,12 +752,12 @@ namespace Velnedor.Sam
             {
                 if (_wmiObj.NetAdapter != null)
                 {
-                    if (_wmiObj.NetAdapter.VLANPriority || _wmiObj.NetAdapter.VLANTag != 4095)
+                    if (_wmiObj.NetAdapter.VLANPriority || _wmiObj.NetAdapter.VLANTag != Const.TaggingDisabled)
                     {
-                        return 1518;
+                        return Const.EthernetVlanFrame;
                     }
                 }
-                return 1514;
+                return Const.EthernetFrame;
             }
         }
         internal UInt32 JumboPacket

@@ -464,7 +464,7 @@ namespace Velnedor.Sam.Detail
         /// </summary>
         protected void DoVLANTag(EFX_NetworkAdapter na)
         {
-            if (na.VLANTag == 4095)
+            if (na.VLANTag == Const.TaggingDisabled)
             {
                 AddLine("VLAN support", "Disabled");
             }

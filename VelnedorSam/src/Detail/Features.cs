@@ -536,11 +536,11 @@ namespace Velnedor.Sam.Detail
 
         // These are in case MC behaviour changes - for example if support is added for jumbo packets
         // smaller than the default Ethernet frame length.  They are in "bytes". 
-        private uint _minFrameLen = 1514; // Magic number - do not change without meaning it!
+        private uint _minFrameLen = Const.EthernetFrame; // Magic number - do not change without meaning it!
         /// <summary>
         /// Matches the largest preset and is the upper bound for validation.
         /// </summary>
-        private uint _maxFrameLen = 9216;
+        private uint _maxFrameLen = Const.EthernetMaxJumboFrame;
 
         /// <summary>
         /// This is a mask of the features that have been altered from the default ones

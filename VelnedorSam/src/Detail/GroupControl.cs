@@ -570,7 +570,7 @@ namespace Velnedor.Sam.Detail
 
 			// 1514 is the untagged frame; a VLAN using priority or VLAN tagging needs the 4-byte
 			// 802.1Q tag, giving 1518.
-			uint jmbo = 1514;
+			uint jmbo = Const.EthernetFrame;
 			customLengths.Enabled = false;
 			frameLength.Enabled = false;
 
@@ -578,7 +578,7 @@ namespace Velnedor.Sam.Detail
 			{
 				if (v.Priority || v.VLANEnabled)
 				{
-					jmbo = 1518;
+					jmbo = Const.EthernetVlanFrame;
 					break;
 				}
 			}
