@@ -1124,7 +1124,7 @@ namespace Velnedor.Sam.Detail
             bool found = false;
 
             // Two consecutive bogus values returned by UEFI MIB 9.0.1.7042 - there's no way to alter
-            // the frame size any more!  See Bug18121
+            // the frame size any more!
             
             uint showMe = _frameLength;
             // A stored length below the minimum is shown as the minimum. For example, a stored 0
