@@ -1530,12 +1530,12 @@ namespace Velnedor.Efx
                 // Each connection attempt may block for up to 45 s.
                 options.Timeout = new TimeSpan(0, 0, 45);
 
-                ManagementScope foo;
+                ManagementScope scope;
                 if (_hostName.Length == 0)
                 {
                     // A local connection uses no credentials and no impersonation, because WMI
                     // rejects user credentials on local connections.
-                    foo = new ManagementScope(space);
+                    scope = new ManagementScope(space);
                 }
                 else
                 {
@@ -1572,21 +1572,21 @@ namespace Velnedor.Efx
                     }
 
                     // The remote path has the form \\host\root\wmi when space is \root\wmi.
-                    foo = new ManagementScope("\\\\" + _hostName + space, options);
+                    scope = new ManagementScope("\\\\" + _hostName + space, options);
                 }
 
                 // Connect throws on failures such as access denied or RPC errors, and TryConnect
                 // catches those. CannotConnect is set here only when Connect returns without a
                 // connection, and never over ConnectionLost.
-                foo.Connect();
-                if (!foo.IsConnected)
+                scope.Connect();
+                if (!scope.IsConnected)
                 {
                     if (State != ConnectionState.ConnectionLost)
                     {
                         ChangeState(ConnectionState.CannotConnect);
                     }
                 }
-                return foo;
+                return scope;
             } //EstablishConnection
 
             /// <summary>
@@ -1884,12 +1884,12 @@ namespace Velnedor.Efx
                     return false;
                 }
 
-                Random foo;
+                Random random;
                 DateTime now = DateTime.Now;
                 // Seeded from the clock so lock strings from the same user and machine differ in
                 // their third field. The seed is the tick count divided by 100, reduced below
                 // int.MaxValue.
-                foo = new Random((int)((now.Ticks / 100) % MaxTimeout));    // Possibly we were locking a bit too frequently such that different tasks got the same seed??
+                random = new Random((int)((now.Ticks / 100) % MaxTimeout));    // Possibly we were locking a bit too frequently such that different tasks got the same seed??
                 // Format is user#machine#random#task, split on '#' into NumLockStrTokens fields. A
                 // task containing '#' produces more than four fields, and the parsers then treat
                 // the string as unreadable. The user is the connection user name when one was
@@ -1898,7 +1898,7 @@ namespace Velnedor.Efx
                 System.String.Format("{0}#{1}#{2}#{3}",
                                     (_userName.Length == 0) ? Environment.UserName : _userName,
                                     System.Environment.MachineName,
-                                    foo.Next(0, MaxTimeout),
+                                    random.Next(0, MaxTimeout),
                                     task);
 
                 // force overwrites a lock held by another owner, where the provider allows it.
@@ -4049,12 +4049,12 @@ namespace Velnedor.Efx
             {
                 List<ManagementObject> ret = new List<ManagementObject>();
 
-                foreach (KeyValuePair<string, ManagementObject> foo in _wnaObj)
+                foreach (KeyValuePair<string, ManagementObject> entry in _wnaObj)
                 {
-                    if (IsValidEthernetAdapter(foo.Value["AdapterType"] as String,
-                                                foo.Value["PNPDeviceId"] as string,
+                    if (IsValidEthernetAdapter(entry.Value["AdapterType"] as String,
+                                                entry.Value["PNPDeviceId"] as string,
                                                 false))
-                        ret.Add(foo.Value);
+                        ret.Add(entry.Value);
                 }
                 return ret;
             } //GetNetworkAdapterByThirdParty
@@ -4063,12 +4063,12 @@ namespace Velnedor.Efx
             {
                 List<ManagementObject> ret = new List<ManagementObject>();
 
-                foreach (KeyValuePair<string, ManagementObject> foo in _wnaObj)
+                foreach (KeyValuePair<string, ManagementObject> entry in _wnaObj)
                 {
-                    if (IsValidEthernetAdapter(foo.Value["AdapterType"] as String,
-                                                foo.Value["PNPDeviceId"] as string,
+                    if (IsValidEthernetAdapter(entry.Value["AdapterType"] as String,
+                                                entry.Value["PNPDeviceId"] as string,
                                                 true))
-                        ret.Add(foo.Value);
+                        ret.Add(entry.Value);
                 }
                 return ret;
             } //GetAllEthernetNetworkAdapters
