@@ -1114,9 +1114,7 @@ namespace Velnedor.Controls
                 var borderSize = SystemInformation.Border3DSize;
                 _clientRectangle.Inflate(-borderSize.Width, -borderSize.Height);
             }
-            // The interior frame is removed here and again as an inset in CalculateRects, so it is
-            // applied twice.
-            _clientRectangle.Inflate(-_interiorFrame.Width, -_interiorFrame.Height);
+            // The interior frame is not taken off here; CalculateRects insets the graph by it.
         }
 
         private void Invalidate()

@@ -527,7 +527,7 @@ namespace Velnedor.Controls {
 				return _owner.ExpandedBorder;
 			}
 			set {
-				if (_expandedBorder != value) {
+				if (!_expandedBorderValid || _expandedBorder != value) {
 					_expandedBorder = value;
 					_expandedBorderValid = true;
 					Invalidate();
@@ -986,13 +986,15 @@ namespace Velnedor.Controls {
         }
 
 		private TextFormatFlags FormatFlags(int idx) {
+			// With no columns defined, the text is left aligned.
+			HorizontalAlignment alignment = idx < _owner.Columns.Count ? _owner.Columns[idx].Alignment : HorizontalAlignment.Left;
 			return TextFormatFlags.VerticalCenter | TextFormatFlags.GlyphOverhangPadding | 
 				TextFormatFlags.NoPrefix | TextFormatFlags.NoPadding |
 				TextFormatFlags.PreserveGraphicsClipping | TextFormatFlags.PreserveGraphicsTranslateTransform |
 				// HorizontalAlignment and TextFormatFlags number Right and Center the other way round.
-				(_owner.Columns[idx].Alignment == HorizontalAlignment.Right ? TextFormatFlags.Right :
-				 _owner.Columns[idx].Alignment == HorizontalAlignment.Center ? TextFormatFlags.HorizontalCenter : TextFormatFlags.Left) |
-				(_owner.Columns[idx].Alignment == HorizontalAlignment.Left ? TextFormatFlags.EndEllipsis : 0);
+				(alignment == HorizontalAlignment.Right ? TextFormatFlags.Right :
+				 alignment == HorizontalAlignment.Center ? TextFormatFlags.HorizontalCenter : TextFormatFlags.Left) |
+				(alignment == HorizontalAlignment.Left ? TextFormatFlags.EndEllipsis : 0);
 		}
 
 		private Size Measure(Graphics graphics, int idx, Size sz) {

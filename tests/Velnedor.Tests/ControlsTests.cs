@@ -109,6 +109,21 @@ namespace Velnedor.Tests
 			}
 		}
 
+		[Test]
+		public void BarGraphRenderer_TheInteriorBorderInsetsTheGraphOnce()
+		{
+			using (Form owner = new Form())
+			{
+				owner.Show();
+				BarGraphRenderer graph = new BarGraphRenderer(owner);
+				graph.BarCount = 2;
+				graph.Size = new Size(200, 150);
+				Rectangle plain = Field<Rectangle>(graph, "_graphBounds");
+				graph.InteriorBorder = new Size(5, 4);
+				Assert.That(Field<Rectangle>(graph, "_graphBounds"), Is.EqualTo(Rectangle.Inflate(plain, -5, -4)));
+			}
+		}
+
 		// Ip4Address
 
 		[Test]
@@ -340,6 +355,26 @@ namespace Velnedor.Tests
 			Assert.That(_detail.Expanded, Is.True);
 			Assert.That(_detail.SuggestedHeight, Is.GreaterThan(closed));
 			Assert.That(_b.Location.Y, Is.EqualTo(_a.Height));
+		}
+
+		[Test]
+		public void ExpanderView_ANodePaintsWithoutColumnsAndKeepsItsOwnExpandedBorder()
+		{
+			// With no columns the row is measured in its text's own width.
+			ExpanderView bare = new ExpanderView();
+			ExpanderViewNode node = new ExpanderViewNode(bare, "no columns");
+			bare.Nodes.Add(node);
+			using (Bitmap bitmap = new Bitmap(300, 40))
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			{
+				ControlsTests.Raise(node, "PaintSummaryRow", graphics, new Rectangle(0, 0, 300, 20), 0, 0);
+			}
+			Assert.That(node.Items[0].Width, Is.GreaterThan(0));
+
+			_view.ExpandedBorder = true;
+			_b.ExpandedBorder = false;
+			Assert.That(_b.ExpandedBorder, Is.False, "the node's own setting");
+			Assert.That(_a.ExpandedBorder, Is.True, "the view's");
 		}
 
 		[Test]
