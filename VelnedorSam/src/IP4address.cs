@@ -37,16 +37,14 @@ namespace Velnedor.Sam {
             return flag;
         }
 
-        /// If we can construct a four part address from the text boxes,
-        /// set the isDirty flag when that address differs from the original one.
+        /// Set the isDirty flag when the text boxes make no four part address or
+        /// that address differs from the original one.
         /// For a subnet mask, also check that the set bits are contiguous from the top.
         private bool ValidateAddress() {
             UInt32 value;
             bool flag = MakeAddressFromText(out value);
+	    isDirty = !flag || value != origAddress;
             if (!flag) { return false; }
-	    // isDirty is only updated here, once all four boxes parse, so it keeps its last value
-	    // while the text is incomplete.
-	    isDirty = value != origAddress;
 	    if (!isMask) { return true; }
             UInt32 m = 1;
             if ((value & 1) == 0) {
@@ -137,9 +135,10 @@ namespace Velnedor.Sam {
         public bool IsValid
         {
             get {
-                // An unchanged value counts as valid without the boxes being rechecked.
-                if ( ! Dirty ) { return true; }
+                // The boxes are rechecked first, so Dirty follows the text; an unchanged value
+                // counts as valid.
                 ValidateValues(false);
+                if ( ! Dirty ) { return true; }
                 return isValid;
             }
         }

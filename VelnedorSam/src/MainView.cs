@@ -575,11 +575,10 @@ namespace Velnedor.Sam
         #region create team
         private void CreateTeam(IMenuCallback prov)
         {
-            // The provider must be a NodeBase: node.Target is read on the next line without a null
-            // check.
+            // The provider may be null; the team is made on the view's target.
             NodeBase node = prov as NodeBase;
   
-            _wizard = new CreateTeamWizard(node.Target, EFX.EFX_PortGroup.GroupTypeEnum._Direct, null);
+            _wizard = new CreateTeamWizard(TopControl.Target, EFX.EFX_PortGroup.GroupTypeEnum._Direct, null);
             _wizard.Tag = prov;
             // KeepOnTop is always false, so the wizard is never top-most.
             _wizard.TopMost = (KeepOnTop);

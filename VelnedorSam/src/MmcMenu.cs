@@ -419,6 +419,10 @@ namespace Velnedor.Sam
                 case SpecificMenuIndex.ShowHideColumns:
                     _generic.ShowHideColumns();
                     break;
+                // Shown by the generic callback, so it runs with or without a provider.
+                case SpecificMenuIndex.CreateTeam:
+                    _generic.CreateTeam( _provider );
+                    break;
                 default:
                     {
                         // The remaining items act on the selected object, so with no provider the
@@ -450,11 +454,6 @@ namespace Velnedor.Sam
                                 break;
                             case SpecificMenuIndex.DeleteAllVlans:
                                 _provider.DeleteAllVlans();
-                                break;
-                            // Handled in the provider branch, so it runs only when a provider is
-                            // set, and that provider is passed to the generic handler.
-                            case SpecificMenuIndex.CreateTeam:
-                                _generic.CreateTeam( _provider );
                                 break;
                             case SpecificMenuIndex.DeleteTeam:
                                 _provider.DeleteTeam();

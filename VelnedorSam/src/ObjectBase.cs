@@ -79,7 +79,8 @@ namespace Velnedor.Sam
 
         /// <summary>
         /// The Deleted state makes repeated calls a no-op. The UI is removed before pending actions
-        /// are discarded. The finalizer path only marks the object Deleted.
+        /// are discarded. The finalizer path only marks the object Deleted. The Control's own
+        /// disposal runs in every case.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -96,6 +97,7 @@ namespace Velnedor.Sam
                 }
             }
             _wmiState = (int)ObjectState.State.Disposing;
+            base.Dispose(disposing);
         }
 
         #endregion
@@ -1500,15 +1502,15 @@ namespace Velnedor.Sam
 
         /// <summary>
         /// Returns 0 when the cached WMI object was found again and replaced with the fresh
-        /// instance. Returns -1 (CouldNotCallCode) when there is no object set or the host does not
-        /// answer a ping. Returns -3, the same value as WmiFailureCode, when the lookup finds
+        /// instance. Returns -1 (CouldNotCallCode) when there is no object or target host set, or the
+        /// host does not answer a ping. Returns -3, the same value as WmiFailureCode, when the lookup finds
         /// nothing. ThirdPartyPort succeeds without any query, and other types return -1.
         /// </summary>
         protected uint ValidateBackingObjectImmediate(ObjectType ot)
         {
             uint ec = unchecked((uint)-1);
             if (_wmiObj == null) { return ec; }
-            if (TargetHost.Ping() == false) { return ec; }
+            if (!Ping()) { return ec; }
 
             switch (ot)
             {

@@ -1440,8 +1440,8 @@ namespace Velnedor.Sam
       {
         _perfRetries = 0;
       }
-      // After _boredomThreshold (6) calls in a row without a forced update, counter reads stop
-      // until the next forced update. Every attempt counts, whether it succeeded or not.
+      // After _boredomThreshold (6) failed reads in a row without a forced update, counter reads
+      // stop until the next forced update. A successful read starts the count again.
       if (_perfRetries >= _boredomThreshold)
       {
         return;
@@ -1453,6 +1453,7 @@ namespace Velnedor.Sam
         _stats.Update(bandwidth, cookedRxSec, cookedTxSec, cookedRxPacketsSec, cookedTxPacketsSec, out rx, out tx);
         SetProperty(Index.RxBytes, rx);
         SetProperty(Index.TxBytes, tx);
+        _perfRetries = 0;
       }
       catch (InvalidOperationException)
       {

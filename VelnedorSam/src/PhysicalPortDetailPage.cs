@@ -251,14 +251,11 @@ namespace Velnedor.Sam
 
 		private void Init(PhysicalPort pp)
 		{
-			// The parameterless constructor always reaches this throw, so only the PhysicalPort
-			// overload can build a working page.
-			if (pp == null)
-				throw new ArgumentNullException("pp");
-
+			// The parameterless constructor builds a page without a port; it gets no tabs.
 			InitializeComponent();
 			_pp = pp;
-			nodeName = pp.Name;
+			if (pp != null)
+				nodeName = pp.Name;
 		}
 
 		protected override void ConstructTabPages()

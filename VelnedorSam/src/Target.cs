@@ -303,7 +303,7 @@ namespace Velnedor.Sam
                 // capability can raise StateChangedEvent.
                 if (SupportsMinimumEfx && Ping(true))
                 {
-                    _busDriverServiceName = _wmiObj.Root.BusDriverName;
+                    _busDriverServiceName = _wmiObj.Root.BusDriverName ?? string.Empty;
                 }
 
                 return _busDriverServiceName;
@@ -586,8 +586,8 @@ namespace Velnedor.Sam
         {
             rb.H1("Target Computer");
 
-            // Only a remote target shows the scope flags, because for the local computer the
-            // scopes may still be null.
+            // Only a remote target shows the scope flags. A scope that failed to connect is null
+            // and shows as not connected.
             if (_hostName.Length == 0)
             {
                 rb.TupleLine("Computer", "<local host>");
@@ -595,8 +595,8 @@ namespace Velnedor.Sam
             else
             {
                 rb.TupleLine("Computer Name", _hostName);
-                rb.TupleLine("Connected to root\\wmi", _WMI.IsConnected ? "Yes" : "No");
-                rb.TupleLine("Connected to root\\cimv2", _CIM.IsConnected ? "Yes" : "No");
+                rb.TupleLine("Connected to root\\wmi", _WMI != null && _WMI.IsConnected ? "Yes" : "No");
+                rb.TupleLine("Connected to root\\cimv2", _CIM != null && _CIM.IsConnected ? "Yes" : "No");
             }
 
             if (null != _wmiObj.CimOS)

@@ -169,6 +169,22 @@ namespace Velnedor.Tests
         }
 
         [Test]
+        public void AnIP4AddressIsCheckedAgainOnceItsBoxesAreEdited()
+        {
+            IP4address address = new IP4address();
+            address.Address = 0xC0A80A05u;
+            Assert.That(address.IsValid, Is.True, "as set");
+            Field<TextBox>(address, "by0").Text = "";
+            Assert.That(address.IsValid, Is.False, "a box left empty");
+
+            IP4address mask = new IP4address();
+            mask.IsSubnetMask = true;
+            mask.Address = 24;
+            Field<TextBox>(mask, "by2").Text = "0";
+            Assert.That(mask.IsValid, Is.False, "255.0.255.0 is no mask");
+        }
+
+        [Test]
         public void MacAddressShowsSixUpperCaseHexPairs()
         {
             Assert.That(Call(null, Utilities, "MacAddress", new byte[] { 0x00, 0x0f, 0x53, 0xab, 0x01, 0xff }),

@@ -247,8 +247,39 @@ namespace Velnedor.Tests
                 }
                 Application.DoEvents();
             }
-            Assert.That(WaitFor(() => !_host.Top.UTCreateTeamWizardVisible), "the wizard closed");
+            Assert.That(WaitFor(() => !_host.Top.UTCreateTeamWizardVisible && !_host.Target.IsTargetLocked, 10),
+                        "the cancelled wizard closed and gave the device lock back");
             Assert.That(WaitFor(() => Array.IndexOf(_host.Groups, "SnapIn Team") >= 0), "the team is listed");
+        }
+
+        /// <summary>
+        /// "Create a Team..." offered while the menu was last rebuilt without a provider, then
+        /// the wizard cancelled on its first page.
+        /// </summary>
+        [Test]
+        public void CreateATeamWithoutAProviderOpensTheWizardAndCancelReleasesTheLock()
+        {
+            Assert.That(_host.Top.UTSelectPort(_host.Ports[0]), "UTSelectPort");
+            object menu = typeof(TopLevelControl).GetProperty("MmcMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_host.Top);
+            Call(menu, "UpdateMenuItems", _host.Top.UTMainView, null, false);
+            List<string> names = _host.Actions(_host.View.ActionsPaneItems);
+            Microsoft.ManagementConsole.Action create = _host.View.ActionsPaneItems.Cast<Microsoft.ManagementConsole.Action>()
+                .ElementAt(names.IndexOf("Create a Team..."));
+            Call(_host.View, "OnAction", create, Status<AsyncStatus>());
+            try
+            {
+                Assert.That(WaitFor(() => _host.Top.UTCreateTeamWizardVisible, 10), "the wizard is shown");
+            }
+            finally
+            {
+                // The user cancels it.
+                if (_host.Top.UTCreateTeamWizard != null)
+                {
+                    Call(_host.Top.UTCreateTeamWizard, "cancel_Click", null, EventArgs.Empty);
+                }
+            }
+            Assert.That(WaitFor(() => !_host.Top.UTCreateTeamWizardVisible && !_host.Target.IsTargetLocked, 10),
+                        "the cancelled wizard closed and gave the device lock back");
         }
 
         [Test]

@@ -211,6 +211,13 @@ namespace Velnedor.Tests
                 Assert.That(ip.Address, Is.EqualTo("192.168.10.5"));
                 Assert.That(ip.Mask, Is.EqualTo("255.255.255.0"));
                 Assert.That(ip.Gateway, Is.EqualTo("192.168.10.1"));
+
+                // A later wizard loads the adapter with its gateway.
+                object existing = Activator.CreateInstance(typeof(DefineVLANsPage).Assembly.GetType("Velnedor.Sam.Wizards.VLANDataCollection"), true);
+                ControlsTests.Raise(existing, "AddExistingTags", team);
+                object loaded = Field<System.Collections.IList>(existing, "list")[0];
+                Assert.That(loaded.GetType().GetProperty("Gateway", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(loaded),
+                            Is.EqualTo("192.168.10.1"));
             }
             finally
             {

@@ -1251,8 +1251,13 @@ namespace Velnedor.Sam.Detail
         private void TwiddleDiffAlteredFeatures(AlteredFeatures bit, bool set)
         {
             // For a member that carries the Apply bit, setting adds 0x40000000 to _diff and
-            // clearing removes it along with the feature's own bit.
+            // clearing removes it along with the feature's own bit. Apply is kept while another
+            // feature that carries it is still altered.
             _diff = (_diff & ~bit) | (set ? bit : 0);
+            if ((_diff & ~(AlteredFeatures.Apply | AlteredFeatures.IntModeration)) != 0)
+            {
+                _diff |= AlteredFeatures.Apply;
+            }
         }
 
         /// <summary>
@@ -1369,8 +1374,9 @@ namespace Velnedor.Sam.Detail
                 if ((sender.BackingState == EFX_NetworkAdapter.StateEnum._Deleting)
                             || (sender.BackingState == EFX_NetworkAdapter.StateEnum._Restarting))
                 {
-                    // Quiesces without the wait cursor. _waitingForRunning is left as it is here.
+                    // Quiesces without the wait cursor; the next running state wakes the display.
                     QuiesceDisplay(false);
+                    _waitingForRunning = true;
                 }
                 else if (sender.BackingState == EFX_NetworkAdapter.StateEnum._Running)
                 {

@@ -276,8 +276,10 @@ namespace Velnedor.Sam.Wizards {
         void SetValidity() {
             // A DHCP item is always valid. Otherwise the address and mask must show no icon at
             // all: the blank-field info prompt counts as invalid just as an error does. A blank
-            // gateway is accepted even if it still shows an icon.
-            _items.SelectedItemValid = ( dhcp.Checked ||
+            // gateway is accepted even if it still shows an icon. With no VLAN selected, as when
+            // the wizard closes before this page is shown, there is no item to mark.
+            if(_items.SelectedItem != null)
+                _items.SelectedItemValid = ( dhcp.Checked ||
                                         (HasIcon(address) == false && HasIcon(subnet) == false &&
                                         ( gateway.Blank || HasIcon(gateway) == false)));
 

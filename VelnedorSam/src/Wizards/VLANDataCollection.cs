@@ -569,7 +569,7 @@ namespace Velnedor.Sam.Wizards
                             {
                                 data.DHCP = addr.DHCP;
                                 data.IPAddress = addr.Address;
-                                data.Gateway = data.Gateway;
+                                data.Gateway = string.IsNullOrEmpty(addr.Gateway) ? data.Gateway : addr.Gateway;
                                 data.IPSubnet = addr.Mask;
                                 break;
                             }
