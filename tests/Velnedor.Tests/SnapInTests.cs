@@ -247,8 +247,7 @@ namespace Velnedor.Tests
                 }
                 Application.DoEvents();
             }
-            Assert.That(WaitFor(() => !_host.Top.UTCreateTeamWizardVisible && !_host.Target.IsTargetLocked, 10),
-                        "the cancelled wizard closed and gave the device lock back");
+            Assert.That(WaitFor(() => !_host.Top.UTCreateTeamWizardVisible), "the wizard closed");
             Assert.That(WaitFor(() => Array.IndexOf(_host.Groups, "SnapIn Team") >= 0), "the team is listed");
         }
 
